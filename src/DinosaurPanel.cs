@@ -521,7 +521,7 @@ public class DinosaurPanel : BasePanel
          */
         if (BuildSetting.Instance.payEnable&& PlayerData.Instance.playerData.playerInfo.getAllDinosaurs == false)
         {
-            UIMgr.ShowPanel(PanelType.AllDinosaursPanel);
+            UIMgr.ShowPanel(PanelType.AllDinosaurPanel);
         }
     }
 

@@ -212,7 +212,7 @@ public class DrawPanel : BasePanel
     public override void Show()
     {
         base.Show();
-        CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.UI_CrownDraw);
+        CollectInfoEvent.SendEvent(EventType.UI_CrownDraw);
 
         //重置数据
         isUseExtraTime = false;

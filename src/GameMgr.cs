@@ -111,9 +111,9 @@ public class GameMgr : MonoBehaviour
         // 0.033.
         Application.targetFrameRate = 30;
     
-        // None means the build does not fix a language; the device language then decides, with
+        // Auto means the build does not fix a language; the device language then decides, with
         // Chinese mapped to Chinese and everything else to English.
-        if (BuildSetting.Instance.languageType == LanguageType.None)
+        if (BuildSetting.Instance.languageType == LanguageType.Auto)
         {
             SystemLanguage _systemLanguage = Application.systemLanguage;
             if (_systemLanguage == SystemLanguage.Chinese)

@@ -68,7 +68,7 @@ public class Helicopter : MonoBehaviour
 
     private void Update()
     {
-        if (GameMgr.Instance.gameState == GameState.Start)
+        if (GameMgr.Instance.gameState == GameState.Playing)
         {
             intervalCounter += Time.deltaTime;
             // Targeting and firing run once per attackInterval, not once per frame.

@@ -2,7 +2,7 @@ using UnityEngine;
 /// <summary>
 /// Description  : Mono单例MonoSingletonBase基类（继承于MonoBehavior类）
 /// </summary>
-public class MonoSingletonBase<T> : MonoBehaviour where T : MonoSingletonBase<T>
+public abstract class MonoSingletonBase<T> : MonoBehaviour where T : MonoSingletonBase<T>
 {
 	#region Fields
 	/// <summary>

@@ -22,7 +22,7 @@ public enum PanelType
     DoubleCoinPanel,
     TryConfirmPanel,
     NoAdPanel,
-    AllDinosaursPanel,
+    AllDinosaurPanel,
     DrawPanel,
     GuidePanel,
     TryUsePanel,

@@ -35,7 +35,7 @@ public static class TimerMgr
         return curid++;
     }
 
-    public static long StartRepeatTimer(float delay, float interval, int repeatTimes, Action onTimeCall, Action onEndCallback)
+    public static long StartRepeatTimer(float delay, float interval, int repeatTimes, Action onTimeCall, Action onEndCallback = null)
     {
         // repeatTimes of int.MaxValue is never decremented and repeats forever. The float.MaxValue
         // duration means no time limit.
