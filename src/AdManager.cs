@@ -63,8 +63,8 @@ public class AdManager : MonoSingletonBase<AdManager>
         // Show analytics are sent before the channel and default-pass checks, so those requests
         // are counted as shown too.
         AdShowStatistics(adSpot);
-        // On the VIVO channel, scene video ads return without calling the callback.
-        if(BuildSetting.Instance.adChannel== AdChannelsType.VIVO && adType== ADType.SceneVideoAD)
+        // On the VIVO channel, scene video ads without a reward callback are not shown.
+        if(BuildSetting.Instance.adChannel== AdChannelsType.VIVO && adType== ADType.SceneVideoAD && callback == null)
         {
             return;
         }
@@ -143,6 +143,7 @@ public class AdManager : MonoSingletonBase<AdManager>
     {
         // The no-ad counter is cleared and the mission is checked before the spot name is parsed.
         PlayerData.Instance.ClearNoAdPlay();
+        PlayerPrefs.SetInt(GlobalVariableInfor.WatchVideoCount, GlobalVariableInfor.GetWatchVideoCount() + 1);
         if (!isCurAdAutoShow)//不是自动弹广告的
         {
             MissionMgr.Instance.CheckMission(MissionType.WatchAd, 1, true);

@@ -63,12 +63,12 @@ public class GlobalVariableInfor
 
     public static readonly string HasDailyCheck = "HasDailyCheck";
     /// <summary>
-    /// Reads the in-memory CanReviveAwardCount, not the HasDailyCheck key, so the result resets
-    /// with the session.
+    /// Reads the HasDailyCheck key (the sign-in red point) that the login count and the sign-in
+    /// panel write.
     /// </summary>
     public static bool GetHasDailyCheck()
     {
-        if (CanReviveAwardCount > 0) return true;
+        if (PlayerPrefs.GetInt(HasDailyCheck, 0) == 1) return true;
         return false;
     }
 

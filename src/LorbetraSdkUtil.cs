@@ -75,6 +75,7 @@ public class LorbetraSdkUtil : MonoBehaviour
             // Stored before the host call. A new request for the same position replaces a pending
             // callback, and the entry stays if the call throws.
             callbackMap[adPostionName] = callback;
+            UIMgr.ShowPanel(PanelType.WaitingPanel);
             using (AndroidJavaClass activityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
                 AndroidJavaObject activityObject = activityClass.GetStatic<AndroidJavaObject>("currentActivity");

@@ -60,6 +60,20 @@ public class LotteryPanel : MonoBehaviour
                 CollectInfoEvent.SendEvent(EventType.WheelUse_Free,new string[2] { "转盘参与-免费","0"});
                 GameInfoEvent.SendGameEvent(GameEventType.WheelUse_Free, new string[2] { "转盘参与-免费", "0" });
             }
+            // 视频抽奖：看完广告转一次
+            else if (lotteryCount > 0)
+            {
+                CollectInfoEvent.SendEvent(EventType.WheelUse_AD_Click, new string[2] { "转盘参与-视频", "0" });
+                GameInfoEvent.SendGameEvent(GameEventType.WheelUse_AD_Click, new string[2] { "转盘参与-视频", "0" });
+                MonoSingletonBase<AdManager>.Instance.ShowAD(ADType.RedGift, ADSpot.RewardVideoAD_RedGiftWheel, (result) =>
+                {
+                    if (result)
+                    {
+                        isVideo = true;
+                        Spin();
+                    }
+                }, false);
+            }
         });
         //我的收货地址
         m_HarvestAddressButton.GetComponent<Button>().onClick.AddListener(()=> {

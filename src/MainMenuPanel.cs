@@ -473,6 +473,7 @@ public class MainMenuPanel : BasePanel
             return;
         }
 
+        PlayerPrefs.SetString("PlayerName", inputName.text);
         SingletonBase<PlayerData>.Instance.playerData.playerInfo.nickName = inputName.text;
         SingletonBase<PlayerData>.Instance.SaveData();
     }

@@ -90,7 +90,7 @@ public class MainSceneManager : MonoBehaviour
         // GameObject name) is shown; renaming either in the scene makes it appear.
         if (BuildSetting.Instance.showRedGift)
         {
-
+            RecordLoginDays();
             foreach (var item in m_AllGameObject)
             {
                 if (item.gameObject.name == "BonusInformationButton" || item.gameObject.name == "CardBonusButton")
@@ -131,6 +131,32 @@ public class MainSceneManager : MonoBehaviour
         m_WithdrawButton.onClick.AddListener(OpenWithdrawPanel);
 
 
+    }
+    /// <summary>
+    /// 记录登录天数: day 1 is the day of the first game. Marks today as a login day and counts the
+    /// login days of the cycle whose sign-in award is not yet received; any left lights the red point.
+    /// </summary>
+    private void RecordLoginDays()
+    {
+        if (!PlayerPrefs.HasKey(GlobalVariableInfor.FirstGameTime))
+        {
+            PlayerPrefs.SetString(GlobalVariableInfor.FirstGameTime, DateTime.Now.ToString());
+        }
+        GlobalVariableInfor.Days = (DateTime.Today - Convert.ToDateTime(GlobalVariableInfor.GetFirstGameTime()).Date).Days + 1;
+        PlayerPrefs.SetInt(GlobalVariableInfor.CumulativeDays, GlobalVariableInfor.Days);
+        PlayerPrefs.SetInt(GlobalVariableInfor.Days + GlobalVariableInfor.TodayLogin, 1);
+        GlobalVariableInfor.CanReviveAwardCount = 0;
+        for (int i = 1; i <= GlobalVariableInfor.Days && i <= GlobalVariableInfor.MaxDaysOfCycle; i++)
+        {
+            if (GlobalVariableInfor.GetDaysIsLogin(i) && !GlobalVariableInfor.IsAlreadyReviveAwardOfDays(i))
+            {
+                GlobalVariableInfor.CanReviveAwardCount++;
+            }
+        }
+        if (GlobalVariableInfor.CanReviveAwardCount > 0)
+        {
+            PlayerPrefs.SetInt(GlobalVariableInfor.HasDailyCheck, 1);
+        }
     }
     private void Start()
     {
@@ -401,6 +427,8 @@ public class MainSceneManager : MonoBehaviour
                 CollectInfoEvent.SendEvent(EventType.PacketRain_Finish, "红包雨完成", "0");
                 GameInfoEvent.SendGameEvent(GameEventType.PacketRain_Finish, "红包雨完成", "0");
                 GlobalVariableInfor.isPlayRedPacketRain = true;
+                PlayerPrefs.SetInt(GlobalVariableInfor.OpenRedPacketRainNumber, GlobalVariableInfor.GetOpenRedPacketRainNumber() + 1);
+                PlayerPrefs.SetString(GlobalVariableInfor.CoolingTime, DateTime.Now.ToString());
                 m_RedPacketRainPanel.SetActive(true);
                 m_ButtonPic.SetActive(false);
                 obj1.SetActive(false);

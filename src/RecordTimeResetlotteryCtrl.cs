@@ -21,7 +21,7 @@ public class RecordTimeResetlotteryCtrl : MonoBehaviour {
         {
             yield break;
         }
-		resetCount = GlobalVariableInfor.ResetLotteryCount;
+		resetCount = GlobalVariableInfor.GetResetLotteryCountOfTodays();
 		
     }
 

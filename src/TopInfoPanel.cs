@@ -91,7 +91,7 @@ public class TopInfoPanel : BasePanel
         oldScoreCount = playerInfoParam.highScore;
         textScoreScale.text = "X" + playerInfoParam.scoreScale;
 
-        GameMgr.Instance.PlayTimeChangeAction = PlayTimeChange;
+        GameMgr.Instance.PlayTimeChangeAction += PlayTimeChange;
         SingletonBase<PlayerData>.Instance.CoinChange += CoinChange;
         coinEff.gameObject.SetActive(false);
     }
@@ -175,6 +175,7 @@ public class TopInfoPanel : BasePanel
         // The slide-in waits 3 seconds, while the counters reset at once.
         seq.SetDelay(3);
         Show();
+        BindAction();
     }
     public void GameOverHandle()
     {

@@ -59,13 +59,13 @@ namespace Tree
         //按关键字查找节点 O(log2N)
         public BNode<T1> find(int key)
         {
-            // Requires a non-null root, since current.key is read before any null check. A node
-            // key smaller than the searched key sends the search to the left child, otherwise to
-            // the right.
+            // Requires a non-null root, since current.key is read before any null check. A
+            // searched key smaller than the node key sends the search to the left child, otherwise
+            // to the right.
             BNode<T1> current = root;
             while (current.key != key)
             {
-                if (current.key < key)
+                if (key < current.key)
                 {
                     current = current.leftchild;
                 }
@@ -313,7 +313,6 @@ namespace Tree
             if (node == root)
             {
                 successor.leftchild = root.leftchild;
-                successor.rightchild = root.rightchild;
                 successor.parent = null;
                 root = successor;
             }

@@ -1,0 +1,7 @@
+// Stand-in for More Effective Coroutines (MEC): the game only imports the namespace, so its runner class stands empty.
+using UnityEngine;
+
+namespace MEC
+{
+    public class Timing : MonoBehaviour { }
+}

@@ -1,0 +1,187 @@
+// Stand-in for Unity's camera, animation, particles, audio, render/quality settings, timelines and nav agents: they keep the values set.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class Screen
+    {
+        public static int width { get; set; } = 1080;
+        public static int height { get; set; } = 1920;
+    }
+
+    /// <summary>A plain perspective camera looking along its forward; screen is Screen.width x Screen.height.</summary>
+    public class Camera : Behaviour
+    {
+        public float fieldOfView = 60f;
+
+        /// <summary>The first enabled active camera tagged MainCamera.</summary>
+        public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera"));
+
+        public Vector3 WorldToViewportPoint(Vector3 p)
+        {
+            Vector3 l = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+            float halfH = Math.Max(1e-4f, l.z) * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float halfW = halfH * Screen.width / Screen.height;
+            return new Vector3(0.5f + l.x / halfW * 0.5f, 0.5f + l.y / halfH * 0.5f, l.z);
+        }
+        public Vector3 ViewportToWorldPoint(Vector3 v)
+        {
+            float halfH = v.z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float halfW = halfH * Screen.width / Screen.height;
+            var l = new Vector3((v.x - 0.5f) * 2 * halfW, (v.y - 0.5f) * 2 * halfH, v.z);
+            return transform.position + transform.rotation * l;
+        }
+        public Vector3 WorldToScreenPoint(Vector3 p) { Vector3 v = WorldToViewportPoint(p); return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
+        public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z));
+    }
+
+    /// <summary>Keeps the parameters set; no clips play.</summary>
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        public float speed = 1f;
+        public void SetBool(string name, bool v) => parameters[name] = v;
+        public void SetFloat(string name, float v) => parameters[name] = v;
+        public void SetTrigger(string name) => parameters[name] = true;
+    }
+
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public void Play() => Play(true);
+        public void Play(bool withChildren) { isPlaying = true; }
+        public void Stop() => Stop(true);
+        public void Stop(bool withChildren) { isPlaying = false; }
+        public void Pause() { isPlaying = false; }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1f, pitch = 1f;
+        public bool loop;
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = clip != null; }
+        public void Stop() { isPlaying = false; }
+        public void Pause() { isPlaying = false; }
+        public void UnPause() { isPlaying = clip != null; }
+        public void PlayOneShot(AudioClip c, float volumeScale = 1f) { }
+    }
+
+    /// <summary>Unity's immediate-mode GUI event (only named by the game).</summary>
+    public class Event { }
+
+    public static class RenderSettings
+    {
+        public static bool fog { get; set; }
+    }
+
+    public enum ShadowQuality { Disable, HardOnly, All }
+    public enum ShadowResolution { Low, Medium, High, VeryHigh }
+    public enum ShadowProjection { CloseFit, StableFit }
+    public static class QualitySettings
+    {
+        public static ShadowQuality shadows { get; set; } = ShadowQuality.All;
+        public static ShadowResolution shadowResolution { get; set; } = ShadowResolution.Medium;
+        public static ShadowProjection shadowProjection { get; set; } = ShadowProjection.StableFit;
+    }
+}
+
+namespace UnityEngine.Playables
+{
+    public enum PlayState { Paused, Playing }
+
+    /// <summary>A timeline asset; its "signals" (method name -> time) come from the Prefabs.json entry of its name.</summary>
+    public class PlayableAsset : Object
+    {
+        internal Dictionary<string, float> Signals()
+        {
+            var d = new Dictionary<string, float>();
+            if (Resources.PrefabEntry(name)?["signals"] is Newtonsoft.Json.Linq.JObject s)
+                foreach (var kv in s) d[kv.Key] = (float)kv.Value;
+            return d;
+        }
+        public virtual double duration => Signals().Values.DefaultIfEmpty(0f).Max();
+    }
+
+    /// <summary>Plays a timeline: time advances each frame; at each signal's time the director's object gets SendMessage(signal).</summary>
+    public class PlayableDirector : Behaviour
+    {
+        static readonly List<PlayableDirector> playing = new List<PlayableDirector>();
+        Dictionary<string, float> signals = new Dictionary<string, float>();
+        public PlayableAsset playableAsset;
+        public PlayState state { get; private set; }
+        public double time { get; set; }
+        public double duration => playableAsset?.duration ?? 0;
+        public event Action<PlayableDirector> played, paused, stopped;
+
+        public void Play(PlayableAsset asset) { playableAsset = asset; time = 0; Play(); }
+        public void Play()
+        {
+            signals = playableAsset?.Signals() ?? new Dictionary<string, float>();
+            state = PlayState.Playing;
+            if (!playing.Contains(this)) playing.Add(this);
+            played?.Invoke(this);
+        }
+        public void Pause() { state = PlayState.Paused; playing.Remove(this); paused?.Invoke(this); }
+        public void Stop() { state = PlayState.Paused; time = 0; playing.Remove(this); stopped?.Invoke(this); }
+
+        internal static void TickAll(float dt)
+        {
+            foreach (PlayableDirector d in playing.ToList())
+            {
+                if (d.destroyed) { playing.Remove(d); continue; }
+                if (!d.isActiveAndEnabled) continue;
+                double from = d.time;
+                d.time += dt;
+                foreach (var s in d.signals.OrderBy(s => s.Value))
+                    if (s.Value >= from && s.Value < d.time || from == 0 && s.Value == 0) d.SendMessage(s.Key);
+                if (d.time >= d.duration && d.state == PlayState.Playing) d.Stop();
+            }
+        }
+        internal static void Clear() => playing.Clear();
+    }
+}
+
+namespace UnityEngine.AI
+{
+    /// <summary>Walks straight toward its destination at speed, stopping at stoppingDistance.</summary>
+    public class NavMeshAgent : Behaviour
+    {
+        static readonly List<NavMeshAgent> agents = new List<NavMeshAgent>();
+        public float speed = 3.5f, stoppingDistance;
+        public bool isStopped, updateRotation = true;
+        public Vector3 destination { get; set; }
+        public bool hasPath { get; private set; }
+
+        public bool SetDestination(Vector3 target)
+        {
+            destination = target;
+            hasPath = true;
+            if (!agents.Contains(this)) agents.Add(this);
+            return true;
+        }
+
+        internal static void TickAll(float dt)
+        {
+            agents.RemoveAll(a => a.destroyed);
+            foreach (NavMeshAgent a in agents.ToList())
+            {
+                if (!a.hasPath || a.isStopped || !a.isActiveAndEnabled) continue;
+                Vector3 to = a.destination - a.transform.position;
+                if (to.magnitude <= a.stoppingDistance) continue;
+                Vector3 step = Vector3.MoveTowards(a.transform.position, a.destination, a.speed * dt) - a.transform.position;
+                a.transform.position += step;
+                if (a.updateRotation && step.x * step.x + step.z * step.z > 1e-8f) a.transform.rotation = Quaternion.LookRotation(new Vector3(step.x, 0, step.z));
+            }
+        }
+        internal static void Clear() => agents.Clear();
+    }
+}
+
+namespace UnityEngine.Rendering
+{
+    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+}
