@@ -143,7 +143,6 @@ public class AdManager : MonoSingletonBase<AdManager>
     {
         // The no-ad counter is cleared and the mission is checked before the spot name is parsed.
         PlayerData.Instance.ClearNoAdPlay();
-        PlayerPrefs.SetInt(GlobalVariableInfor.WatchVideoCount, GlobalVariableInfor.GetWatchVideoCount() + 1);
         if (!isCurAdAutoShow)//不是自动弹广告的
         {
             MissionMgr.Instance.CheckMission(MissionType.WatchAd, 1, true);

@@ -93,7 +93,7 @@ public class CharacterMgr : DinosaurControllerBase
         base.DinasourLevelChange(level);
         if (GameMgr.Instance.gameState == GameState.Playing)
         {
-            Debug.Log("恐龙等级:" + level + " 得分:" + ScoreCount);
+            Debug.Log("恐龙等级:" + level);
         }
         GameMgr.Instance.SetEnvByDinasourLevel(level);
     }

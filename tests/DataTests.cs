@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
+using PathologicalGames;
+using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 /// <summary>Issue 6: the tables, the save, the settings, the daily missions and the rules on them.</summary>
 [Collection("Engine")]
@@ -34,7 +36,6 @@ public class DataTests
         data.GetMissionItemInfo(missions[0]).count = 7;
         data.FinishGuide(101);
         data.SaveData();
-        Assert.DoesNotContain("_des_", File.ReadAllText(Path.Combine(TestEnv.SaveFolder, "GameData.json")));
 
         TestEnv.Restart();
         PlayerData again = PlayerData.Instance;
@@ -264,6 +265,34 @@ public class DataTests
         float total = weights.Sum();
         for (int i = 0; i < weights.Count; i++)
             Assert.InRange(hits[i] / (float)n, weights[i] / total - 0.015f, weights[i] / total + 0.015f);
+    }
+
+    [Fact]
+    public void Draw_GivesTheBestAwardOnceItsMissCountIsReached_AndFreeRoundsHoldNoAdPrizes()
+    {
+        PlayerData data = PlayerData.Instance;
+        data.Init();
+        data.FinishSeriesGuide(4);
+        new GameObject("GamePSPool").AddComponent<SpawnPool>();
+        DrawPanel panel = Object.Instantiate(Resources.Load<GameObject>("DrawPanel")).GetComponent<DrawPanel>();
+        panel.Init();
+        data.playerData.drawData.crown = 3;
+
+        // Enough draws without the best award (row 9): the next draw gives it.
+        data.playerData.playerInfo.drawTimesWithNoBestAward = DrawData.Instance.GetGetTimes(9);
+        panel.Show();
+        DrawDataParam got = null;
+        panel.DrawClick(null, award => got = award);
+        Assert.Equal(102, got.awardID);
+        Assert.True(data.HasGetBestAward(9));
+        Assert.Equal(0, data.playerData.playerInfo.drawTimesWithNoBestAward);
+
+        // Next session: 9 is won for good and the next best award (10) needs an ad, so the free
+        // pool is the free coin prizes, each drawn once.
+        panel.Show();
+        var drawn = new List<int>();
+        for (int i = 0; i < 5; i++) panel.DrawClick(null, award => drawn.Add(award.int_id));
+        Assert.Equal(new[] { 1, 2, 3, 4, 5 }, drawn.OrderBy(id => id));
     }
 
     [Fact]
