@@ -1,8 +1,118 @@
-// The start program: does the host's part (registers the scenes, steps frames, takes typed commands).
+// The start program: does the host's part of the phone player. It registers the game's two scenes,
+// loads the first, steps frames and takes typed commands on standard input, one a line, until the
+// end of input. The game's Debug.Log lines and the `screen` listing go to standard output.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
 public static class Program
 {
     public static int Main(string[] args)
     {
+        // The save folder: the first argument that is not an option, else UNITY_PERSISTENT_PATH,
+        // else ./SaveData. --reward starts the build with the reward mode (BuildSetting.showRedGift).
+        Engine.Reset(args.FirstOrDefault(a => !a.StartsWith("--")));
+        BuildSetting.Instance.showRedGift = args.Contains("--reward");
+        Scenes.Register();
+        Engine.LoadScene(Scenes.Loading);
+        bool quit = false;
+        Application.quitting += () => quit = true;
+        string line;
+        while (!quit && (line = Console.ReadLine()) != null)
+        {
+            if (line.Trim() != "")
+            {
+                Console.WriteLine("> " + line.Trim());
+                quit = !Command(line.Trim(), Console.Out);
+            }
+        }
+        Application.Quit();
         return 0;
+    }
+
+    /// <summary>
+    /// Runs one typed command; false when the command is quit.
+    /// </summary>
+    public static bool Command(string line, TextWriter output)
+    {
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        switch (words[0])
+        {
+            case "wait":
+                Engine.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+                break;
+            case "click":
+                Target(line.Substring(6).Trim(), output, go => PointerDispatcher.Click(go));
+                break;
+            case "type":
+                // type NAME TEXT: types into an input field and ends the edit.
+                Target(words[1], output, go =>
+                {
+                    InputField field = go.GetComponentInChildren<InputField>();
+                    field.text = string.Join(" ", words.Skip(2));
+                    field.onEndEdit.Invoke(field.text);
+                });
+                break;
+            case "drag":
+                Target(Scenes.SteeringArea, output, go => PointerDispatcher.Drag(go, new Vector2(float.Parse(words[1]), float.Parse(words[2]))));
+                break;
+            case "key":
+                Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
+                Engine.Step();
+                break;
+            case "screen":
+                // Each canvas at the root: the game's UICanvas and the reward mode's own canvases.
+                foreach (Canvas canvas in UnityEngine.Object.FindObjectsOfType<Canvas>())
+                {
+                    if (canvas.transform.parent == null)
+                    {
+                        output.WriteLine(canvas.name);
+                        Screen(canvas.transform, 1, output);
+                    }
+                }
+                break;
+            case "quit":
+                return false;
+            default:
+                output.WriteLine("unknown command: " + words[0]);
+                break;
+        }
+        return true;
+    }
+
+    static void Target(string name, TextWriter output, Action<GameObject> act)
+    {
+        GameObject go = GameObject.Find(name);
+        if (go == null)
+        {
+            output.WriteLine("no active object named " + name);
+            return;
+        }
+        act(go);
+        Engine.Step();
+    }
+
+    /// <summary>
+    /// Prints each active object under the canvas with its text.
+    /// </summary>
+    public static void Screen(Transform parent, int depth, TextWriter output)
+    {
+        foreach (Transform child in parent)
+        {
+            if (!child.gameObject.activeSelf)
+            {
+                continue;
+            }
+            // Panels, texts and buttons; plain containers only through their children.
+            string text = child.GetComponent<Text>()?.text ?? child.GetComponent<TMPro.TextMeshProUGUI>()?.text;
+            if (depth < 2 || !string.IsNullOrEmpty(text) || child.GetComponent<Button>() != null)
+            {
+                output.WriteLine(new string(' ', depth * 2) + child.name + (string.IsNullOrEmpty(text) ? "" : ": " + text));
+            }
+            Screen(child, depth + 1, output);
+        }
     }
 }

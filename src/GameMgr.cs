@@ -581,7 +581,6 @@ public class GameMgr : MonoBehaviour
     {
         MonoSingletonBase<InitialPointMgr>.Instance.SetRandomSortList();
         TopInfoPanel.Instance.GameOverHandle();
-        TopInfoPanel.Instance.UnbindAction();
         ResetData();
 
         for (int i = 0; i < dinosourList.Count; ++i) //所有电脑复位到初始点

@@ -1,20 +1,22 @@
 using UnityEngine;
 
 /// <summary>
-/// A computer dinosaur. It wanders over the planet and turns back toward the player when too far
-/// away. Within the check radius of its difficulty (BuildSetting, growing with its body) a Middle
+/// A computer dinosaur. It heads for an object to eat near it, else wanders, and turns back toward
+/// the player when too far away. Within the check radius of its difficulty (BuildSetting, growing with its body) a Middle
 /// NPC runs from bigger dinosaurs and a Difficulty NPC also chases smaller ones; an Easy NPC only
 /// wanders.
 /// </summary>
 public class NpcController : DinosaurControllerBase
 {
     public float thinkInterval = 0.5f; //AI决策的间隔
-    public float wanderInterval = 3f; //随机换方向的间隔
+    public float wanderInterval = 2f; //换方向的间隔
+    public float seekRadius = 20f; //寻找障碍物的范围
     public float maxPlayerDistance = 60f; //离玩家超过这个距离时往回走
 
     private float thinkCounter;
     private float wanderCounter;
     private RaycastHit[] surroundHitArr = new RaycastHit[8];
+    private RaycastHit[] seekHitArr = new RaycastHit[20];
 
     /// <summary>
     /// infoData is set before this; its scoreScale is the player's, from which the NPC's own scale
@@ -70,7 +72,21 @@ public class NpcController : DinosaurControllerBase
         toPlayer.y = 0;
         if (toPlayer.magnitude > maxPlayerDistance)
         {
-            dir = (toPlayer.normalized * 2 + dir).normalized;
+            return (toPlayer.normalized * 2 + dir).normalized;
+        }
+
+        int hitCounts = Physics.SphereCastNonAlloc(selfTransform.position, seekRadius, selfTransform.forward, seekHitArr, seekRadius, 1 << 0);
+        for (int i = 0; i < hitCounts; i++)
+        {
+            if (seekHitArr[i].transform.CompareTag("Obstacle"))
+            {
+                Vector3 toObj = seekHitArr[i].transform.position - selfTransform.position;
+                toObj.y = 0;
+                if (toObj != Vector3.zero)
+                {
+                    return toObj.normalized;
+                }
+            }
         }
         return dir;
     }

@@ -175,7 +175,6 @@ public class TopInfoPanel : BasePanel
         // The slide-in waits 3 seconds, while the counters reset at once.
         seq.SetDelay(3);
         Show();
-        BindAction();
     }
     public void GameOverHandle()
     {

@@ -31,6 +31,29 @@ public static class TestEnv
         ResetSingletons();
     }
 
+    /// <summary>
+    /// A first start of the game as the start program does it: its scenes registered, MainScene
+    /// loaded, and frames stepped until the main menu shows.
+    /// </summary>
+    public static void StartGame(bool reward = false, int seed = 1)
+    {
+        Fresh(seed);
+        BuildSetting.Instance.showRedGift = reward;
+        Scenes.Register();
+        Engine.LoadScene(Scenes.Main);
+        Engine.Run(2);
+    }
+
+    /// <summary>
+    /// Runs one typed command of the start program and returns what it printed.
+    /// </summary>
+    public static string Type(string command)
+    {
+        StringWriter output = new StringWriter();
+        Program.Command(command, output);
+        return output.ToString();
+    }
+
     static void ResetSingletons()
     {
         Type[] bases = { typeof(SingletonBase<>), typeof(MonoSingletonBase<>), typeof(SingletonMonoBehaviour<>) };

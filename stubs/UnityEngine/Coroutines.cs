@@ -65,9 +65,12 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>A nested IEnumerator runs at once; one that ends without waiting resumes its caller the next
+        /// frame (as a finished Coroutine does in Unity), one that waited resumes it at once.</summary>
         static void Advance(Coroutine c)
         {
             c.wakeFrame = 0; c.wakeTime = 0; c.endOfFrame = false; c.waitOn = null;
+            var pushedNow = new HashSet<IEnumerator>();
             while (!c.done)
             {
                 IEnumerator top = c.stack.Peek();
@@ -83,11 +86,12 @@ namespace UnityEngine
                 if (!more)
                 {
                     if (c.stack.Count > 0) c.stack.Pop();
-                    if (c.stack.Count == 0) { c.done = true; running.Remove(c); }
+                    if (c.stack.Count == 0) { c.done = true; running.Remove(c); return; }
+                    if (pushedNow.Contains(top)) { c.wakeFrame = Time.frameCount + 1; return; }
                     continue;
                 }
                 object y = top.Current;
-                if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
+                if (y is IEnumerator nested) { c.stack.Push(nested); pushedNow.Add(nested); continue; }
                 if (y is WaitForSeconds ws) c.wakeTime = Time.time + ws.seconds;
                 else if (y is WaitForEndOfFrame) c.endOfFrame = true;
                 else if (y is YieldInstruction) c.waitOn = y;

@@ -18,6 +18,8 @@ namespace UnityEngine
     ///   Engine.PressKey(KeyCode.Escape);             // Input.GetKeyDown is true during the next frame
     ///   Engine.SendPause(true);                      // OnApplicationPause(true) to every behaviour
     /// Application.Quit() sends OnApplicationQuit and raises Application.quitting (the host stops there).
+    /// Camera.main is the active camera tagged "MainCamera". Resources read Engine.ResourcesPath (default: the
+    /// output's Resources folder); prefab placeholders follow src/Resources/Prefabs.json.
     /// Game objects are found with GameObject.Find; Engine.OnFrame runs each frame after Update and
     /// coroutines (tweens step there); Engine.OnReset lets stand-ins clear their static state.
     /// </summary>
@@ -179,7 +181,7 @@ namespace UnityEngine
                 return null;
             }
         }
-        internal static bool Send(GameObject go, string name, object arg, bool _)
+        internal static bool Send(GameObject go, string name, object arg)
         {
             bool found = false;
             foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
@@ -277,7 +279,6 @@ namespace UnityEngine
         public static float realtimeSinceStartup => time;
         public static float timeSinceLevelLoad => time - levelStart;
         public static int frameCount { get; private set; }
-        public static float timeScale { get; set; } = 1f;
         internal static float levelStart;
         internal static void Advance(float dt) { deltaTime = dt; time += dt; frameCount++; }
         internal static void Reset() { deltaTime = 0; time = 0; frameCount = 0; levelStart = 0; }
@@ -318,8 +319,6 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
         public static SystemLanguage systemLanguage => SystemLanguage.English;
         public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isPlaying => true;
-        public static string version => "1.0";
         public static event Action quitting;
         /// <summary>Sends OnApplicationQuit to every behaviour, then raises quitting (the host ends the run).</summary>
         public static void Quit()

@@ -50,22 +50,17 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public void Play() => Play(true);
-        public void Play(bool withChildren) { isPlaying = true; }
-        public void Stop() => Stop(true);
-        public void Stop(bool withChildren) { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f;
+        public float volume = 1f;
         public bool loop;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
         public void UnPause() { isPlaying = clip != null; }
         public void PlayOneShot(AudioClip c, float volumeScale = 1f) { }
     }
@@ -91,8 +86,6 @@ namespace UnityEngine
 
 namespace UnityEngine.Playables
 {
-    public enum PlayState { Paused, Playing }
-
     /// <summary>A timeline asset; its "signals" (method name -> time) come from the Prefabs.json entry of its name.</summary>
     public class PlayableAsset : Object
     {
@@ -112,21 +105,17 @@ namespace UnityEngine.Playables
         static readonly List<PlayableDirector> playing = new List<PlayableDirector>();
         Dictionary<string, float> signals = new Dictionary<string, float>();
         public PlayableAsset playableAsset;
-        public PlayState state { get; private set; }
         public double time { get; set; }
         public double duration => playableAsset?.duration ?? 0;
-        public event Action<PlayableDirector> played, paused, stopped;
 
         public void Play(PlayableAsset asset) { playableAsset = asset; time = 0; Play(); }
         public void Play()
         {
             signals = playableAsset?.Signals() ?? new Dictionary<string, float>();
-            state = PlayState.Playing;
             if (!playing.Contains(this)) playing.Add(this);
-            played?.Invoke(this);
         }
-        public void Pause() { state = PlayState.Paused; playing.Remove(this); paused?.Invoke(this); }
-        public void Stop() { state = PlayState.Paused; time = 0; playing.Remove(this); stopped?.Invoke(this); }
+        public void Pause() { playing.Remove(this); }
+        public void Stop() { time = 0; playing.Remove(this); }
 
         internal static void TickAll(float dt)
         {
@@ -137,8 +126,8 @@ namespace UnityEngine.Playables
                 double from = d.time;
                 d.time += dt;
                 foreach (var s in d.signals.OrderBy(s => s.Value))
-                    if (s.Value >= from && s.Value < d.time || from == 0 && s.Value == 0) d.SendMessage(s.Key);
-                if (d.time >= d.duration && d.state == PlayState.Playing) d.Stop();
+                    if (s.Value >= from && s.Value < d.time) d.SendMessage(s.Key);
+                if (d.time >= d.duration) d.Stop();
             }
         }
         internal static void Clear() => playing.Clear();
@@ -152,9 +141,8 @@ namespace UnityEngine.AI
     {
         static readonly List<NavMeshAgent> agents = new List<NavMeshAgent>();
         public float speed = 3.5f, stoppingDistance;
-        public bool isStopped, updateRotation = true;
         public Vector3 destination { get; set; }
-        public bool hasPath { get; private set; }
+        bool hasPath;
 
         public bool SetDestination(Vector3 target)
         {
@@ -169,12 +157,12 @@ namespace UnityEngine.AI
             agents.RemoveAll(a => a.destroyed);
             foreach (NavMeshAgent a in agents.ToList())
             {
-                if (!a.hasPath || a.isStopped || !a.isActiveAndEnabled) continue;
+                if (!a.hasPath || !a.isActiveAndEnabled) continue;
                 Vector3 to = a.destination - a.transform.position;
                 if (to.magnitude <= a.stoppingDistance) continue;
                 Vector3 step = Vector3.MoveTowards(a.transform.position, a.destination, a.speed * dt) - a.transform.position;
                 a.transform.position += step;
-                if (a.updateRotation && step.x * step.x + step.z * step.z > 1e-8f) a.transform.rotation = Quaternion.LookRotation(new Vector3(step.x, 0, step.z));
+                if (step.x * step.x + step.z * step.z > 1e-8f) a.transform.rotation = Quaternion.LookRotation(new Vector3(step.x, 0, step.z));
             }
         }
         internal static void Clear() => agents.Clear();

@@ -145,7 +145,7 @@ namespace UnityEngine
         /// <summary>Calls the method of that name on every MonoBehaviour of this object (private too).</summary>
         public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
-            if (!Engine.Send(this, method, value, false) && options == SendMessageOptions.RequireReceiver)
+            if (!Engine.Send(this, method, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError($"SendMessage {method} has no receiver! ({name})");
         }
         public void SendMessage(string method, SendMessageOptions options) => SendMessage(method, null, options);

@@ -11,9 +11,8 @@ namespace UnityEngine
         public float progress { get; internal set; }
         public bool isDone { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        public event Action<AsyncOperation> completed;
         internal override bool KeepWaiting => !isDone;
-        internal void Complete() { isDone = true; progress = 1f; completed?.Invoke(this); }
+        internal void Complete() { isDone = true; progress = 1f; }
     }
 }
 

@@ -1,0 +1,120 @@
+// The game's two scenes, as the host would load them: each lists the scene's root objects, plain and
+// without art. Assets (panels, models, pool items) come from the engine's prefab placeholders.
+using PathologicalGames;
+using UnityEngine;
+using UnityEngine.Playables;
+using VacuumShaders.CurvedWorld;
+
+public static class Scenes
+{
+    public const string Loading = "LoadingGame";
+    public const string Main = "MainScene";
+    public const string SteeringArea = "DirectionInput";
+
+    public static void Register()
+    {
+        Engine.RegisterScene(Loading, BuildLoading);
+        Engine.RegisterScene(Main, BuildMain);
+    }
+
+    static GameObject Go(string name, Transform parent = null)
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null)
+        {
+            go.transform.SetParent(parent, false);
+        }
+        return go;
+    }
+
+    static GameObject Canvas()
+    {
+        GameObject canvas = Go("UICanvas");
+        canvas.AddComponent<Canvas>().worldCamera = Go("UICamera").AddComponent<Camera>();
+        return canvas;
+    }
+
+    /// <summary>
+    /// An object whose serialized fields must be set before its Awake runs.
+    /// </summary>
+    static T Configured<T>(string name, System.Action<T> configure) where T : MonoBehaviour
+    {
+        GameObject go = Go(name);
+        go.SetActive(false);
+        configure(go.AddComponent<T>());
+        go.SetActive(true);
+        return go.GetComponent<T>();
+    }
+
+    static T Panel<T>(string name, Transform canvas) where T : Component
+    {
+        GameObject go = Object.Instantiate(Resources.Load<GameObject>(name));
+        go.name = name;
+        go.transform.SetParent(canvas, false);
+        return go.GetComponent<T>();
+    }
+
+    static void BuildLoading()
+    {
+        LoadingPanel panel = Panel<LoadingPanel>("LoadingPanel", Canvas().transform);
+        Configured<LoadingGame>("LoadingGame", game => game.loadingPanel = panel);
+    }
+
+    static void BuildMain()
+    {
+        Transform canvas = Canvas().transform;
+        Go(SteeringArea, canvas).AddComponent<DirectionInput>();
+
+        GameObject camera = Go("Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        camera.AddComponent<PlayableDirector>();
+        camera.AddComponent<CameraFollow>();
+
+        GameObject planet = Go("Planet");
+        planet.AddComponent<CurvedWorld_Controller>();
+        planet.AddComponent<DropManager>();
+
+        // Eight spawn points on a circle, one for the player and one for each NPC.
+        GameObject points = Go("InitialPointMgr");
+        points.AddComponent<InitialPointMgr>();
+        for (int i = 0; i < 8; i++)
+        {
+            GameObject point = Go("InitialPoint" + i, points.transform);
+            point.transform.localPosition = Quaternion.Euler(0, i * 45, 0) * new Vector3(0, 0, 40);
+            point.AddComponent<InitialPoint>();
+        }
+
+        GameObject tiles = Go("Terrain");
+        for (int i = 0; i < 9; i++)
+        {
+            Go("Tile" + i, tiles.transform);
+        }
+        Configured<TerrainMgr>("TerrainMgr", terrain => terrain.terrainContainer = tiles.transform);
+
+        Go("GamePSPool").AddComponent<SpawnPool>().gameObject.AddComponent<GamePSPool>();
+        Go("SceneObjectsMgr").AddComponent<SceneObjectsMgr>();
+        Go("AudioManager").AddComponent<AudioManager>();
+
+        // A few breakable objects of each PlanetObjData row around every spawn point.
+        GameObject objects = Go("PlanetObjMgr");
+        objects.AddComponent<PlanetObjMgr>();
+        PlanetObjData data = SingletonBase<PlanetObjData>.Instance;
+        for (int p = 0; p < 8; p++)
+        {
+            Vector3 spawn = Quaternion.Euler(0, p * 45, 0) * new Vector3(0, 0, 40);
+            for (int r = 0; r < data.GetIDList().Count; r++)
+            {
+                string name = data.GetProperty("Name", data.GetIDList()[r]);
+                GameObject obj = Object.Instantiate(Resources.Load<GameObject>(name), objects.transform);
+                obj.name = name;
+                obj.transform.position = spawn + Quaternion.Euler(0, r * 60 + p * 7, 0) * new Vector3(0, 0, 6 + 2 * r);
+            }
+        }
+
+        LoadingPanel loading = Panel<LoadingPanel>("LoadingPanel", canvas);
+        Configured<GameMgr>("GameMgr", game => game.loadingPanel = loading);
+        // The reward mode's buttons and pages, over the menu; its Start looks for the panels GameMgr makes.
+        Panel<MainSceneManager>("MainSceneManager", canvas);
+    }
+}
