@@ -107,7 +107,7 @@ public static class Program
                 continue;
             }
             // Panels, texts and buttons; plain containers only through their children.
-            string text = child.GetComponent<Text>()?.text ?? child.GetComponent<TMPro.TextMeshProUGUI>()?.text;
+            string text = child.GetComponent<Text>()?.text ?? child.GetComponent<TMPro.TextMeshProUGUI>()?.text ?? child.GetComponent<InputField>()?.text;
             if (depth < 2 || !string.IsNullOrEmpty(text) || child.GetComponent<Button>() != null)
             {
                 output.WriteLine(new string(' ', depth * 2) + child.name + (string.IsNullOrEmpty(text) ? "" : ": " + text));
