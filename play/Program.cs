@@ -13,9 +13,11 @@ public static class Program
     public static int Main(string[] args)
     {
         // The save folder: the first argument that is not an option, else UNITY_PERSISTENT_PATH,
-        // else ./SaveData. --reward starts the build with the reward mode (BuildSetting.showRedGift).
+        // else ./SaveData. --reward starts the build with the reward mode (BuildSetting.showRedGift),
+        // --pay with its purchases offered (BuildSetting.payEnable; billing still answers unpaid).
         Engine.Reset(args.FirstOrDefault(a => !a.StartsWith("--")));
-        BuildSetting.Instance.showRedGift = args.Contains("--reward");
+        BuildSetting.Instance.showRedGift |= args.Contains("--reward");
+        BuildSetting.Instance.payEnable |= args.Contains("--pay");
         Scenes.Register();
         Engine.LoadScene(Scenes.Loading);
         bool quit = false;

@@ -111,7 +111,9 @@ public class GameOverPanel : BasePanel
 
     public void OnHideBtnClick()
     {
-        AdManager.Instance.ShowAD(ADType.SceneVideoAD, ADSpot.GameEndAd, null,false);
+        // The scene ad comes once playGameEndAd rounds have passed without a watched ad.
+        if (SingletonBase<PlayerData>.Instance.playerData.playerInfo.noAdPlay >= BuildSetting.Instance.playGameEndAd)
+            AdManager.Instance.ShowAD(ADType.SceneVideoAD, ADSpot.GameEndAd, null,false);
         CloseCurPanel();
     }
 
