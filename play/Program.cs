@@ -2,6 +2,7 @@
 // loads the first, steps frames and takes typed commands on standard input, one a line, until the
 // end of input. The game's Debug.Log lines and the `screen` listing go to standard output.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -47,7 +48,22 @@ public static class Program
                 Engine.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
                 break;
             case "click":
-                Target(line.Substring(6).Trim(), output, go => PointerDispatcher.Click(go));
+                // click NAME [N]: the Nth active object of that name, in the order `screen` lists them.
+                int nth;
+                if (words.Length > 2 && int.TryParse(words[words.Length - 1], out nth))
+                {
+                    string name = string.Join(" ", words.Skip(1).Take(words.Length - 2));
+                    GameObject go = Canvases().SelectMany(Active).Select(t => t.gameObject).Where(g => g.name == name).ElementAtOrDefault(nth - 1);
+                    Target(go, name, output, PointerDispatcher.Click);
+                }
+                else
+                {
+                    Target(line.Substring(6).Trim(), output, go => PointerDispatcher.Click(go));
+                }
+                break;
+            case "slide":
+                // slide NAME VALUE: moves a slider.
+                Target(words[1], output, go => go.GetComponentInChildren<Slider>().value = float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
                 break;
             case "type":
                 // type NAME TEXT: types into an input field and ends the edit.
@@ -67,13 +83,10 @@ public static class Program
                 break;
             case "screen":
                 // Each canvas at the root: the game's UICanvas and the reward mode's own canvases.
-                foreach (Canvas canvas in UnityEngine.Object.FindObjectsOfType<Canvas>())
+                foreach (Transform canvas in Canvases())
                 {
-                    if (canvas.transform.parent == null)
-                    {
-                        output.WriteLine(canvas.name);
-                        Screen(canvas.transform, 1, output);
-                    }
+                    output.WriteLine(canvas.name);
+                    Screen(canvas, 1, output);
                 }
                 break;
             case "quit":
@@ -85,9 +98,33 @@ public static class Program
         return true;
     }
 
+    static IEnumerable<Transform> Canvases()
+    {
+        return UnityEngine.Object.FindObjectsOfType<Canvas>().Select(c => c.transform).Where(t => t.parent == null);
+    }
+
+    static IEnumerable<Transform> Active(Transform parent)
+    {
+        foreach (Transform child in parent)
+        {
+            if (child.gameObject.activeSelf)
+            {
+                yield return child;
+                foreach (Transform t in Active(child))
+                {
+                    yield return t;
+                }
+            }
+        }
+    }
+
     static void Target(string name, TextWriter output, Action<GameObject> act)
     {
-        GameObject go = GameObject.Find(name);
+        Target(GameObject.Find(name), name, output, act);
+    }
+
+    static void Target(GameObject go, string name, TextWriter output, Action<GameObject> act)
+    {
         if (go == null)
         {
             output.WriteLine("no active object named " + name);
