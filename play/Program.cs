@@ -19,6 +19,12 @@ public static class Program
         Engine.Reset(args.FirstOrDefault(a => !a.StartsWith("--")));
         BuildSetting.Instance.showRedGift |= args.Contains("--reward");
         BuildSetting.Instance.payEnable |= args.Contains("--pay");
+        // --seed=N makes a typed session repeat exactly.
+        string seed = args.FirstOrDefault(a => a.StartsWith("--seed="));
+        if (seed != null)
+        {
+            UnityEngine.Random.InitState(int.Parse(seed.Substring(7)));
+        }
         Scenes.Register();
         Engine.LoadScene(Scenes.Loading);
         bool quit = false;
@@ -145,9 +151,9 @@ public static class Program
             {
                 continue;
             }
-            // Panels, texts and buttons; plain containers only through their children.
+            // Panels, pages, texts and buttons; plain containers only through their children.
             string text = child.GetComponent<Text>()?.text ?? child.GetComponent<TMPro.TextMeshProUGUI>()?.text ?? child.GetComponent<InputField>()?.text;
-            if (depth < 2 || !string.IsNullOrEmpty(text) || child.GetComponent<Button>() != null)
+            if (depth < 2 || !string.IsNullOrEmpty(text) || child.GetComponent<Button>() != null || child.GetComponent<MonoBehaviour>() is MonoBehaviour own && own.GetType().Assembly == typeof(GameMgr).Assembly)
             {
                 output.WriteLine(new string(' ', depth * 2) + child.name + (string.IsNullOrEmpty(text) ? "" : ": " + text));
             }

@@ -96,19 +96,19 @@ public static class Scenes
         Go("SceneObjectsMgr").AddComponent<SceneObjectsMgr>();
         Go("AudioManager").AddComponent<AudioManager>();
 
-        // A few breakable objects of each PlanetObjData row around every spawn point.
+        // Breakable objects of every PlanetObjData row on rings around the middle, among the spawn points.
         GameObject objects = Go("PlanetObjMgr");
         objects.AddComponent<PlanetObjMgr>();
         PlanetObjData data = SingletonBase<PlanetObjData>.Instance;
-        for (int p = 0; p < 8; p++)
+        int index = 0;
+        for (int ring = 1; ring <= 5; ring++)
         {
-            Vector3 spawn = Quaternion.Euler(0, p * 45, 0) * new Vector3(0, 0, 40);
-            for (int r = 0; r < data.GetIDList().Count; r++)
+            for (int i = 0; i < ring * 8; i++, index++)
             {
-                string name = data.GetProperty("Name", data.GetIDList()[r]);
+                string name = data.GetProperty("Name", data.GetIDList()[index % data.GetDataRow()]);
                 GameObject obj = Object.Instantiate(Resources.Load<GameObject>(name), objects.transform);
                 obj.name = name;
-                obj.transform.position = spawn + Quaternion.Euler(0, r * 60 + p * 7, 0) * new Vector3(0, 0, 6 + 2 * r);
+                obj.transform.position = Quaternion.Euler(0, (i + 0.5f) * 360f / (ring * 8), 0) * new Vector3(0, 0, ring * 12);
             }
         }
 

@@ -30,12 +30,11 @@ public class AINameData : ICSVData<AINameData>
 
     /// <summary>
     /// Picks a bot name, redrawing up to 30 times while it is already in nameList, and never
-    /// returns the saved player name. With no list or no saved name, the first draw is returned as
-    /// is.
+    /// returns the player name. With no list, the first draw is returned as is.
     /// </summary>
     public string GetRandomName(List<string> nameList = null)
     {
-        if (nameList == null || nameList.Count < 1 || !PlayerPrefs.HasKey("PlayerName"))
+        if (nameList == null || nameList.Count < 1)
         {
             return GetRandomNickName();
         }

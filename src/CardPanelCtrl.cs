@@ -78,6 +78,7 @@ public class CardPanelCtrl : MonoBehaviour
         if (GlobalVariableInfor.isRandomGetBonusCard)
         {
             GetId = JudgeIsRandomGetCard();
+            GlobalVariableInfor.isRandomGetBonusCard = false;
         }
         else
         {

@@ -203,7 +203,6 @@ public class GameOverPanel : BasePanel
     }
     private void ShowResult()
     {
-        SetData();
         for (int i = 0; i < imgCrowns.Length; i++)
         {
             imgCrowns[i].DOColor(new Color(1, 1, 1, 1), 0.6f).SetDelay(0.5f);
@@ -223,6 +222,7 @@ public class GameOverPanel : BasePanel
             }
             rankItems[i].Init(dinosourList[i], i + 1);
         }
+        SetData();
 
         // The placement image key is built from the rank, for example rank 2 gives "zi-2m", and
         // then resolved through the language table to a sprite name.

@@ -207,6 +207,7 @@ public class MainSceneManager : MonoBehaviour
 
     public void OpenBonusPanel()
     {
+        m_BonusInforPanel.SetActive(true);
 
         CollectInfoEvent.SendEvent(EventType.UI_ShareBonus, "分红奖励界面打开", "0");
         GameInfoEvent.SendGameEvent(GameEventType.UI_ShareBonus, "分红奖励界面打开", "0");
@@ -217,6 +218,7 @@ public class MainSceneManager : MonoBehaviour
     /// </summary>
     public void OpenCardBonusPanel()
     {
+        m_CardsBonusPanel.SetActive(true);
         UpdateOldCardCountInfor();
 
     }
@@ -321,6 +323,7 @@ public class MainSceneManager : MonoBehaviour
     /// </summary>
     private void OpenRedGiftTaskPanel()
     {
+        m_RedPacketTaskPanel.SetActive(true);
         CollectInfoEvent.SendEvent(EventType.UI_Quest, "红包任务界面打开", "0");
         GameInfoEvent.SendGameEvent(GameEventType.UI_Quest, "红包任务界面打开", "0");
     }
@@ -384,6 +387,7 @@ public class MainSceneManager : MonoBehaviour
     /// </summary>
     private void OpenDailyCheckPanel()
     {
+        m_DailySignInPanel.SetActive(true);
         CollectInfoEvent.SendEvent(EventType.UI_Sign, "签到界面打开", "0");
         GameInfoEvent.SendGameEvent(GameEventType.UI_Sign, "签到界面打开", "0");
     }
@@ -596,6 +600,7 @@ public class MainSceneManager : MonoBehaviour
     #region  幸运转盘处理
     private void OpenLotteryPanel()
     {
+        m_LotteryPanel.SetActive(true);
         CollectInfoEvent.SendEvent(EventType.UI_Wheel, "转盘界面打开", "0");
         GameInfoEvent.SendGameEvent(GameEventType.UI_Wheel, "转盘界面打开", "0");
     }

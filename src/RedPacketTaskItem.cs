@@ -402,7 +402,8 @@ public class RedPacketTaskItem:MonoBehaviour
                 CollectInfoEvent.SendEvent(EventType.PacketRain_Click,"红包雨参与","0");
                 GameInfoEvent.SendGameEvent(GameEventType.PacketRain_Click,"红包雨参与","0");
                 // The rain panel opens and the finish event is sent only when the ad callback
-                // reports success.
+                // reports success. The panel is found now: the task page is hidden before the ad answers.
+                RedPacketTaskPanel taskPanel = FindObjectOfType<RedPacketTaskPanel>();
                 MonoSingletonBase<AdManager>.Instance.ShowAD(ADType.RedGift,ADSpot.RewardVideoAD_RedGiftRain, (result) =>
                 {
                     //观看广告完成
@@ -411,7 +412,7 @@ public class RedPacketTaskItem:MonoBehaviour
                        //开启红包雨（播放红包雨）
                         GlobalVariableInfor.isPlayRedPacketRain = true;
                         PlayerPrefs.SetInt(GlobalVariableInfor.OpenRedPacketRainNumber, GlobalVariableInfor.GetOpenRedPacketRainNumber() + 1);
-                       FindObjectOfType<RedPacketTaskPanel>().m_RedPacketRainPanel.SetActive(true);
+                       taskPanel.m_RedPacketRainPanel.SetActive(true);
                        CollectInfoEvent.SendEvent(EventType.PacketRain_Finish,"红包雨完成","0");
                        GameInfoEvent.SendGameEvent(GameEventType.PacketRain_Finish,"红包雨完成","0");
                     }

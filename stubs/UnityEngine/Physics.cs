@@ -21,6 +21,7 @@ namespace UnityEngine
     public abstract class Collider : Behaviour
     {
         public Vector3 center;
+        public bool isTrigger;
         internal abstract void Shape(out Vector3 a, out Vector3 b, out float r);
         internal float ScaleMax { get { Vector3 s = transform.lossyScale; return Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); } }
     }
@@ -102,6 +103,31 @@ namespace UnityEngine
             foreach (GameObject go in Engine.Live())
                 if (go.activeInHierarchy)
                     foreach (Rigidbody rb in go.components.OfType<Rigidbody>().ToList()) rb.Integrate(dt);
+            PushOut();
+        }
+
+        /// <summary>Contacts: a moving body (non-kinematic Rigidbody with a solid collider) is pushed out, along the ground,
+        /// of the solid colliders of objects that have no Rigidbody, as Unity's solver keeps it from passing through.</summary>
+        static void PushOut()
+        {
+            List<Collider> solid = Engine.Live().Where(go => go.activeInHierarchy)
+                .SelectMany(go => go.components.OfType<Collider>()).Where(c => c.enabled && !c.isTrigger).ToList();
+            foreach (Collider body in solid)
+            {
+                Rigidbody rb = body.GetComponent<Rigidbody>();
+                if (rb == null || rb.isKinematic) continue;
+                foreach (Collider other in solid)
+                {
+                    if (other.GetComponent<Rigidbody>() != null) continue;
+                    body.Shape(out Vector3 a1, out Vector3 b1, out float r1);
+                    other.Shape(out Vector3 a2, out Vector3 b2, out float r2);
+                    SegmentClosest(a1, b1, a2, b2, out Vector3 p, out Vector3 q);
+                    Vector3 away = p - q;
+                    away.y = 0;
+                    float overlap = r1 + r2 - away.magnitude;
+                    if (overlap > 0 && away != Vector3.zero) body.transform.position += away.normalized * overlap;
+                }
+            }
         }
 
         /// <summary>The colliders on the mask that the sphere touches anywhere along origin..origin+direction*maxDistance,
