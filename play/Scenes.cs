@@ -54,6 +54,23 @@ public static class Scenes
         return go.GetComponent<T>();
     }
 
+    static Vector3 Spawn(int index)
+    {
+        return Quaternion.Euler(0, index * 45, 0) * new Vector3(0, 0, 40);
+    }
+
+    /// <summary>
+    /// A breakable object of the PlanetObjData row that index picks, in turn.
+    /// </summary>
+    static void Place(Transform parent, int index, Vector3 position)
+    {
+        PlanetObjData data = SingletonBase<PlanetObjData>.Instance;
+        string name = data.GetProperty("Name", data.GetIDList()[index % data.GetDataRow()]);
+        GameObject obj = Object.Instantiate(Resources.Load<GameObject>(name), parent);
+        obj.name = name;
+        obj.transform.position = position;
+    }
+
     static void BuildLoading()
     {
         LoadingPanel panel = Panel<LoadingPanel>("LoadingPanel", Canvas().transform);
@@ -81,7 +98,7 @@ public static class Scenes
         for (int i = 0; i < 8; i++)
         {
             GameObject point = Go("InitialPoint" + i, points.transform);
-            point.transform.localPosition = Quaternion.Euler(0, i * 45, 0) * new Vector3(0, 0, 40);
+            point.transform.localPosition = Spawn(i);
             point.AddComponent<InitialPoint>();
         }
 
@@ -96,19 +113,25 @@ public static class Scenes
         Go("SceneObjectsMgr").AddComponent<SceneObjectsMgr>();
         Go("AudioManager").AddComponent<AudioManager>();
 
-        // Breakable objects of every PlanetObjData row on rings around the middle, among the spawn points.
+        // Breakable objects of every PlanetObjData row in turn, on a grid over the land around the
+        // spawn points (each spawn point left clear).
         GameObject objects = Go("PlanetObjMgr");
         objects.AddComponent<PlanetObjMgr>();
-        PlanetObjData data = SingletonBase<PlanetObjData>.Instance;
         int index = 0;
-        for (int ring = 1; ring <= 5; ring++)
+        for (int row = -10; row <= 10; row++)
         {
-            for (int i = 0; i < ring * 8; i++, index++)
+            for (int column = -10; column <= 10; column++)
             {
-                string name = data.GetProperty("Name", data.GetIDList()[index % data.GetDataRow()]);
-                GameObject obj = Object.Instantiate(Resources.Load<GameObject>(name), objects.transform);
-                obj.name = name;
-                obj.transform.position = Quaternion.Euler(0, (i + 0.5f) * 360f / (ring * 8), 0) * new Vector3(0, 0, ring * 12);
+                Vector3 position = new Vector3(column * 7 + row % 2 * 3.5f, 0, row * 7);
+                bool clear = true;
+                for (int p = 0; p < 8; p++)
+                {
+                    clear &= Vector3.Distance(position, Spawn(p)) > 5;
+                }
+                if (clear && position.magnitude < 70)
+                {
+                    Place(objects.transform, index++, position);
+                }
             }
         }
 

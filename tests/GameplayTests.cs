@@ -218,6 +218,7 @@ public class GameplayTests
         npc.AddScore(200);
         Player.dinosaurProp.curPropType = prop;
         GameUIPanel.Instance.UsePropClick();
+        Assert.Equal(PropType.None, Player.dinosaurProp.curPropType);
         int npcScore = npc.ScoreCount;
 
         switch (prop)
@@ -232,6 +233,7 @@ public class GameplayTests
                 Assert.False(Player.dinosaurProp.isShield);
                 break;
             case PropType.FlyShoe:
+                Player.transform.position = new Vector3(300, 0, 300); // open land: no object slows it
                 Engine.Run(0.5f);
                 Assert.Equal(Player.dinosaurMove.moveSpeed * 1.7f, Player.dinosaurMove.curSpeed, 2);
                 Engine.Run(3);
@@ -258,7 +260,6 @@ public class GameplayTests
                 Assert.True(near[0].ScoreCount < before[0] || near[1].ScoreCount < before[1]);
                 break;
         }
-        Assert.Equal(PropType.None, Player.dinosaurProp.curPropType);
     }
 
     [Fact]
