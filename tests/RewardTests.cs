@@ -100,6 +100,9 @@ public class RewardTests
         Assert.Equal(1, GlobalVariableInfor.GetOpenRedPacketRainNumber());
         Assert.False(GameObject.Find("m_RedGiftRainButton").GetComponent<Button>().interactable);
         Assert.Contains("m_CoolingTimeText: 0", Screen);
+        Engine.Run(5);
+        Assert.False(Shown("m_RedPacketRainPanel"));
+        Assert.True(Shown("TopInfoPanel"));
 
         TestEnv.Type("click m_RedGiftTaskButton");
         Assert.Contains("m_ProcessValueText: 1/2", Screen);
