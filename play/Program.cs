@@ -27,18 +27,25 @@ public static class Program
         }
         Scenes.Register();
         Engine.LoadScene(Scenes.Loading);
-        bool quit = false;
-        Application.quitting += () => quit = true;
+        // The game may quit by itself (the quit menu); else the end of input or `quit` quits it.
+        bool quitting = false;
+        Application.quitting += () => quitting = true;
         string line;
-        while (!quit && (line = Console.ReadLine()) != null)
+        while (!quitting && (line = Console.ReadLine()) != null)
         {
             if (line.Trim() != "")
             {
                 Console.WriteLine("> " + line.Trim());
-                quit = !Command(line.Trim(), Console.Out);
+                if (!Command(line.Trim(), Console.Out))
+                {
+                    break;
+                }
             }
         }
-        Application.Quit();
+        if (!quitting)
+        {
+            Application.Quit();
+        }
         return 0;
     }
 
@@ -143,7 +150,7 @@ public static class Program
     /// <summary>
     /// Prints each active object under the canvas with its text.
     /// </summary>
-    public static void Screen(Transform parent, int depth, TextWriter output)
+    static void Screen(Transform parent, int depth, TextWriter output)
     {
         foreach (Transform child in parent)
         {

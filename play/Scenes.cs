@@ -37,13 +37,12 @@ public static class Scenes
     /// <summary>
     /// An object whose serialized fields must be set before its Awake runs.
     /// </summary>
-    static T Configured<T>(string name, System.Action<T> configure) where T : MonoBehaviour
+    static void Configured<T>(string name, System.Action<T> configure) where T : MonoBehaviour
     {
         GameObject go = Go(name);
         go.SetActive(false);
         configure(go.AddComponent<T>());
         go.SetActive(true);
-        return go.GetComponent<T>();
     }
 
     static T Panel<T>(string name, Transform canvas) where T : Component

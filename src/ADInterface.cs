@@ -52,18 +52,19 @@ public class ADInterface : MonoSingletonBase<ADInterface>
     }
 
     /// <summary>
-    /// 请求视频广告，callback 为 true 表示看完. The waiting panel shows until the host answers;
-    /// the answer hides it. A watched video counts for the red-packet task (WatchVideoCount).
+    /// 请求视频广告，callback 为 true 表示看完. The waiting panel shows until the host answers
+    /// (on Android CreateAd shows it); the answer hides it. A watched video counts for the
+    /// red-packet task (WatchVideoCount).
     /// </summary>
     public void SendADVideoEvent(ADType adType, ADSpot adSpot, Action<bool> callback)
     {
-        UIMgr.ShowPanel(PanelType.WaitingPanel);
         callback += isSuccess =>
         {
             if (isSuccess) PlayerPrefs.SetInt(GlobalVariableInfor.WatchVideoCount, GlobalVariableInfor.GetWatchVideoCount() + 1);
         };
         if (IsIOS)
         {
+            UIMgr.ShowPanel(PanelType.WaitingPanel);
             IOSManager.Instance.ShowAds(adSpot, callback);
         }
         else

@@ -9,11 +9,6 @@ public class AtlasManager : MonoSingletonBase<AtlasManager>
 {
     private Dictionary<string, Sprite> spriteDict = new Dictionary<string, Sprite>();
 
-    public override void Init()
-    {
-        spriteDict.Clear();
-    }
-
     public Sprite GetSprite(AtlasType atlasType, string spriteName)
     {
         string path = atlasType + "/" + spriteName;

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -14,13 +13,8 @@ public static class DesCode
         byte[] key = Encoding.UTF8.GetBytes(encryptKey.Substring(0, 8));
         byte[] input = Encoding.UTF8.GetBytes(encryptString);
         using (DES des = DES.Create())
-        using (MemoryStream ms = new MemoryStream())
         {
-            using (CryptoStream cs = new CryptoStream(ms, des.CreateEncryptor(key, key), CryptoStreamMode.Write))
-            {
-                cs.Write(input, 0, input.Length);
-            }
-            return Convert.ToBase64String(ms.ToArray());
+            return Convert.ToBase64String(des.CreateEncryptor(key, key).TransformFinalBlock(input, 0, input.Length));
         }
     }
 
@@ -29,13 +23,8 @@ public static class DesCode
         byte[] key = Encoding.UTF8.GetBytes(decryptKey.Substring(0, 8));
         byte[] input = Convert.FromBase64String(decryptString);
         using (DES des = DES.Create())
-        using (MemoryStream ms = new MemoryStream())
         {
-            using (CryptoStream cs = new CryptoStream(ms, des.CreateDecryptor(key, key), CryptoStreamMode.Write))
-            {
-                cs.Write(input, 0, input.Length);
-            }
-            return Encoding.UTF8.GetString(ms.ToArray());
+            return Encoding.UTF8.GetString(des.CreateDecryptor(key, key).TransformFinalBlock(input, 0, input.Length));
         }
     }
 }

@@ -132,12 +132,7 @@ public class PlanetObjBase : MonoBehaviour
         TimerMgr.StopTimer(rebornTimer);
         rebornTimer = 0;
         isInit = false;
-        curAttacker = null;
-        jellyTime = 0;
-        if (jellyEffect != null)
-        {
-            jellyEffect.localScale = Vector3.one;
-        }
+        ChangeBeAttackState();
         gameObject.SetActive(true);
     }
 

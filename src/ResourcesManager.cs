@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Creates copies of the prefabs in Resources: dinosaur models and the UI items that panels fill
-/// their lists with.
+/// Creates copies of the prefabs in Resources: dinosaur models, the panels, and the UI items that
+/// panels fill their lists with.
 /// </summary>
 public class ResourcesManager : MonoSingletonBase<ResourcesManager>
 {
@@ -11,21 +11,16 @@ public class ResourcesManager : MonoSingletonBase<ResourcesManager>
     /// </summary>
     public GameObject LoadModel(string modelName)
     {
-        return Load(modelName);
+        GameObject go = Instantiate(Resources.Load<GameObject>(modelName));
+        go.name = modelName;
+        return go;
     }
 
     /// <summary>
-    /// A new UI item named after its prefab; the caller parents it under its list.
+    /// A new panel or UI item named after its prefab; the caller parents it (a UI item under its list).
     /// </summary>
     public GameObject LoadUIItem(string itemName)
     {
-        return Load(itemName);
-    }
-
-    private GameObject Load(string prefabName)
-    {
-        GameObject go = Instantiate(Resources.Load<GameObject>(prefabName));
-        go.name = prefabName;
-        return go;
+        return LoadModel(itemName);
     }
 }

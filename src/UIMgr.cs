@@ -48,8 +48,7 @@ public static class UIMgr
         for (int i = 0; i < panels.Length; i++)
         {
             string panelName = ((PanelType)i).ToString();
-            GameObject go = Object.Instantiate(Resources.Load<GameObject>(panelName));
-            go.name = panelName;
+            GameObject go = MonoSingletonBase<ResourcesManager>.Instance.LoadUIItem(panelName);
             go.transform.SetParent(uiCanvas, false);
             panels[i] = go.GetComponent<BasePanel>();
             panels[i].Init();
