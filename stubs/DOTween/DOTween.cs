@@ -1,6 +1,5 @@
 // Stand-in for DOTween's entry points (DOTween, DOVirtual) and its settings/control extensions.
 using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 using UnityEngine;
 
 namespace DG.Tweening
@@ -9,8 +8,8 @@ namespace DG.Tweening
     {
         public static Sequence Sequence() => new Sequence();
 
-        public static TweenerCore<float, float, FloatOptions> To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
-            => new TweenerCore<float, float, FloatOptions>(getter, setter, endValue, duration);
+        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
+            => new TweenerCore<float>(getter, setter, endValue, duration);
 
         /// <summary>A virtual tween from startValue to endValue that only calls the setter.</summary>
         public static Tweener To(DOSetter<float> setter, float startValue, float endValue, float duration)
@@ -19,63 +18,51 @@ namespace DG.Tweening
             return To(() => v, x => { v = x; setter(x); }, endValue, duration);
         }
 
-        /// <summary>Kills the tweens with this id or target; returns how many.</summary>
-        public static int Kill(object targetOrId, bool complete = false)
+        /// <summary>Kills, plays or pauses the tweens with this id or target.</summary>
+        public static void Kill(object targetOrId)
         {
-            var list = TweenManager.Find(targetOrId);
-            foreach (Tween t in list) t.Kill(complete);
-            return list.Count;
+            foreach (Tween t in TweenManager.Find(targetOrId)) t.active = false;
         }
-        public static int Play(object targetOrId)
+        public static void Play(object targetOrId)
         {
-            var list = TweenManager.Find(targetOrId);
-            foreach (Tween t in list) t.playing = true;
-            return list.Count;
+            foreach (Tween t in TweenManager.Find(targetOrId)) t.playing = true;
         }
-        public static int Pause(object targetOrId)
+        public static void Pause(object targetOrId)
         {
-            var list = TweenManager.Find(targetOrId);
-            foreach (Tween t in list) t.playing = false;
-            return list.Count;
+            foreach (Tween t in TweenManager.Find(targetOrId)) t.playing = false;
         }
     }
 
     public static class DOVirtual
     {
-        public static Tweener Float(float from, float to, float duration, TweenCallback<float> onVirtualUpdate)
-            => DOTween.To(x => onVirtualUpdate(x), from, to, duration);
+        public static Tweener Float(float from, float to, float duration, DOSetter<float> onVirtualUpdate)
+            => DOTween.To(onVirtualUpdate, from, to, duration);
     }
 
     public static class TweenSettingsExtensions
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
-        public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops == 0 ? 1 : loops; return t; }
+        public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loopType = loopType; return t.SetLoops(loops); }
         public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
-        public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween { t.isRelative = isRelative; return t; }
+        public static T SetRelative<T>(this T t) where T : Tween { t.isRelative = true; return t; }
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
         public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { t.onStepComplete = action; return t; }
         public static T From<T>(this T t, bool isRelative = false) where T : Tweener { t.isRelative = isRelative; t.DoFrom(); return t; }
 
-        public static Sequence Append(this Sequence s, Tween t) => s.Insert(s.Duration, t, null);
-        public static Sequence Join(this Sequence s, Tween t) => s.Insert(s.LastAt, t, null);
-        public static Sequence AppendInterval(this Sequence s, float interval) { s.AddInterval(interval); return s; }
-        public static Sequence AppendCallback(this Sequence s, TweenCallback callback) => s.Insert(s.Duration, null, callback);
+        public static Sequence Append(this Sequence s, Tween t) => s.Insert(s.duration, t, null);
+        public static Sequence Join(this Sequence s, Tween t) => s.Insert(s.lastAt, t, null);
+        public static Sequence AppendInterval(this Sequence s, float interval) { s.duration += interval; return s; }
+        public static Sequence AppendCallback(this Sequence s, TweenCallback callback) => s.Insert(s.duration, null, callback);
     }
 
     public static class TweenExtensions
     {
-        /// <summary>Stops the tween for good; with complete it first jumps to its end (firing OnComplete).</summary>
-        public static void Kill(this Tween t, bool complete = false)
-        {
-            if (!t.active) return;
-            if (complete && t.loops >= 0) t.Goto(t.duration * t.loops);
-            t.DoKill();
-        }
+        /// <summary>Stops the tween for good (the game never asks it to complete first).</summary>
+        public static void Kill(this Tween t, bool complete = false) => t.active = false;
         public static T Play<T>(this T t) where T : Tween { t.playing = true; return t; }
-        public static T Pause<T>(this T t) where T : Tween { t.playing = false; return t; }
 
         /// <summary>For a coroutine: waits until the tween completes or is killed.</summary>
         public static YieldInstruction WaitForCompletion(this Tween t) => new TweenWait(t);

@@ -6,11 +6,10 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum Ease { Unset, Linear, InSine, OutSine, InQuad, OutQuad, InOutQuad, InQuart, OutQuart, InOutQuart, OutExpo, InOutCirc, InOutBack, InFlash, OutFlash }
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum Ease { Linear, InSine, OutSine, InQuad, OutQuad, InOutQuad, OutQuart, InOutQuart, OutExpo, InOutCirc, InOutBack, InFlash, OutFlash }
+    public enum LoopType { Restart, Incremental }
     public enum RotateMode { Fast, FastBeyond360 }
     public delegate void TweenCallback();
-    public delegate void TweenCallback<in T>(T value);
 
     public abstract class Tween
     {
@@ -22,7 +21,7 @@ namespace DG.Tweening
         internal bool isRelative, playing = true, active = true, started, complete, isSequenced;
         internal TweenCallback onStart, onComplete, onStepComplete;
 
-        internal Tween() { TweenManager.Add(this); }
+        internal Tween() { TweenManager.tweens.Add(this); }
 
         /// <summary>Advances by dt seconds: the delay first, then the tween.</summary>
         internal void Update(float dt)
@@ -62,14 +61,10 @@ namespace DG.Tweening
             complete = true;
             onStepComplete?.Invoke();
             onComplete?.Invoke();
-            if (!isSequenced) DoKill();
+            if (!isSequenced) active = false;
         }
 
-        void ApplyAt(int loop, float t)
-        {
-            if (loopType == LoopType.Yoyo && loop % 2 == 1) t = 1 - t;
-            Apply(loop, Eval(ease, t));
-        }
+        void ApplyAt(int loop, float t) { Apply(loop, Eval(ease, t)); }
 
         /// <summary>Back to the start values (a sequence starting a new loop).</summary>
         internal void Rewind()
@@ -84,11 +79,10 @@ namespace DG.Tweening
         internal virtual void Startup() { }
         /// <summary>Sets the target at eased fraction e of loop number loop.</summary>
         internal abstract void Apply(int loop, float e);
-        internal virtual void DoKill() { active = false; }
 
         static float Eval(Ease ease, float t)
         {
-            const float pi = (float)Math.PI;
+            const float pi = Mathf.PI;
             switch (ease)
             {
                 case Ease.Linear: return t;
@@ -96,7 +90,6 @@ namespace DG.Tweening
                 case Ease.OutSine: return Mathf.Sin(t * pi / 2);
                 case Ease.InQuad: case Ease.InFlash: return t * t;   // the flashes without their flash count
                 case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
-                case Ease.InQuart: return t * t * t * t;
                 case Ease.OutQuart: return 1 - (1 - t) * (1 - t) * (1 - t) * (1 - t);
                 case Ease.InOutQuart: return t < 0.5f ? 8 * t * t * t * t : 1 - 8 * (1 - t) * (1 - t) * (1 - t) * (1 - t);
                 case Ease.OutExpo: return t >= 1 ? 1 : 1 - Mathf.Pow(2, -10 * t);
@@ -119,7 +112,7 @@ namespace DG.Tweening
     {
         class Item { public float at; public Tween t; public TweenCallback cb; public bool done; }
         readonly List<Item> items = new List<Item>();
-        float lastAt;
+        internal float lastAt;
         int curLoop;
 
         internal Sequence() { ease = Ease.Linear; }
@@ -132,16 +125,12 @@ namespace DG.Tweening
                 t.isSequenced = true;
                 at += t.delay;
                 t.delay = 0;
-                if (t.loops < 0) t.loops = 1;
                 duration = Math.Max(duration, at + t.duration * t.loops);
                 lastAt = at;
             }
             items.Add(new Item { at = at, t = t, cb = cb });
             return this;
         }
-        internal float Duration => duration;
-        internal float LastAt => lastAt;
-        internal void AddInterval(float interval) { duration += interval; }
 
         internal override void Apply(int loop, float e)
         {
@@ -171,12 +160,6 @@ namespace DG.Tweening
                 }
             }
         }
-
-        internal override void DoKill()
-        {
-            base.DoKill();
-            foreach (Item it in items) it.t?.DoKill();
-        }
     }
 
     internal static class TweenManager
@@ -189,8 +172,6 @@ namespace DG.Tweening
             Engine.OnReset += tweens.Clear;
         }
 
-        internal static void Add(Tween t) { tweens.Add(t); }
-
         /// <summary>Runs every playing tween one frame; a tween whose target was destroyed is killed (DOTween's safe mode).</summary>
         static void Step()
         {
@@ -199,7 +180,7 @@ namespace DG.Tweening
                 if (!t.active || t.isSequenced || !t.playing) continue;
                 if (t.target is UnityEngine.Object o && o == null)
                 {
-                    t.DoKill();
+                    t.active = false;
                     continue;
                 }
                 try
@@ -253,7 +234,7 @@ namespace DG.Tweening.Core
     public delegate void DOSetter<in T>(T pNewValue);
 
     /// <summary>A tween of one value from its getter's value to endValue, written through its setter.</summary>
-    public class TweenerCore<T1, T2, TPlugOptions> : Tweener where TPlugOptions : struct
+    public class TweenerCore<T1> : Tweener
     {
         readonly DOGetter<T1> getter;
         readonly DOSetter<T1> setter;
@@ -298,7 +279,6 @@ namespace DG.Tweening.Core
 
 namespace DG.Tweening.Plugins.Options
 {
+    /// <summary>Only for the namespace, which the game imports.</summary>
     public struct FloatOptions { }
-    public struct VectorOptions { }
-    public struct ColorOptions { }
 }

@@ -1,7 +1,5 @@
 // Stand-in for More Effective Coroutines (MEC): the game only imports the namespace, so its runner class stands empty.
-using UnityEngine;
-
 namespace MEC
 {
-    public class Timing : MonoBehaviour { }
+    public class Timing { }
 }

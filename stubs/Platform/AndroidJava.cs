@@ -11,7 +11,7 @@ namespace UnityEngine
         /// <summary>The entries put into a map object (unityLogEventMap).</summary>
         internal readonly Dictionary<string, string> map = new Dictionary<string, string>();
 
-        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+        public AndroidJavaObject(string className) { this.className = className; }
 
         public void Call(string methodName, params object[] args) => Platform.PhoneHost.Call(this, methodName, args);
         public T Call<T>(string methodName, params object[] args) => (T)Platform.PhoneHost.Call(this, methodName, args);

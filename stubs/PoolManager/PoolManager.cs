@@ -16,13 +16,13 @@ namespace PathologicalGames
     }
 
     /// <summary>
-    /// A pool on a scene object. It registers under poolName (the object's name when left empty) and
+    /// A pool on a scene object. It registers under the object's name and
     /// spawns instances of the prefab loaded from Resources by name, parented under itself; a despawned
     /// instance is deactivated and handed out again by the next Spawn of that prefab.
     /// </summary>
     public class SpawnPool : MonoBehaviour
     {
-        public string poolName = "";
+        string poolName;
         readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         readonly Dictionary<string, List<Transform>> despawned = new Dictionary<string, List<Transform>>();
         readonly Dictionary<Transform, string> spawned = new Dictionary<Transform, string>();
@@ -30,7 +30,7 @@ namespace PathologicalGames
 
         void Awake()
         {
-            if (string.IsNullOrEmpty(poolName)) poolName = gameObject.name;
+            poolName = gameObject.name;
             PoolManager.Pools[poolName] = this;
         }
 

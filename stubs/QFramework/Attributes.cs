@@ -3,12 +3,7 @@ using System;
 
 namespace QFramework
 {
-    [AttributeUsage(AttributeTargets.Class)]
     public class ClassNameAttribute : Attribute { public ClassNameAttribute(string name) { } }
-
-    [AttributeUsage(AttributeTargets.Class)]
     public class GroupAttribute : Attribute { public GroupAttribute(string name) { } }
-
-    [AttributeUsage(AttributeTargets.Field)]
     public class LabelAttribute : Attribute { public LabelAttribute(string label) { } }
 }

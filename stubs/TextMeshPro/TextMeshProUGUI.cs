@@ -5,8 +5,7 @@ namespace TMPro
 {
     public class TextMeshProUGUI : MaskableGraphic
     {
-        string m_text = "";
-        public string text { get => m_text; set => m_text = value; }
+        public string text { get; set; } = "";
         public void SetText(string sourceText) { text = sourceText; }
     }
 }

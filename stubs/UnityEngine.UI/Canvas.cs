@@ -38,9 +38,7 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-    public abstract class LayoutGroup : UIBehaviour { }
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup { }
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+    public class VerticalLayoutGroup : UIBehaviour { }
 
     public static class LayoutRebuilder
     {

@@ -8,14 +8,11 @@ namespace UnityEngine.EventSystems
     public abstract class UIBehaviour : MonoBehaviour
     {
         protected virtual void Start() { }
-        public virtual bool IsActive() => isActiveAndEnabled;
     }
 
-    public class BaseEventData { }
-
-    public class PointerEventData : BaseEventData
+    public class PointerEventData
     {
-        public Vector2 position, delta, pressPosition;
+        public Vector2 delta;
     }
 
     public interface IEventSystemHandler { }
@@ -31,7 +28,6 @@ namespace UnityEngine.EventSystems
     /// <summary>
     /// Plays pointer input on an active object, as the event system does for a touch on it: each event goes to
     /// the nearest object from it up to the root that has an enabled handler of that kind (all its handlers).
-    /// The pointer sits at the object's position (a screen-space canvas).
     /// </summary>
     public static class PointerDispatcher
     {
@@ -39,8 +35,7 @@ namespace UnityEngine.EventSystems
         public static void Click(GameObject go)
         {
             if (go == null || !go.activeInHierarchy) return;
-            Vector2 p = go.transform.position;
-            var e = new PointerEventData { position = p, pressPosition = p };
+            var e = new PointerEventData();
             Send<IPointerDownHandler>(go, h => h.OnPointerDown(e));
             Send<IPointerUpHandler>(go, h => h.OnPointerUp(e));
             Send<IPointerClickHandler>(go, h => h.OnPointerClick(e));
@@ -50,10 +45,8 @@ namespace UnityEngine.EventSystems
         public static void Drag(GameObject go, Vector2 delta)
         {
             if (go == null || !go.activeInHierarchy) return;
-            Vector2 p = go.transform.position;
-            var e = new PointerEventData { position = p, pressPosition = p };
+            var e = new PointerEventData();
             Send<IBeginDragHandler>(go, h => h.OnBeginDrag(e));
-            e.position = p + delta;
             e.delta = delta;
             Send<IDragHandler>(go, h => h.OnDrag(e));
             Send<IEndDragHandler>(go, h => h.OnEndDrag(e));

@@ -1,28 +1,25 @@
-// Stand-in for Unity UI's graphics: Graphic, MaskableGraphic, VertexHelper, Image, RawImage, Text (values only, nothing is drawn).
+// Stand-in for Unity UI's graphics: MaskableGraphic (the one graphic base), VertexHelper, Image, RawImage, Text (values only, nothing is drawn).
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public abstract class Graphic : UIBehaviour
+    public abstract class MaskableGraphic : UIBehaviour
     {
-        Color m_Color = Color.white;
         Material m_Material;
         Material defaultMaterial;
-        protected bool useLegacyMeshGeneration { get; set; } = true;
+        protected bool useLegacyMeshGeneration { get; set; }
 
-        public virtual Color color { get => m_Color; set => m_Color = value; }
+        public Color color { get; set; } = Color.white;
         /// <summary>The material set, else this graphic's default UI material.</summary>
-        public virtual Material material
+        public Material material
         {
-            get => m_Material ?? (defaultMaterial ??= new Material(Shader.Find("UI/Default")) { name = "Default UI Material" });
+            get => m_Material ?? (defaultMaterial ??= new Material(Shader.Find("UI/Default")));
             set => m_Material = value;
         }
         public RectTransform rectTransform => transform as RectTransform;
 
-        protected virtual void OnPopulateMesh(VertexHelper vh) { vh.Clear(); }
+        protected virtual void OnPopulateMesh(VertexHelper vh) { }
     }
-
-    public abstract class MaskableGraphic : Graphic { }
 
     /// <summary>The vertices a graphic would draw.</summary>
     public class VertexHelper
@@ -32,14 +29,13 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        Sprite m_Sprite;
         float m_FillAmount = 1;
-        public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
+        public Sprite sprite { get; set; }
         public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
         /// <summary>Sizes the rect to the sprite's pixel size.</summary>
         public void SetNativeSize()
         {
-            if (m_Sprite != null) rectTransform.sizeDelta = new Vector2(m_Sprite.rect.width, m_Sprite.rect.height);
+            if (sprite != null) rectTransform.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
         }
     }
 
@@ -47,8 +43,7 @@ namespace UnityEngine.UI
 
     public class Text : MaskableGraphic
     {
-        string m_Text = "";
-        public virtual string text { get => m_Text; set => m_Text = value; }
+        public string text { get; set; } = "";
         public Font font { get; set; }
     }
 }

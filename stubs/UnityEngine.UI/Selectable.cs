@@ -1,37 +1,29 @@
-// Stand-in for Unity UI's controls: Selectable, Button (onClick on a pointer click), Slider, InputField.
-using System;
+// Stand-in for Unity UI's controls: Button (onClick on a pointer click), Slider, InputField.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler
+    public class Button : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
     {
         public bool interactable { get; set; } = true;
-        public virtual bool IsInteractable() => interactable;
+        public UnityEvent onClick { get; set; } = new UnityEvent();
+
         public virtual void OnPointerDown(PointerEventData eventData) { }
         public virtual void OnPointerUp(PointerEventData eventData) { }
-    }
-
-    public class Button : Selectable, IPointerClickHandler
-    {
-        [Serializable] public class ButtonClickedEvent : UnityEvent { }
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-
         /// <summary>Raises onClick when the button is active and interactable.</summary>
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (IsActive() && IsInteractable()) onClick.Invoke();
+            if (isActiveAndEnabled && interactable) onClick.Invoke();
         }
     }
 
-    public class Slider : Selectable
+    public class Slider : UIBehaviour
     {
-        [Serializable] public class SliderEvent : UnityEvent<float> { }
         float m_Value;
-        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+        public UnityEvent<float> onValueChanged { get; set; } = new UnityEvent<float>();
         /// <summary>Clamped to 0..1 (the default range); a change raises onValueChanged.</summary>
-        public virtual float value
+        public float value
         {
             get => m_Value;
             set
@@ -44,11 +36,10 @@ namespace UnityEngine.UI
         }
     }
 
-    public class InputField : Selectable
+    public class InputField : UIBehaviour
     {
-        [Serializable] public class SubmitEvent : UnityEvent<string> { }
         string m_Text = "";
-        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
+        public UnityEvent<string> onEndEdit { get; set; } = new UnityEvent<string>();
         public string text { get => m_Text; set => m_Text = value ?? ""; }
     }
 }

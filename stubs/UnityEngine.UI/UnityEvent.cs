@@ -5,7 +5,6 @@ using System.Collections.Generic;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     /// <summary>An inspector-set call: a method of a behaviour, by name. Instantiate copies it pointed at the copy.</summary>
     [Serializable]
@@ -15,7 +14,6 @@ namespace UnityEngine.Events
         public string methodName;
     }
 
-    [Serializable]
     public abstract class UnityEventBase
     {
         [SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
@@ -38,7 +36,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveAllListeners() => calls.Clear();
         public void Invoke()
         {
             InvokePersistent(null);
@@ -46,16 +43,10 @@ namespace UnityEngine.Events
         }
     }
 
+    /// <summary>An event with one argument (Slider, InputField): persistent calls only.</summary>
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
-        readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveAllListeners() => calls.Clear();
-        public void Invoke(T0 arg0)
-        {
-            InvokePersistent(arg0);
-            foreach (UnityAction<T0> call in calls.ToArray()) call(arg0);
-        }
+        public void Invoke(T0 arg0) => InvokePersistent(arg0);
     }
 }

@@ -126,7 +126,7 @@ namespace UnityEngine
         internal static void Cancel(MonoBehaviour mb, string method) =>
             entries.RemoveAll(e => e.owner == (object)mb && (method == null || e.method == method));
         internal static bool IsInvoking(MonoBehaviour mb, string method) =>
-            entries.Any(e => e.owner == (object)mb && (method == null || e.method == method));
+            entries.Any(e => e.owner == (object)mb && e.method == method);
 
         internal static void Tick()
         {

@@ -16,7 +16,6 @@ namespace UnityEngine
     ///   Engine.LoadScene("LoadingGame");             // builds the scene at once (Awake/OnEnable run)
     ///   Engine.Step(); / Engine.Run(2.5f);            // frames of 1/30 s: Start, Update, coroutines, ...
     ///   Engine.PressKey(KeyCode.Escape);             // Input.GetKeyDown is true during the next frame
-    ///   Engine.SendPause(true);                      // OnApplicationPause(true) to every behaviour
     /// Application.Quit() sends OnApplicationQuit and raises Application.quitting (the host stops there).
     /// Camera.main is the active camera tagged "MainCamera". Resources read Engine.ResourcesPath (default: the
     /// output's Resources folder); prefab placeholders follow src/Resources/Prefabs.json.
@@ -32,7 +31,7 @@ namespace UnityEngine
 
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        static readonly List<(Object obj, float time)> destroyQueue = new List<(Object, float)>();
+        static readonly List<Object> destroyQueue = new List<Object>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static HashSet<KeyCode> pressed = new HashSet<KeyCode>();
         internal static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
@@ -88,9 +87,6 @@ namespace UnityEngine
 
         public static void PressKey(KeyCode k) { pressed.Add(k); }
 
-        /// <summary>Sends OnApplicationPause(paused) to every active behaviour (the phone app goes to the background).</summary>
-        public static void SendPause(bool paused) => Broadcast("OnApplicationPause", paused);
-
         internal static void Broadcast(string method, object arg)
         {
             foreach (MonoBehaviour mb in Behaviours()) Call(mb, method, arg);
@@ -127,12 +123,9 @@ namespace UnityEngine
             Each("LateUpdate");
             Coroutines.Tick(true);
 
-            foreach (var d in destroyQueue.ToList())
-                if (d.time <= Time.time)
-                {
-                    destroyQueue.Remove(d);
-                    DestroyNow(d.obj);
-                }
+            List<Object> due = destroyQueue.ToList();
+            destroyQueue.Clear();
+            foreach (Object o in due) DestroyNow(o);
         }
 
         static void Each(string method)
@@ -221,7 +214,7 @@ namespace UnityEngine
                 if (ch.gameObject.activeSelf) HierarchyActiveChanged(ch.gameObject, active, destroying);
         }
 
-        internal static void QueueDestroy(Object o, float time) => destroyQueue.Add((o, time));
+        internal static void QueueDestroy(Object o) => destroyQueue.Add(o);
 
         /// <summary>OnDisable then OnDestroy on the object (and its children), then it equals null.</summary>
         internal static void DestroyNow(Object o)
@@ -273,7 +266,7 @@ namespace UnityEngine
     {
         public static float deltaTime { get; private set; }
         public static float smoothDeltaTime => deltaTime;
-        public static float fixedDeltaTime { get; set; } = Engine.FrameTime;
+        public static float fixedDeltaTime => Engine.FrameTime;
         public static float time { get; private set; }
         /// <summary>The engine's frame clock (not the wall clock), so runs are repeatable.</summary>
         public static float realtimeSinceStartup => time;
@@ -287,11 +280,8 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Console.WriteLine("Error: " + message);
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception e) => Console.WriteLine("Exception: " + e);
     }
 
@@ -301,16 +291,10 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode k) => Engine.keysDown.Contains(k);
     }
 
-    public enum KeyCode
-    {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow, Home = 278, End, Menu = 319, Mouse0 = 323, Mouse1, Mouse2
-    }
+    public enum KeyCode { Escape = 27 }
 
-    public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
-    public enum SystemLanguage { Chinese = 6, English = 10, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
+    public enum SystemLanguage { Chinese = 6, English = 10 }
 
     public static class Application
     {

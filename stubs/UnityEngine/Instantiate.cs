@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         static readonly object Skip = new object();
 
-        internal static Object Clone(Object original, Transform parent, bool worldStays, (Vector3 pos, Quaternion rot)? place)
+        internal static Object Clone(Object original, Transform parent, (Vector3 pos, Quaternion rot)? place)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -33,7 +33,7 @@ namespace UnityEngine
             // place it while inactive, then wake the copy (Awake/OnEnable) as one tree
             bool active = root.activeSelfFlag;
             root.activeSelfFlag = false;
-            if (parent != null) root.transform.SetParent(parent, worldStays);
+            if (parent != null) root.transform.SetParent(parent, false);
             if (place != null) { root.transform.position = place.Value.pos; root.transform.rotation = place.Value.rot; }
             root.activeSelfFlag = active;
             if (root.activeInHierarchy) Engine.HierarchyActiveChanged(root, true);
@@ -48,10 +48,7 @@ namespace UnityEngine
             Transform s = src.transform, d = dst.transform;
             map[s] = d;
             d.localPosition = s.localPosition; d.localRotation = s.localRotation; d.localScale = s.localScale;
-            if (s is RectTransform sr && d is RectTransform dr)
-            {
-                dr.sizeDelta = sr.sizeDelta; dr.pivot = sr.pivot;
-            }
+            if (s is RectTransform sr && d is RectTransform dr) dr.sizeDelta = sr.sizeDelta;
             foreach (Component c in src.components)
             {
                 if (c is Transform) continue;

@@ -7,14 +7,14 @@ namespace UnityEngine
 {
     public static class Screen
     {
-        public static int width { get; set; } = 1080;
-        public static int height { get; set; } = 1920;
+        public static int width => 1080;
+        public static int height => 1920;
     }
 
     /// <summary>A plain perspective camera looking along its forward; screen is Screen.width x Screen.height.</summary>
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f;
+        const float FieldOfView = 60f;
 
         /// <summary>The first enabled active camera tagged MainCamera.</summary>
         public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera"));
@@ -22,13 +22,13 @@ namespace UnityEngine
         public Vector3 WorldToViewportPoint(Vector3 p)
         {
             Vector3 l = Quaternion.Inverse(transform.rotation) * (p - transform.position);
-            float halfH = Math.Max(1e-4f, l.z) * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float halfH = Math.Max(1e-4f, l.z) * Mathf.Tan(FieldOfView * 0.5f * Mathf.Deg2Rad);
             float halfW = halfH * Screen.width / Screen.height;
             return new Vector3(0.5f + l.x / halfW * 0.5f, 0.5f + l.y / halfH * 0.5f, l.z);
         }
         public Vector3 ViewportToWorldPoint(Vector3 v)
         {
-            float halfH = v.z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float halfH = v.z * Mathf.Tan(FieldOfView * 0.5f * Mathf.Deg2Rad);
             float halfW = halfH * Screen.width / Screen.height;
             var l = new Vector3((v.x - 0.5f) * 2 * halfW, (v.y - 0.5f) * 2 * halfH, v.z);
             return transform.position + transform.rotation * l;
@@ -43,15 +43,12 @@ namespace UnityEngine
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public float speed = 1f;
         public void SetBool(string name, bool v) => parameters[name] = v;
-        public void SetFloat(string name, float v) => parameters[name] = v;
         public void SetTrigger(string name) => parameters[name] = true;
     }
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
     }
 
     public class AudioSource : Behaviour
@@ -62,7 +59,7 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
         public void UnPause() { isPlaying = clip != null; }
-        public void PlayOneShot(AudioClip c, float volumeScale = 1f) { }
+        public void PlayOneShot(AudioClip c) { }
     }
 
     /// <summary>Unity's immediate-mode GUI event (only named by the game).</summary>
@@ -73,14 +70,14 @@ namespace UnityEngine
         public static bool fog { get; set; }
     }
 
-    public enum ShadowQuality { Disable, HardOnly, All }
-    public enum ShadowResolution { Low, Medium, High, VeryHigh }
+    public enum ShadowQuality { HardOnly = 1, All = 2 }
+    public enum ShadowResolution { Medium = 1, VeryHigh = 3 }
     public enum ShadowProjection { CloseFit, StableFit }
     public static class QualitySettings
     {
-        public static ShadowQuality shadows { get; set; } = ShadowQuality.All;
-        public static ShadowResolution shadowResolution { get; set; } = ShadowResolution.Medium;
-        public static ShadowProjection shadowProjection { get; set; } = ShadowProjection.StableFit;
+        public static ShadowQuality shadows { get; set; }
+        public static ShadowResolution shadowResolution { get; set; }
+        public static ShadowProjection shadowProjection { get; set; }
     }
 }
 
@@ -96,7 +93,6 @@ namespace UnityEngine.Playables
                 foreach (var kv in s) d[kv.Key] = (float)kv.Value;
             return d;
         }
-        public virtual double duration => Signals().Values.DefaultIfEmpty(0f).Max();
     }
 
     /// <summary>Plays a timeline: time advances each frame; at each signal's time the director's object gets SendMessage(signal).</summary>
@@ -106,7 +102,6 @@ namespace UnityEngine.Playables
         Dictionary<string, float> signals = new Dictionary<string, float>();
         public PlayableAsset playableAsset;
         public double time { get; set; }
-        public double duration => playableAsset?.duration ?? 0;
 
         public void Play(PlayableAsset asset) { playableAsset = asset; time = 0; Play(); }
         public void Play()
@@ -127,7 +122,7 @@ namespace UnityEngine.Playables
                 d.time += dt;
                 foreach (var s in d.signals.OrderBy(s => s.Value))
                     if (s.Value >= from && s.Value < d.time) d.SendMessage(s.Key);
-                if (d.time >= d.duration) d.Stop();
+                if (d.time >= d.signals.Values.DefaultIfEmpty(0f).Max()) d.Stop();
             }
         }
         internal static void Clear() => playing.Clear();
@@ -136,12 +131,12 @@ namespace UnityEngine.Playables
 
 namespace UnityEngine.AI
 {
-    /// <summary>Walks straight toward its destination at speed, stopping at stoppingDistance.</summary>
+    /// <summary>Walks straight toward its destination at Unity's default speed of 3.5.</summary>
     public class NavMeshAgent : Behaviour
     {
         static readonly List<NavMeshAgent> agents = new List<NavMeshAgent>();
-        public float speed = 3.5f, stoppingDistance;
-        public Vector3 destination { get; set; }
+        const float Speed = 3.5f;
+        Vector3 destination;
         bool hasPath;
 
         public bool SetDestination(Vector3 target)
@@ -158,9 +153,8 @@ namespace UnityEngine.AI
             foreach (NavMeshAgent a in agents.ToList())
             {
                 if (!a.hasPath || !a.isActiveAndEnabled) continue;
-                Vector3 to = a.destination - a.transform.position;
-                if (to.magnitude <= a.stoppingDistance) continue;
-                Vector3 step = Vector3.MoveTowards(a.transform.position, a.destination, a.speed * dt) - a.transform.position;
+                if ((a.destination - a.transform.position).sqrMagnitude == 0) continue;
+                Vector3 step = Vector3.MoveTowards(a.transform.position, a.destination, Speed * dt) - a.transform.position;
                 a.transform.position += step;
                 if (step.x * step.x + step.z * step.z > 1e-8f) a.transform.rotation = Quaternion.LookRotation(new Vector3(step.x, 0, step.z));
             }
@@ -171,5 +165,6 @@ namespace UnityEngine.AI
 
 namespace UnityEngine.Rendering
 {
-    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+    /// <summary>Only so that the game's "using UnityEngine.Rendering;" resolves.</summary>
+    public enum ShadowCastingMode { }
 }

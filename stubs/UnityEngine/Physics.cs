@@ -5,15 +5,13 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+    public enum ForceMode { Impulse = 1 }
 
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
         public Transform transform => collider?.transform;
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
         public float distance { get; internal set; }
     }
 
@@ -37,61 +35,44 @@ namespace UnityEngine
     {
         public float radius = 0.5f;
         public float height = 2f;
-        public int direction = 1;   // 0 x, 1 y, 2 z
+        /// <summary>A capsule along y.</summary>
         internal override void Shape(out Vector3 a, out Vector3 b, out float r)
         {
-            Vector3 axis = direction == 0 ? Vector3.right : direction == 2 ? Vector3.forward : Vector3.up;
-            Capsule(this, center, axis, radius, height, out a, out b, out r);
-        }
-        internal static void Capsule(Collider c, Vector3 center, Vector3 axis, float radius, float height, out Vector3 a, out Vector3 b, out float r)
-        {
-            Vector3 mid = c.transform.TransformPoint(center);
-            float s = c.ScaleMax;
+            Vector3 mid = transform.TransformPoint(center);
+            float s = ScaleMax;
             r = radius * s;
             float half = Math.Max(0, height * 0.5f * s - r);
-            Vector3 d = c.transform.rotation * axis * half;
+            Vector3 d = transform.rotation * Vector3.up * half;
             a = mid - d; b = mid + d;
         }
     }
 
-    /// <summary>A capsule along y (the game only looks it up).</summary>
-    public class CharacterController : Collider
-    {
-        public float radius = 0.5f, height = 2f;
-        internal override void Shape(out Vector3 a, out Vector3 b, out float r) => CapsuleCollider.Capsule(this, center, Vector3.up, radius, height, out a, out b, out r);
-    }
+    /// <summary>The game only looks it up; none is ever added here.</summary>
+    public class CharacterController : Component { }
 
     /// <summary>Integrated each frame: velocity moves the body; no gravity (there is no ground here) and a fixed
-    /// ground friction of 5/s plus drag slows it, as contact with the ground would.</summary>
+    /// ground friction of 5/s slows it, as contact with the ground would.</summary>
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1f, drag;
+        public float mass = 1f;
         public bool isKinematic;
         const float GroundFriction = 5f;
 
-        public Vector3 position { get => transform.position; set => transform.position = value; }
-        public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
+        public Vector3 position => transform.position;
         public void MovePosition(Vector3 p) => transform.position = p;
         public void MoveRotation(Quaternion q) => transform.rotation = q;
-        public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
+        /// <summary>An impulse: the velocity changes by f / mass at once.</summary>
+        public void AddForce(Vector3 f, ForceMode mode)
         {
-            if (isKinematic) return;
-            float dt = Time.fixedDeltaTime;
-            velocity += mode switch
-            {
-                ForceMode.Impulse => f / mass,
-                ForceMode.VelocityChange => f,
-                ForceMode.Acceleration => f * dt,
-                _ => f / mass * dt
-            };
+            if (!isKinematic) velocity += f / mass;
         }
 
         internal void Integrate(float dt)
         {
             if (isKinematic || velocity == Vector3.zero) return;
             transform.position += velocity * dt;
-            velocity *= 1f / (1f + (drag + GroundFriction) * dt);
+            velocity *= 1f / (1f + GroundFriction * dt);
             if (velocity.sqrMagnitude < 1e-6f) velocity = Vector3.zero;
         }
     }
@@ -132,9 +113,8 @@ namespace UnityEngine
 
         /// <summary>The colliders on the mask that the sphere touches anywhere along origin..origin+direction*maxDistance,
         /// nearest first (colliders it already overlaps included).</summary>
-        public static int SphereCastNonAlloc(Vector3 origin, float radius, Vector3 direction, RaycastHit[] results, float maxDistance = Mathf.Infinity, int layerMask = -1)
+        public static int SphereCastNonAlloc(Vector3 origin, float radius, Vector3 direction, RaycastHit[] results, float maxDistance, int layerMask)
         {
-            if (float.IsInfinity(maxDistance)) maxDistance = 1e6f;
             Vector3 end = origin + direction.normalized * maxDistance;
             var hits = new List<RaycastHit>();
             foreach (GameObject go in Engine.Live())
@@ -146,7 +126,7 @@ namespace UnityEngine
                     c.Shape(out Vector3 a, out Vector3 b, out float r);
                     SegmentClosest(origin, end, a, b, out Vector3 p, out Vector3 qp);
                     if ((p - qp).magnitude > radius + r) continue;
-                    hits.Add(new RaycastHit { collider = c, point = qp, normal = (p - qp).normalized, distance = (p - origin).magnitude });
+                    hits.Add(new RaycastHit { collider = c, distance = (p - origin).magnitude });
                 }
             }
             int n = 0;

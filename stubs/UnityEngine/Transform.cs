@@ -5,8 +5,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
-
     public class Transform : Component, IEnumerable
     {
         internal Transform parentT;
@@ -15,7 +13,7 @@ namespace UnityEngine
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
-        public Transform parent { get => parentT; set => SetParent(value, true); }
+        public Transform parent => parentT;
         public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
@@ -71,7 +69,7 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-        public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
+        public Vector3 up { set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
         public Vector3 right => rotation * Vector3.right;
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
@@ -81,31 +79,16 @@ namespace UnityEngine
             return new Vector3(Div(l.x, s.x), Div(l.y, s.y), Div(l.z, s.z));
         }
 
-        public void Rotate(Vector3 euler, Space space = Space.Self)
-        {
-            Quaternion q = Quaternion.Euler(euler);
-            if (space == Space.Self) localRotation = localRotation * q;
-            else rotation = q * rotation;
-        }
-        public void Rotate(Vector3 axis, float angle, Space space = Space.Self)
-        {
-            if (space == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
+        /// <summary>Turns by these Euler angles about its own axes.</summary>
+        public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
     }
 
-    /// <summary>Every GameObject here carries one. anchoredPosition is the local x/y (anchors at the parent's pivot).</summary>
+    /// <summary>Every GameObject here carries one.</summary>
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 pivot = new Vector2(0.5f, 0.5f);
-
-        public Vector2 anchoredPosition
-        {
-            get => new Vector2(localPosition.x, localPosition.y);
-            set => localPosition = new Vector3(value.x, value.y, localPosition.z);
-        }
-        public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
+        /// <summary>Centred on the pivot (the middle).</summary>
+        public Rect rect => new Rect(-0.5f * sizeDelta.x, -0.5f * sizeDelta.y, sizeDelta.x, sizeDelta.y);
 
         /// <summary>Bottom-left, top-left, top-right, bottom-right, in world space.</summary>
         public void GetWorldCorners(Vector3[] corners)
