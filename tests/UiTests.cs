@@ -72,6 +72,7 @@ public class UiTests
         // Short of coins the buy button offers the coin gift ad instead: nothing is bought.
         Item(12).OnItemClick();
         Assert.Equal(12, GameMgr.Instance.dinasourId);
+        Assert.Contains("no active object named btnUnLock", TestEnv.Type("click btnUnLock"));
         TestEnv.Type("click btnBuy");
         Engine.Run(1);
         Assert.False(Player.IsDinosaurUnLock(12));
