@@ -23,10 +23,6 @@ public class AudioManager : MonoBehaviour
 
     public float MusicVolume
     {
-        get
-        {
-            return musicSource.volume;
-        }
         set
         {
             musicSource.volume = value;
@@ -35,10 +31,6 @@ public class AudioManager : MonoBehaviour
 
     public float SoundVolume
     {
-        get
-        {
-            return soundSource.volume;
-        }
         set
         {
             soundSource.volume = value;

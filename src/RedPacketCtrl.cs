@@ -9,8 +9,6 @@ using UnityEngine.UI;
 /// </summary>
 public class RedPacketCtrl : MonoBehaviour
 {
-    [Header("全屏背景")]
-    [SerializeField] private Image m_BgImg;
     [Header("未拆开的红包")]
     [SerializeField] private GameObject m_CloseObj;
     [SerializeField] private Button m_OpenButton;

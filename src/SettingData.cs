@@ -9,7 +9,7 @@ public class SettingData : IJsonData<SettingData>
     public SettingDataParam settingData;
 
     /// <summary>
-    /// Raised with the new level whenever PlayerSettingQualityLevel is set.
+    /// QualityControl listens here; nothing in the game changes the quality level, so it is never raised.
     /// </summary>
     public Action<DevicesQualityLevel> QualityOnChange;
 
@@ -40,14 +40,6 @@ public class SettingData : IJsonData<SettingData>
     public DevicesQualityLevel PlayerSettingQualityLevel
     {
         get { return settingData.qualityLevel; }
-        set
-        {
-            settingData.qualityLevel = value;
-            if (QualityOnChange != null)
-            {
-                QualityOnChange(value);
-            }
-        }
     }
 }
 

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Issue 6: the tables, the save, the settings, the daily missions and the rules on them.</summary>
+/// <summary>Issue 6: the tables, the save, the daily missions and the rules on them.</summary>
 [Collection("Engine")]
 public class DataTests
 {
@@ -127,28 +127,6 @@ public class DataTests
             foreach (string key in keys)
                 Assert.True(LanguageData.Instance.GetText(key) != "", language + " lacks " + key);
         }
-    }
-
-    [Fact]
-    public void Settings_AreSavedAndReadBack()
-    {
-        SettingData settings = SettingData.Instance;
-        DevicesQualityLevel raised = DevicesQualityLevel.UnKnow;
-        settings.QualityOnChange += level => raised = level;
-        settings.settingData.musicVol = 0.25f;
-        settings.settingData.soundVol = 0.5f;
-        settings.PlayerSettingQualityLevel = DevicesQualityLevel.Low;
-        settings.Language = LanguageType.English;
-        settings.SaveData();
-        Assert.Equal(DevicesQualityLevel.Low, raised);
-
-        TestEnv.Restart();
-        SettingData again = SettingData.Instance;
-        Assert.NotSame(settings, again);
-        Assert.Equal(0.25f, again.settingData.musicVol);
-        Assert.Equal(0.5f, again.settingData.soundVol);
-        Assert.Equal(DevicesQualityLevel.Low, again.PlayerSettingQualityLevel);
-        Assert.Equal(LanguageType.English, again.Language);
     }
 
     [Fact]

@@ -186,13 +186,14 @@ public class UiTests
         Assert.True(Shown<SettingPanel>());
         Panel<SettingPanel>().musicSlider.value = 0.25f;
         Panel<SettingPanel>().soundSlider.value = 1f;
-        Assert.Equal(0.75f, AudioManager.Instance.MusicVolume);
-        Assert.Equal(0f, AudioManager.Instance.SoundVolume);
+        AudioSource[] sources = AudioManager.Instance.GetComponents<AudioSource>();
+        Assert.Equal(0.75f, sources[0].volume);
+        Assert.Equal(0f, sources[1].volume);
         TestEnv.Type("click SettingPanel/btnClose");
         Assert.False(Shown<SettingPanel>());
 
         Relaunch();
-        Assert.Equal(0.75f, AudioManager.Instance.MusicVolume);
+        Assert.Equal(0.75f, AudioManager.Instance.GetComponent<AudioSource>().volume);
         Assert.Equal(0.25f, Panel<SettingPanel>().musicSlider.value);
     }
 
