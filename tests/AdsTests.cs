@@ -136,8 +136,9 @@ public class AdsTests
     public void SceneAdWithReward_TryStrengthen_StartsItsRoundOnVivo()
     {
         TestEnv.StartGame();
-        UIMgr.ShowPanel(PanelType.TryStrengthenPanel, Info.dinasourId);
-        string log = Click("TryStrengthenPanel/btnTry");
+        Info.trialRoundCount = 10;
+        Info.maxStrengthADCount = 2;
+        string log = Click("btnStartGame") + Click("TryStrengthenPanel/btnTry");
         Assert.Contains("[phone] unityShowAd MaxDinosaur -> watched", log);
         Assert.Contains("[phone] logEvent Game playCount-0", log);
         Assert.True(Info.adTryStrengthen);

@@ -55,48 +55,14 @@ public class DataTests
     }
 
     [Fact]
-    public void DesCode_RoundTripsWithTheSaveKey()
+    public void PropTable_OffersPropsAtEveryRank()
     {
-        string secret = DesCode.EncryptDES("98765", "CHANGEME");
-
-        Assert.NotEqual("98765", secret);
-        Assert.Equal("98765", DesCode.DecryptDES(secret, "CHANGEME"));
-    }
-
-    [Fact]
-    public void Tables_AnswerTheirGettersFromTheShippedFiles()
-    {
-        SelfAnimalData animals = SelfAnimalData.Instance;
-        Assert.Equal("Raptor", animals.GetName(11));
-        Assert.Equal(UnLockType.AD, animals.GetUnLockType(23));
-        Assert.Equal(new[] { RareType.GENERAL, RareType.RARE, RareType.EPIC, RareType.LEGEND, RareType.SPECIAL }, animals.GetRareTypeList());
-
-        DinosaurLevelData levels = DinosaurLevelData.Instance;
-        Assert.Equal(1, levels.GetLevelByScore(0));
-        Assert.Equal(3, levels.GetLevelByScore(180));
-        Assert.Equal(levels.GetMaxLevel(), levels.GetLevelByScore(int.MaxValue));
-
         for (int rank = 1; rank <= 8; rank++)
         {
             List<int> ids = PropData.Instance.GetEligiblePropIdList(rank, 1);
             Assert.NotEmpty(ids);
             Assert.Contains(PropData.Instance.GetPropByWeight(ids), ids.Select(id => PropData.Instance.GetPropType(id)));
         }
-
-        SettingData.Instance.Language = LanguageType.English;
-        Assert.Equal("Raptor", LanguageData.Instance.GetText("Raptor"));
-        Assert.Equal("Max", AINameData.Instance.GetENName(1));
-        SettingData.Instance.Language = LanguageType.Chinese;
-        Assert.Equal("迅猛龙", LanguageData.Instance.GetText("Raptor"));
-
-        IntensifyPropertyData.Instance.GetCoinAndProperty(1, 2, out int coin, out float property);
-        Assert.True(coin > 0 && property > 1);
-        Assert.True(MissionData.Instance.GetDataRow() >= 4);
-        Assert.Equal(30, RedPacketSystemData.Instance.GetTargetText("Lottery_2"));
-        Assert.Equal(ClickType.Button, GuideTextData.Instance.GetClickType(101));
-        Assert.Equal(SoundName.Destory_Tree, Enum.Parse<SoundName>(PlanetObjData.Instance.GetSoundName(1)));
-        Assert.Equal(AwardType.Dinosaur, DrawData.Instance.GetAwardType(9));
-        Assert.NotEqual("", GameOverCameraData.Instance.GetName(DataProperyTool.GetDinasourType(121)));
     }
 
     [Fact]

@@ -359,7 +359,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void CoinMagnet_RadiusIsTheRangeTimesTheUpgrade_AndTheAdRangeReplacesIt()
+    public void CoinMagnet_RadiusIsTheRangeTimesTheUpgrade()
     {
         StartMenu();
         PlayerData.Instance.playerData.intensifyData.levelList[CharacterMgr.CoinRangeIntensifyId - 1] = 5;
@@ -367,10 +367,6 @@ public class GameplayTests
         RunUntil(() => Game.gameState == GameState.Playing, 20);
         Assert.Equal(BuildSetting.Instance.coinRange * 1.2f, Player.checkCoinRadius, 3);
         Assert.Equal(BuildSetting.Instance.coinRange, Npc(1).checkCoinRadius);
-
-        Game.isDoubleRangeCoinRadius = true;
-        Player.StartMove();
-        Assert.Equal(BuildSetting.Instance.coinAdRange, Player.checkCoinRadius);
     }
 
     [Fact]

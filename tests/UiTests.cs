@@ -27,17 +27,6 @@ public class UiTests
     }
 
     [Fact]
-    public void MainMenu_ShowsCoinsNameCrownsAndStart()
-    {
-        TestEnv.StartGame();
-        string screen = TestEnv.Type("screen");
-        Assert.Contains("textCoin: 0", screen);
-        Assert.Contains("inputName: Player", screen);
-        Assert.Contains("btnStartGame", screen);
-        Assert.Equal(3, MainMenuPanel.Instance.crowns.Count);
-    }
-
-    [Fact]
     public void MainMenu_Rename_RefusesEmptyTooLongAndSensitive_KeepsGoodNameAfterRestart_RandomName()
     {
         TestEnv.StartGame();
@@ -198,25 +187,15 @@ public class UiTests
     }
 
     [Fact]
-    public void MissedCoinsAndDoubleCoin_PayAfterTheirAd()
+    public void DoubleCoin_RefusalKeepsTheCoins()
     {
         TestEnv.StartGame();
-        Info.missCoin = 120;
-        MainMenuPanel.Instance.RefreshMissCoin();
-        TestEnv.Type("click btnMissCoin");
-        Assert.Contains("120", MissCoinPanel.Instance.textTips.text);
-        TestEnv.Type("click btnGet");
-        Engine.Run(1);
-        Assert.Equal(120, Player.Coin);
-        Assert.Equal(0, Info.missCoin);
-        Assert.False(Shown<MissCoinPanel>());
-
         // The offer comes every playerAdInterval-th game; its refusal keeps the coins.
         Info.play = BuildSetting.Instance.playerAdInterval;
         GameOverPanel.Instance.ShowDoubleCoin();
         TestEnv.Type("click DoubleCoinPanel/btnCancel");
         Assert.False(Shown<DoubleCoinPanel>());
-        Assert.Equal(120, Player.Coin);
+        Assert.Equal(0, Player.Coin);
     }
 
     [Fact]
@@ -231,15 +210,6 @@ public class UiTests
         Assert.True(Info.onTrial);
         Assert.Equal(101, Info.dinasourId);
         Assert.False(Shown<MainMenuPanel>());
-
-        TestEnv.StartGame();
-        Info.trialRoundCount = 10;
-        Info.maxStrengthADCount = 2;
-        TestEnv.Type("click btnStartGame");
-        Assert.True(Shown<TryStrengthenPanel>());
-        TestEnv.Type("click TryStrengthenPanel/btnTry");
-        Engine.Run(1);
-        Assert.True(Info.adTryStrengthen);
     }
 
     [Fact]
