@@ -431,7 +431,6 @@ public class MainSceneManager : MonoBehaviour
                 CollectInfoEvent.SendEvent(EventType.PacketRain_Finish, "红包雨完成", "0");
                 GameInfoEvent.SendGameEvent(GameEventType.PacketRain_Finish, "红包雨完成", "0");
                 GlobalVariableInfor.isPlayRedPacketRain = true;
-                PlayerPrefs.SetInt(GlobalVariableInfor.OpenRedPacketRainNumber, GlobalVariableInfor.GetOpenRedPacketRainNumber() + 1);
                 PlayerPrefs.SetString(GlobalVariableInfor.CoolingTime, DateTime.Now.ToString());
                 m_RedPacketRainPanel.SetActive(true);
                 m_ButtonPic.SetActive(false);

@@ -2,8 +2,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// The red-packet rain page: opened after the rain's ad (isPlayRedPacketRain), the rain falls for
-/// rainTime seconds, then the page closes and the main screen's top panel comes back.
+/// The red-packet rain page: opened after the rain's ad (isPlayRedPacketRain), the rain is counted for
+/// its task and falls for rainTime seconds, then the page closes and the main screen's top panel comes back.
 /// </summary>
 public class RedPacketRainCtrl : MonoBehaviour
 {
@@ -15,6 +15,7 @@ public class RedPacketRainCtrl : MonoBehaviour
         if (GlobalVariableInfor.isPlayRedPacketRain)
         {
             GlobalVariableInfor.isPlayRedPacketRain = false;
+            PlayerPrefs.SetInt(GlobalVariableInfor.OpenRedPacketRainNumber, GlobalVariableInfor.GetOpenRedPacketRainNumber() + 1);
             StartCoroutine(PlayRain());
         }
     }

@@ -411,7 +411,6 @@ public class RedPacketTaskItem:MonoBehaviour
                     {
                        //开启红包雨（播放红包雨）
                         GlobalVariableInfor.isPlayRedPacketRain = true;
-                        PlayerPrefs.SetInt(GlobalVariableInfor.OpenRedPacketRainNumber, GlobalVariableInfor.GetOpenRedPacketRainNumber() + 1);
                        taskPanel.m_RedPacketRainPanel.SetActive(true);
                        CollectInfoEvent.SendEvent(EventType.PacketRain_Finish,"红包雨完成","0");
                        GameInfoEvent.SendGameEvent(GameEventType.PacketRain_Finish,"红包雨完成","0");

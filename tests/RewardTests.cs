@@ -123,7 +123,7 @@ public class RewardTests
         Assert.False(Shown("m_RedPacketTaskPanel"));
         TestEnv.Type("click m_LotteryPanel/m_BackButton");
 
-        // task 2's go button: the rain through its ad, twice
+        // task 2's go button: the rain through its ad, twice, each rain let to end
         for (int i = 1; i <= 2; i++)
         {
             TestEnv.Type("click m_RedGiftTaskButton");
@@ -131,6 +131,7 @@ public class RewardTests
             Engine.Run(0.5f);
             Assert.True(Shown("m_RedPacketRainPanel"));
             Assert.Equal(i, GlobalVariableInfor.GetOpenRedPacketRainNumber());
+            Engine.Run(5);
         }
         TestEnv.Type("click m_RedGiftTaskButton");
         Assert.Contains("m_ProcessValueText: 2/5", Screen);
