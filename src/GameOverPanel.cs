@@ -50,9 +50,8 @@ public class GameOverPanel : BasePanel
     public Image imgWin;
 
     /// <summary>
-    /// Set by ShowResult before SetData reads it, but SetData runs first inside ShowResult, so
-    /// missions and win/fail streaks use the rank left from the previous round (1 on the first
-    /// round).
+    /// Set by ShowResult from the ranking before SetData reads it for missions and win/fail
+    /// streaks.
     /// </summary>
     int selfRank = 1;
     public enum AddCoinType

@@ -130,7 +130,7 @@ public class GameplayTests
         Assert.Equal(1, Player.CoinCount);
         Assert.Empty(DropManager.Instance.coinList);
 
-        // The tower's collider would stop the dinosaur; the stand-in physics has no contact response.
+        // The tower is solid (the physics pushes the dinosaur out of it); standing by it, the dinosaur bites it down.
         PlanetObjBase tower = PlaceAhead("Tower", Player, 1);
         Player.dinosaurMove.isMove = false;
         Engine.Run(1.5f);

@@ -252,7 +252,7 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random();
-        /// <summary>Reseeds the generator (the engine's Reset and tests).</summary>
+        /// <summary>Reseeds the generator (the start program's --seed and tests).</summary>
         public static void InitState(int seed) { rng = new System.Random(seed); }
         /// <summary>Float in [min, max] inclusive.</summary>
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
