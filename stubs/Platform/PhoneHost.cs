@@ -45,6 +45,9 @@ namespace Platform
                     Debug.Log($"[phone] unityShowAd {position} -> {AdResult}");
                     pending.Add(new Answer { obj = (string)args[1], method = (string)args[2], message = message, frames = 2 });
                     return null;
+                case "com.unity3d.player.UnityPlayerActivity.unityMoreGame":
+                    Debug.Log("[phone] unityMoreGame");
+                    return null;
                 case "com.unity3d.player.UnityPlayerActivity.unityLogEventMap":
                     return new AndroidJavaObject("java.util.HashMap");
                 case "java.util.HashMap.put":
