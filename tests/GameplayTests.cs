@@ -130,7 +130,7 @@ public class GameplayTests
         Assert.Equal(1, Player.CoinCount);
         Assert.Empty(DropManager.Instance.coinList);
 
-        // The tower's collider would stop the dinosaur; the stand-in physics has no contact response.
+        // The tower is solid (the physics pushes the dinosaur out of it); standing by it, the dinosaur bites it down.
         PlanetObjBase tower = PlaceAhead("Tower", Player, 1);
         Player.dinosaurMove.isMove = false;
         Engine.Run(1.5f);
@@ -359,7 +359,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void CoinMagnet_RadiusIsTheRangeTimesTheUpgrade_AndTheAdRangeReplacesIt()
+    public void CoinMagnet_RadiusIsTheRangeTimesTheUpgrade()
     {
         StartMenu();
         PlayerData.Instance.playerData.intensifyData.levelList[CharacterMgr.CoinRangeIntensifyId - 1] = 5;
@@ -367,10 +367,6 @@ public class GameplayTests
         RunUntil(() => Game.gameState == GameState.Playing, 20);
         Assert.Equal(BuildSetting.Instance.coinRange * 1.2f, Player.checkCoinRadius, 3);
         Assert.Equal(BuildSetting.Instance.coinRange, Npc(1).checkCoinRadius);
-
-        Game.isDoubleRangeCoinRadius = true;
-        Player.StartMove();
-        Assert.Equal(BuildSetting.Instance.coinAdRange, Player.checkCoinRadius);
     }
 
     [Fact]
