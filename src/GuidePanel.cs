@@ -47,11 +47,16 @@ public class GuidePanel : BasePanel
 
     /// <summary>
     /// A step with FinishType Auto counts as done as soon as it shows; Condition steps are
-    /// finished by the game (101 when the first result screen closes).
+    /// finished by the game (101 when the first result screen closes). Steps already finished are
+    /// skipped, on to their NextID.
     /// </summary>
     public void ShowGuideById(int id)
     {
         GuideTextData data = SingletonBase<GuideTextData>.Instance;
+        while (SingletonBase<PlayerData>.Instance.IsFinishGuide(id))
+        {
+            id = data.GetNextID(id);
+        }
         curId = id;
         curTarget = MonoSingletonBase<GuideEvent>.Instance.GetGuideInfo(id).rectTransform;
         Show();

@@ -283,12 +283,16 @@ public class UiTests
         Guide(3, "btnFullScreen", "btnTarget");
         Assert.Equal(GameState.Playing, GameMgr.Instance.gameState);
 
-        // Closing the first result: the upgrade series gives three free levels.
+        // Closing the first result: the upgrade series gives free levels; quit at 503, a second start
+        // goes on at 504 and gives no Attack level again.
         Engine.Run(130);
         TestEnv.Type("click continueSmallBtnGO");
         Assert.True(Player.IsFinishGuide(101));
-        Guide(5, "btnFullScreen", "btnFullScreen", "btnFullScreen", "btnFullScreen", "btnFullScreen");
-        Assert.Equal(new[] { 2, 2, 2 }, new[] { 1, 2, 3 }.Select(Player.GetIntensifyLvl));
+        TestEnv.Type("click btnFullScreen");
+        TestEnv.Type("click btnFullScreen");
+        Relaunch();
+        Guide(5, "btnFullScreen", "btnFullScreen");
+        Assert.Equal(new[] { 2, 1, 2 }, new[] { 1, 2, 3 }.Select(Player.GetIntensifyLvl));
 
         // Round two opens with the try-use offer; closing its result opens the mission series.
         TestEnv.Type("click btnStartGame");
