@@ -105,7 +105,7 @@ public class QuitGameGiftContorl : MonoBehaviour
                     GiftNumTxt.text = "X" + Num;
                     //金钱
                     var playerInfo = SingletonBase<PlayerData>.Instance.playerData.playerInfo;
-                    playerInfo.coin += Num;
+                    SingletonBase<PlayerData>.Instance.Coin += Num;
                     TopInfoPanel.Instance.RefreshCoin();
                     if (CharacterMgr.Instance.CoinChangAction != null)
                     {
@@ -120,7 +120,7 @@ public class QuitGameGiftContorl : MonoBehaviour
                 GiftNumTxt.text = "X" + Num;
                 //金钱
                 var playerInfo = SingletonBase<PlayerData>.Instance.playerData.playerInfo;
-                playerInfo.coin += Num;
+                SingletonBase<PlayerData>.Instance.Coin += Num;
                 TopInfoPanel.Instance.RefreshCoin();
                 if (CharacterMgr.Instance.CoinChangAction != null)
                 {

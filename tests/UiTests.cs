@@ -260,6 +260,11 @@ public class UiTests
         Engine.Run(0.5f);
         QuitBaoxAni box = GameObject.Find("QuitGameMenu/image").GetComponent<QuitBaoxAni>();
         Assert.Contains(box.GetComponent<Image>().sprite, box.sprites);
+        // The second gift is coins, which the menu sees: the Attack upgrade then takes coins, not an ad.
+        TestEnv.Type("click btnGetGift");
+        Engine.Run(1);
+        TestEnv.Type("click StrengthenItem1");
+        Assert.Equal(1500 - 220, Player.Coin);
         TestEnv.Type("click btnQuit");
         Assert.True(quit);
     }
