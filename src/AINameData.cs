@@ -62,7 +62,7 @@ public class AINameData : ICSVData<AINameData>
     private string GetRandomNickName()
     {
         int count = GetDataRow();
-        int index = UnityEngine.Random.Range(1, count);
+        int index = UnityEngine.Random.Range(1, count + 1);
 
         // Only English reads the GetENName column; every other language uses the cn column.
         if (SingletonBase<SettingData>.Instance.Language == LanguageType.English)

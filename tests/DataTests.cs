@@ -86,6 +86,7 @@ public class DataTests
         SettingData.Instance.Language = LanguageType.English;
         Assert.Equal("Raptor", LanguageData.Instance.GetText("Raptor"));
         Assert.Equal("Max", AINameData.Instance.GetENName(1));
+        Assert.Contains("Page", Enumerable.Range(0, 1000).Select(i => AINameData.Instance.GetRandomName()));
         SettingData.Instance.Language = LanguageType.Chinese;
         Assert.Equal("迅猛龙", LanguageData.Instance.GetText("Raptor"));
 
