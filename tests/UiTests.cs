@@ -45,6 +45,7 @@ public class UiTests
         TestEnv.Type("click btnRandomName");
         Assert.NotEqual("Rex", Info.nickName);
         Assert.Equal(Info.nickName, MainMenuPanel.Instance.inputName.text);
+        Assert.Contains("Page", Enumerable.Range(0, 1000).Select(i => AINameData.Instance.GetRandomName()));
     }
 
     [Fact]
@@ -232,6 +233,11 @@ public class UiTests
         Engine.Run(0.5f);
         QuitBaoxAni box = GameObject.Find("QuitGameMenu/image").GetComponent<QuitBaoxAni>();
         Assert.Contains(box.GetComponent<Image>().sprite, box.sprites);
+        // The second gift is coins, which the menu sees: the Attack upgrade then takes coins, not an ad.
+        TestEnv.Type("click btnGetGift");
+        Engine.Run(1);
+        TestEnv.Type("click StrengthenItem1");
+        Assert.Equal(1500 - 220, Player.Coin);
         TestEnv.Type("click btnQuit");
         Assert.True(quit);
     }
@@ -255,12 +261,16 @@ public class UiTests
         Guide(3, "btnFullScreen", "btnTarget");
         Assert.Equal(GameState.Playing, GameMgr.Instance.gameState);
 
-        // Closing the first result: the upgrade series gives three free levels.
+        // Closing the first result: the upgrade series gives free levels; quit at 503, a second start
+        // goes on at 504 and gives no Attack level again.
         Engine.Run(130);
         TestEnv.Type("click continueSmallBtnGO");
         Assert.True(Player.IsFinishGuide(101));
-        Guide(5, "btnFullScreen", "btnFullScreen", "btnFullScreen", "btnFullScreen", "btnFullScreen");
-        Assert.Equal(new[] { 2, 2, 2 }, new[] { 1, 2, 3 }.Select(Player.GetIntensifyLvl));
+        TestEnv.Type("click btnFullScreen");
+        TestEnv.Type("click btnFullScreen");
+        Relaunch();
+        Guide(5, "btnFullScreen", "btnFullScreen");
+        Assert.Equal(new[] { 2, 1, 2 }, new[] { 1, 2, 3 }.Select(Player.GetIntensifyLvl));
 
         // Round two opens with the try-use offer; closing its result opens the mission series.
         TestEnv.Type("click btnStartGame");
