@@ -48,6 +48,16 @@ public class TreeTests
         return tree;
     }
 
+    /// <summary>SearchTree filled out: 50 (30 (20, 40 (35, 45)), 70 (60 (-, 65), 80)).</summary>
+    static BinaryTree<string> FullSearchTree()
+    {
+        var tree = SearchTree();
+        tree.insertLeft(35, tree.find(40), "v35");
+        tree.insertRight(45, tree.find(40), "v45");
+        tree.insertRight(65, tree.insertLeft(60, tree.find(70), "v60"), "v65");
+        return tree;
+    }
+
     [Fact]
     public void BinaryTree_FindWalksBySearchOrder()
     {
@@ -88,5 +98,27 @@ public class TreeTests
         Assert.Equal(new[] { "v30", "v40", "v50", "v80" }, Walk(tree.traverse, 0));
         Assert.True(tree.deleteForce(30));
         Assert.Equal(new[] { "v50", "v80" }, Walk(tree.traverse, 0));
+    }
+
+    [Fact]
+    public void BinaryTree_DeleteOneChildNode_LiftedChildTakesItsSlot()
+    {
+        var tree = FullSearchTree();
+        Assert.True(tree.delete(60) && tree.delete(65));   // 65 is lifted into 70's left slot
+        Assert.Equal(new[] { "v20", "v30", "v35", "v40", "v45", "v50", "v70", "v80" }, Walk(tree.traverse, 0));
+
+        var single = new BinaryTree<string>(1, "v1");
+        single.insertRight(2, single.root, "v2");
+        Assert.True(single.delete(1));
+        Assert.Null(single.root.parent);
+    }
+
+    [Fact]
+    public void BinaryTree_DeleteTwoChildNode_SuccessorTakesItsLinks()
+    {
+        var tree = FullSearchTree();
+        foreach (int k in new[] { 50, 70, 30, 65, 35, 40, 20 })
+            Assert.True(tree.delete(k));
+        Assert.Equal(new[] { "v45", "v60", "v80" }, Walk(tree.traverse, 0));
     }
 }

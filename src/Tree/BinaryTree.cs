@@ -276,7 +276,7 @@ namespace Tree
                 if (node == root)
                 {
                     root = node.rightchild;
-                    node.parent = null;
+                    root.parent = null;
                     return true;
                 }
 
@@ -286,13 +286,14 @@ namespace Tree
                     node.parent.rightchild = node.rightchild;
 
                 node.rightchild.parent = node.parent;
+                node.rightchild.isLeftChild = isLeftChild;
             }
             else
             {
                 if (node == root)
                 {
                     root = node.leftchild;
-                    node.parent = null;
+                    root.parent = null;
                     return true;
                 }
 
@@ -302,6 +303,7 @@ namespace Tree
                     node.parent.rightchild = node.leftchild;
 
                 node.leftchild.parent = node.parent;
+                node.leftchild.isLeftChild = isLeftChild;
             }
             return true;
         }
@@ -310,6 +312,8 @@ namespace Tree
             // getSuccessor unlinks the successor from its old position before node's links are
             // read here, so the order of these calls matters.
             BNode<T1> successor = getSuccessor(node);
+            successor.parent = node.parent;
+            successor.isLeftChild = isLeftChild;
             if (node == root)
             {
                 successor.leftchild = root.leftchild;
@@ -322,6 +326,7 @@ namespace Tree
                 node.parent.rightchild = successor;
 
             successor.leftchild = node.leftchild;
+            node.leftchild.parent = successor;
 
             return true;
         }
@@ -347,7 +352,9 @@ namespace Tree
             {
                 successor.parent.leftchild = successor.rightchild;
                 if (successor.rightchild != null) successor.rightchild.parent = successor.parent;
+                if (successor.rightchild != null) successor.rightchild.isLeftChild = true;
                 successor.rightchild = delNode.rightchild;
+                delNode.rightchild.parent = successor;
             }
 
             return successor;
