@@ -36,6 +36,24 @@ public class TreeTests
         Assert.Equal(80, tree.maxNode().key);
     }
 
+    [Fact]
+    public void RBTree_RemoveBlackLeafAndRootWithOneChild_KeepsTreeValid()
+    {
+        var leaf = new RBTree<string>();   // 4 is a black leaf; removing 5 then needs a valid tree
+        foreach (int k in new[] { 2, 6, 5, 4, 3, 1 }) leaf.insert(k, "v" + k);
+        Assert.True(leaf.remove(4) && leaf.remove(5));
+        Assert.Equal(new[] { "v1", "v2", "v3", "v6" }, Walk(leaf.traverse, 0));
+
+        var right = new RBTree<string>();   // the lifted root must turn black and drop its link to 10
+        right.insert(10, "v10"); right.insert(20, "v20"); right.remove(10);
+        right.insert(30, "v30"); right.insert(25, "v25");
+        Assert.Equal(new[] { "v20", "v25", "v30" }, Walk(right.traverse, 0));
+        var left = new RBTree<string>();
+        left.insert(20, "v20"); left.insert(10, "v10"); left.remove(20);
+        left.insert(5, "v5"); left.insert(7, "v7");
+        Assert.Equal(new[] { "v5", "v7", "v10" }, Walk(left.traverse, 0));
+    }
+
     /// <summary>A search tree laid out by hand: 50 (30 (20, 40), 70 (-, 80)).</summary>
     static BinaryTree<string> SearchTree()
     {

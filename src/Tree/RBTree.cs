@@ -295,7 +295,7 @@ namespace Tree
             RBNode<T1> delnode = find(key);
             if (delnode == null) return false;
 
-            //delnode没有子结点,直接删除即可
+            //delnode没有子结点,直接删除即可,删除的是黑色节点时再修正
             if (delnode.leftchild == null && delnode.rightchild == null)
             {
                 if (delnode == root)
@@ -308,6 +308,8 @@ namespace Tree
                     delnode.parent.leftchild = null;
                 else
                     delnode.parent.rightchild = null;
+                if (delnode.color == true)
+                    removeFix(null, delnode.parent);
 
                 return true;
             }
@@ -397,7 +399,8 @@ namespace Tree
                 if (delnode == root)
                 {
                     root = delnode.rightchild;
-                    delnode.parent = null;
+                    root.parent = null;
+                    root.color = true;
                     return true;
                 }
 
@@ -418,7 +421,8 @@ namespace Tree
                 if (delnode == root)
                 {
                     root = delnode.leftchild;
-                    delnode.parent = null;
+                    root.parent = null;
+                    root.color = true;
                     return true;
                 }
 
