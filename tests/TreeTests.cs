@@ -36,6 +36,24 @@ public class TreeTests
         Assert.Equal(80, tree.maxNode().key);
     }
 
+    [Fact]
+    public void RBTree_RemoveBlackLeafAndRootWithOneChild_KeepsTreeValid()
+    {
+        var leaf = new RBTree<string>();   // 4 is a black leaf; removing 5 then needs a valid tree
+        foreach (int k in new[] { 2, 6, 5, 4, 3, 1 }) leaf.insert(k, "v" + k);
+        Assert.True(leaf.remove(4) && leaf.remove(5));
+        Assert.Equal(new[] { "v1", "v2", "v3", "v6" }, Walk(leaf.traverse, 0));
+
+        var right = new RBTree<string>();   // the lifted root must turn black and drop its link to 10
+        right.insert(10, "v10"); right.insert(20, "v20"); right.remove(10);
+        right.insert(30, "v30"); right.insert(25, "v25");
+        Assert.Equal(new[] { "v20", "v25", "v30" }, Walk(right.traverse, 0));
+        var left = new RBTree<string>();
+        left.insert(20, "v20"); left.insert(10, "v10"); left.remove(20);
+        left.insert(5, "v5"); left.insert(7, "v7");
+        Assert.Equal(new[] { "v5", "v7", "v10" }, Walk(left.traverse, 0));
+    }
+
     /// <summary>A search tree laid out by hand: 50 (30 (20, 40), 70 (-, 80)).</summary>
     static BinaryTree<string> SearchTree()
     {
@@ -45,6 +63,16 @@ public class TreeTests
         tree.insertRight(40, n30, "v40");
         var n70 = tree.insertRight(70, tree.root, "v70");
         tree.insertRight(80, n70, "v80");
+        return tree;
+    }
+
+    /// <summary>SearchTree filled out: 50 (30 (20, 40 (35, 45)), 70 (60 (-, 65), 80)).</summary>
+    static BinaryTree<string> FullSearchTree()
+    {
+        var tree = SearchTree();
+        tree.insertLeft(35, tree.find(40), "v35");
+        tree.insertRight(45, tree.find(40), "v45");
+        tree.insertRight(65, tree.insertLeft(60, tree.find(70), "v60"), "v65");
         return tree;
     }
 
@@ -88,5 +116,27 @@ public class TreeTests
         Assert.Equal(new[] { "v30", "v40", "v50", "v80" }, Walk(tree.traverse, 0));
         Assert.True(tree.deleteForce(30));
         Assert.Equal(new[] { "v50", "v80" }, Walk(tree.traverse, 0));
+    }
+
+    [Fact]
+    public void BinaryTree_DeleteOneChildNode_LiftedChildTakesItsSlot()
+    {
+        var tree = FullSearchTree();
+        Assert.True(tree.delete(60) && tree.delete(65));   // 65 is lifted into 70's left slot
+        Assert.Equal(new[] { "v20", "v30", "v35", "v40", "v45", "v50", "v70", "v80" }, Walk(tree.traverse, 0));
+
+        var single = new BinaryTree<string>(1, "v1");
+        single.insertRight(2, single.root, "v2");
+        Assert.True(single.delete(1));
+        Assert.Null(single.root.parent);
+    }
+
+    [Fact]
+    public void BinaryTree_DeleteTwoChildNode_SuccessorTakesItsLinks()
+    {
+        var tree = FullSearchTree();
+        foreach (int k in new[] { 50, 70, 30, 65, 35, 40, 20 })
+            Assert.True(tree.delete(k));
+        Assert.Equal(new[] { "v45", "v60", "v80" }, Walk(tree.traverse, 0));
     }
 }
