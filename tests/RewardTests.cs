@@ -275,6 +275,23 @@ public class RewardTests
         Engine.Step();
         Assert.True(Shown("m_BonusInforPanel"));
         Assert.Matches(@"m_NameText: \S+", Screen);
+        // the same winner after back and on a second start; the next day (first game a day earlier) draws anew
+        string winner = "m_NameText: " + GameObject.Find("m_NameText").GetComponent<Text>().text;
+        TestEnv.Type("click m_BackButton");
+        Assert.False(Shown("m_BonusInforPanel"));
+        Assert.Contains(winner, Open());
+        Relaunch();
+        Assert.Contains(winner, Open());
+        PlayerPrefs.SetString(GlobalVariableInfor.FirstGameTime, System.DateTime.Now.AddDays(-1).ToString());
+        Relaunch();
+        Assert.DoesNotContain(winner, Open());
+
+        string Open()
+        {
+            TestEnv.Type("click m_BonusInforBtn");
+            Engine.Step();
+            return Screen;
+        }
     }
 
     // ---- rules
