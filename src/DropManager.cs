@@ -92,11 +92,6 @@ public class DropManager : MonoSingletonBase<DropManager>
 	
 	public int GetMissCoinCount()
 	{
-		// An empty list returns 0 even when autoRecycleCoinCount is non-zero.
-		if (coinList == null || coinList.Count < 1)
-		{
-			return 0;
-		}
 		return coinList.Count + autoRecycleCoinCount;
 	}
 }

@@ -383,7 +383,7 @@ public class GameplayTests
         drop.DropCoin(far, 3);
         Engine.Run(16);
         Assert.Empty(drop.coinList);
-        Assert.Equal(0, drop.GetMissCoinCount());
+        Assert.Equal(3, drop.GetMissCoinCount());
         drop.DropCoin(far, 12);
         Assert.Equal(5 + 3, drop.GetMissCoinCount());
         Assert.Equal(12, drop.coinList.Sum(c => c.coinVal));
