@@ -20,6 +20,11 @@ public class Bomb : PropBase
     IEnumerator IEPlay()
     {
         yield return new WaitForSeconds(delayTime);
+        if (GameMgr.Instance.gameState != GameState.Playing)
+        {
+            Recycle();
+            yield break;
+        }
         Explode();
     }
 

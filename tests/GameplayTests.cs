@@ -251,6 +251,12 @@ public class GameplayTests
                 Engine.Run(2);
                 Assert.True(npc.ScoreCount < npcScore);
                 Assert.True(Player.ScoreCount > 0);
+                int destroyed = Player.DestroyCount;
+                Player.dinosaurProp.curPropType = prop;
+                GameUIPanel.Instance.UsePropClick();
+                Game.StopGame();
+                Engine.Run(2);
+                Assert.Equal(destroyed, Player.DestroyCount);
                 break;
             case PropType.Missile:
                 List<DinosaurControllerBase> near = Game.dinosourList.Skip(1)
