@@ -143,7 +143,7 @@ public class UiTests
         MissionPanel.Instance.Refresh();
         Assert.Equal($"({target}/{target})", item.textProgress.text);
 
-        TestEnv.Type("click MissionItem0/getRewardBtn");
+        TestEnv.Type("click MissionItem0/missionInfo/getRewardBtn");
         int reward = MissionData.Instance.GetRewardCoin(id);
         Assert.Equal(reward, Player.Coin);
         Assert.True(item.doneBtn.activeSelf);
