@@ -67,6 +67,7 @@ public class MissionItem : MonoBehaviour
         {
             missionInfo.SetActive(true);
             doneBtn.SetActive(false);
+            isUpdateDownTime = false;
 
             if (param.isFinish)//已经达到任务
             {

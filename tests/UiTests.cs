@@ -155,6 +155,9 @@ public class UiTests
         Engine.Run(1);
         Assert.NotEqual(id, Player.GetMissionData().curMissionIdList[0]);
         Assert.False(item.doneBtn.activeSelf);
+        item.waitTimeTxt.text = "";
+        Engine.Run(1);
+        Assert.Equal("", item.waitTimeTxt.text);
     }
 
     [Fact]
