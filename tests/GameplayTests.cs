@@ -251,6 +251,12 @@ public class GameplayTests
                 Engine.Run(2);
                 Assert.True(npc.ScoreCount < npcScore);
                 Assert.True(Player.ScoreCount > 0);
+                int destroyed = Player.DestroyCount;
+                Player.dinosaurProp.curPropType = prop;
+                GameUIPanel.Instance.UsePropClick();
+                Game.StopGame();
+                Engine.Run(2);
+                Assert.Equal(destroyed, Player.DestroyCount);
                 break;
             case PropType.Missile:
                 List<DinosaurControllerBase> near = Game.dinosourList.Skip(1)
@@ -379,7 +385,7 @@ public class GameplayTests
         drop.DropCoin(far, 3);
         Engine.Run(16);
         Assert.Empty(drop.coinList);
-        Assert.Equal(0, drop.GetMissCoinCount());
+        Assert.Equal(3, drop.GetMissCoinCount());
         drop.DropCoin(far, 12);
         Assert.Equal(5 + 3, drop.GetMissCoinCount());
         Assert.Equal(12, drop.coinList.Sum(c => c.coinVal));

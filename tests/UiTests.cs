@@ -134,7 +134,7 @@ public class UiTests
         MissionPanel.Instance.Refresh();
         Assert.Equal($"({target}/{target})", item.textProgress.text);
 
-        TestEnv.Type("click MissionItem0/getRewardBtn");
+        TestEnv.Type("click MissionItem0/missionInfo/getRewardBtn");
         int reward = MissionData.Instance.GetRewardCoin(id);
         Assert.Equal(reward, Player.Coin);
         Assert.True(item.doneBtn.activeSelf);
@@ -146,6 +146,9 @@ public class UiTests
         Engine.Run(1);
         Assert.NotEqual(id, Player.GetMissionData().curMissionIdList[0]);
         Assert.False(item.doneBtn.activeSelf);
+        item.waitTimeTxt.text = "";
+        Engine.Run(1);
+        Assert.Equal("", item.waitTimeTxt.text);
     }
 
     [Fact]
