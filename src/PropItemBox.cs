@@ -39,7 +39,7 @@ public class PropItemBox : PlanetObjBase
     {
         refreshTimer = 0;
 
-        // On a failed roll the box stays hidden and tries again after 30 seconds of unpaused time.
+        // On a failed roll the box stays hidden and tries again after 30 seconds.
         if (Random.value <= GetProbability())
         {
             SetData();
@@ -52,9 +52,6 @@ public class PropItemBox : PlanetObjBase
             {
                 boxGo.SetActive(true);
             });
-            // Stops the retry timer while the box is visible; it restarts only when the box is
-            // destroyed or a roll fails.
-            refreshUpdate = false;
         }
         else
         {
@@ -68,26 +65,13 @@ public class PropItemBox : PlanetObjBase
     /// </summary>
     private void StartRefreshTimer()
     {
-        curRefreshTime = 0;
-        refreshUpdate = true;
+        refreshTimer = TimerMgr.StartSimpletTimer(30, Refresh);
     }
 
     public void Reset()
     {
+        TimerMgr.StopTimer(refreshTimer);
         gameObject.SetActive(false);
-    }
-
-    private float curRefreshTime;
-    private bool refreshUpdate;
-    public void Update()
-    {
-        if (GameMgr.Instance.gameState == GameState.Pause || refreshUpdate == false) return;
-        curRefreshTime += Time.deltaTime;
-        // The elapsed time is not carried over; Refresh or StartRefreshTimer sets it back to zero.
-        if (curRefreshTime >= 30)
-        {
-            Refresh();
-        }
     }
 
     public override void Init()

@@ -203,6 +203,7 @@ public class GameplayTests
         npc.dinosaurProp.AddProp();
         Assert.NotEqual(PropType.None, npc.dinosaurProp.curPropType);
         RunUntil(() => npc.dinosaurProp.curPropType == PropType.None, 5);
+        RunUntil(() => box.gameObject.activeSelf, 65); // the box comes back (a roll every 30 s)
     }
 
     [Theory]
