@@ -339,9 +339,8 @@ public class GameUIPanel : BasePanel
     /// <param name="playTime"></param>
     public void PlayTimeChange(float playTime)
     {
-        // Remaining whole seconds, e.g. max 120 and playTime 105.4 give floor(14.6) = 14, so the
-        // 15 case covers playTime from 105 up to but not including 106.
-        switch (Mathf.FloorToInt(GameMgr.Instance.maxGamePlayTime - playTime))
+        // playTime is the time left: the 15 case covers 15 up to but not including 16 s left.
+        switch (Mathf.FloorToInt(playTime))
         {
             case 15:
                 tips[1].SetActive(true);

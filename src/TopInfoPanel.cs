@@ -125,9 +125,9 @@ public class TopInfoPanel : BasePanel
     }
     public void PlayTimeChange(float playTime)
     {
-        // The time left is floored, so with maxGamePlayTime 60 and playTime 14.3, leftPlayTime is
-        // 45 and the fill amount is 1 - 45/60 = 0.25.
-        int leftPlayTime = Mathf.FloorToInt(GameMgr.Instance.maxGamePlayTime - playTime);
+        // playTime is the time left, floored, so with maxGamePlayTime 60 and playTime 45.7,
+        // leftPlayTime is 45 and the fill amount is 1 - 45/60 = 0.25.
+        int leftPlayTime = Mathf.FloorToInt(playTime);
         textTime.text = Mathf.FloorToInt(playTime).ToString();
         imgTimeFill.fillAmount = 1- (leftPlayTime * 1f / GameMgr.Instance.maxGamePlayTime);
         // Exact equality, so the sprite swap happens only on updates where the floored time left
@@ -137,9 +137,9 @@ public class TopInfoPanel : BasePanel
             //闹钟动画
             imgTimeBg.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, "icon-daojishi-h");
         }
-        // Pulses on every update while at least 45 seconds are left, and a new sequence starts
+        // Pulses on every update while at most 45 seconds are left, and a new sequence starts
         // each time.
-        if (leftPlayTime >= 45)
+        if (leftPlayTime <= 45)
         {
             Sequence seq = DOTween.Sequence();
             seq.Append(imgTimeBg.transform.DOScale(new Vector3(1.5f, 1.5f, 1f), 0.1f));

@@ -294,6 +294,8 @@ public class GameplayTests
         Engine.Run(3);
         Player.AddScore(100);
         Npc(2).ScoreCount = 1000;
+        RunUntil(() => GameUIPanel.Instance.tips[2].activeSelf, 120); // the 45 s warning, the clock's fill at 75/120
+        Assert.Equal((45, 0.625f), ((int)Game.leftGamePlayTime, TopInfoPanel.Instance.imgTimeFill.fillAmount));
         RunUntil(() => Game.gameState == GameState.Stop, 120);
         int score = Player.ScoreCount, roundCoins = Player.CoinCount;
         Assert.False(DirectionInput.Instance.enableTouch);
