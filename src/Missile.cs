@@ -72,7 +72,7 @@ public class Missile : PropBase
         GamePSPool.Instance.PlayPS(param);
         // The cast distance is only 0.1, so this is effectively a sphere overlap of the given
         // radius; at most 20 hits are kept, and extra colliders in range are ignored.
-        int length = Physics.SphereCastNonAlloc(transform.position, radius, transform.forward, attackCheckRaycastHitArr, 0.1f, 4098);
+        int length = Physics.SphereCastNonAlloc(transform.position, radius, transform.forward, attackCheckRaycastHitArr, 0.1f, 4097);
         if (length > 0)
         {
             for (int i = 0; i < length; i++)

@@ -257,8 +257,10 @@ public class GameplayTests
                 List<DinosaurControllerBase> near = Game.dinosourList.Skip(1)
                     .OrderBy(d => (d.transform.position - Player.transform.position).sqrMagnitude).Take(2).ToList();
                 int[] before = near.Select(d => d.ScoreCount).ToArray();
+                PlanetObjBase tower = PlaceAhead("Tower", Player, -10);
                 Engine.Run(4);
                 Assert.True(near[0].ScoreCount < before[0] || near[1].ScoreCount < before[1]);
+                Assert.True(tower.hitTimes > 0);
                 break;
         }
     }
