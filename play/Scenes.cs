@@ -53,6 +53,11 @@ public static class Scenes
         return go.GetComponent<T>();
     }
 
+    /// <summary>
+    /// The size of a terrain tile: seven by seven objects, seven apart.
+    /// </summary>
+    const int TileSize = 49;
+
     static Vector3 Spawn(int index)
     {
         return Quaternion.Euler(0, index * 45, 0) * new Vector3(0, 0, 40);
@@ -101,38 +106,45 @@ public static class Scenes
             point.AddComponent<InitialPoint>();
         }
 
-        GameObject tiles = Go("Terrain");
-        for (int i = 0; i < 9; i++)
-        {
-            Go("Tile" + i, tiles.transform);
-        }
-        Configured<TerrainMgr>("TerrainMgr", terrain => terrain.terrainContainer = tiles.transform);
-
         Go("GamePSPool").AddComponent<SpawnPool>().gameObject.AddComponent<GamePSPool>();
         Go("SceneObjectsMgr").AddComponent<SceneObjectsMgr>();
         Go("AudioManager").AddComponent<AudioManager>();
 
-        // Breakable objects of every PlanetObjData row in turn, on a grid over the land around the
-        // spawn points (each spawn point left clear).
+        // The nine terrain tiles that TerrainMgr keeps around the player, under PlanetObjMgr: each
+        // the same grid of breakable objects of every PlanetObjData row in turn (clear of each spawn
+        // point however the tiles lie), so the land goes on wherever the player walks.
         GameObject objects = Go("PlanetObjMgr");
         objects.AddComponent<PlanetObjMgr>();
         int index = 0;
-        for (int row = -10; row <= 10; row++)
+        for (int i = 0; i < 9; i++)
         {
-            for (int column = -10; column <= 10; column++)
+            Transform tile = Go("Tile" + i, objects.transform).transform;
+            tile.position = new Vector3(i % 3 - 1, 0, i / 3 - 1) * TileSize;
+            for (int row = 0; row < 7; row++)
             {
-                Vector3 position = new Vector3(column * 7 + row % 2 * 3.5f, 0, row * 7);
-                bool clear = true;
-                for (int p = 0; p < 8; p++)
+                for (int column = 0; column < 7; column++)
                 {
-                    clear &= Vector3.Distance(position, Spawn(p)) > 5;
-                }
-                if (clear && position.magnitude < 70)
-                {
-                    Place(objects.transform, index++, position);
+                    Vector3 position = new Vector3(column * 7 + row % 2 * 3.5f, 0, row * 7);
+                    bool clear = true;
+                    for (int p = 0; p < 8; p++)
+                    {
+                        Vector3 away = position - Spawn(p);
+                        away.x = Mathf.Repeat(away.x + TileSize / 2f, TileSize) - TileSize / 2f;
+                        away.z = Mathf.Repeat(away.z + TileSize / 2f, TileSize) - TileSize / 2f;
+                        clear &= away.magnitude > 5;
+                    }
+                    if (clear)
+                    {
+                        Place(tile, index++, tile.position + position);
+                    }
                 }
             }
         }
+        Configured<TerrainMgr>("TerrainMgr", terrain =>
+        {
+            terrain.terrainContainer = objects.transform;
+            terrain.drawLengthX = terrain.drawLengthZ = TileSize;
+        });
 
         LoadingPanel loading = Panel<LoadingPanel>("LoadingPanel", canvas);
         Configured<GameMgr>("GameMgr", game => game.loadingPanel = loading);
