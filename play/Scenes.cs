@@ -64,12 +64,12 @@ public static class Scenes
     }
 
     /// <summary>
-    /// A breakable object of the PlanetObjData row that index picks, in turn.
+    /// A breakable object of the PlanetObjData row that index picks, in turn (or the object of that name).
     /// </summary>
-    static void Place(Transform parent, int index, Vector3 position)
+    static void Place(Transform parent, int index, Vector3 position, string name = null)
     {
         PlanetObjData data = SingletonBase<PlanetObjData>.Instance;
-        string name = data.GetProperty("Name", data.GetIDList()[index % data.GetDataRow()]);
+        name = name ?? data.GetProperty("Name", data.GetIDList()[index % data.GetDataRow()]);
         GameObject obj = Object.Instantiate(Resources.Load<GameObject>(name), parent);
         obj.name = name;
         obj.transform.position = position;
@@ -112,7 +112,8 @@ public static class Scenes
 
         // The nine terrain tiles that TerrainMgr keeps around the player, under PlanetObjMgr: each
         // the same grid of breakable objects of every PlanetObjData row in turn (clear of each spawn
-        // point however the tiles lie), so the land goes on wherever the player walks.
+        // point however the tiles lie), so the land goes on wherever the player walks. A helicopter
+        // circles over the middle of tile 0, the player's tile.
         GameObject objects = Go("PlanetObjMgr");
         objects.AddComponent<PlanetObjMgr>();
         int index = 0;
@@ -138,6 +139,10 @@ public static class Scenes
                         Place(tile, index++, tile.position + position);
                     }
                 }
+            }
+            if (i == 0)
+            {
+                Place(tile, 0, tile.position + new Vector3(TileSize / 2f, 8, TileSize / 2f), "Helicopter");
             }
         }
         Configured<TerrainMgr>("TerrainMgr", terrain =>

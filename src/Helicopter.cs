@@ -45,8 +45,7 @@ public class Helicopter : MonoBehaviour
 
     /// <summary>
     /// After more than 10 shots at the same dinosaur it is skipped, letting another dinosaur in
-    /// range be chosen; attackTimes is never raised here, so this limit only applies if it is
-    /// updated elsewhere.
+    /// range be chosen.
     /// </summary>
     const int MaxAttackTimes = 10;
 
@@ -131,6 +130,7 @@ public class Helicopter : MonoBehaviour
                     }
 
                     Attack(dinosaur);
+                    attackTimes++;
                     targetDinosaur = dinosaur;
                     isFind = true;
                     // Only the first acceptable dinosaur in hit order is shot, one bullet per

@@ -85,6 +85,14 @@ public class GameplayTests
         Engine.Run(2);
         Assert.InRange(Game.leftGamePlayTime, 117, 119);
         Assert.All(Game.dinosourList, d => Assert.True(d.dinosaurMove.isMove));
+
+        // The helicopter stops over a dinosaur to shoot it, and flies on after ten shots.
+        Transform helicopter = Object.FindObjectOfType<Helicopter>().transform;
+        Beside(1, 0).transform.position = helicopter.position + Vector3.down * 8;
+        Engine.Run(1);
+        Vector3 hovering = helicopter.position;
+        Engine.Run(4);
+        Assert.NotEqual(hovering, helicopter.position);
     }
 
     [Fact]
