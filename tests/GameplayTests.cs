@@ -30,6 +30,7 @@ public class GameplayTests
         StartMenu(seed);
         MainMenuPanel.Instance.OnStartBtnClick();
         RunUntil(() => Game.gameState == GameState.Playing, 20);
+        TerrainMgr.Instance.EndCheck(); // the land holds still, so what a test puts down stays there
     }
 
     static void RunUntil(Func<bool> done, float seconds)
@@ -202,6 +203,7 @@ public class GameplayTests
         {
             box.Refresh();
         }
+        Player.transform.position = InitialPointMgr.Instance.GetInitialPos(0); // a spawn point: no object near
         box.transform.position = Player.transform.position + Player.dinosaurMove.curMoveDirection * 2;
         RunUntil(() => Player.dinosaurProp.curPropType != PropType.None, 3);
         Assert.False(box.gameObject.activeSelf);
