@@ -54,9 +54,9 @@ public static class Scenes
     }
 
     /// <summary>
-    /// The size of a terrain tile: seven by seven objects, seven apart.
+    /// The size of a terrain tile: six by six objects, seven apart.
     /// </summary>
-    const int TileSize = 49;
+    const int TileSize = 42;
 
     static Vector3 Spawn(int index)
     {
@@ -121,9 +121,9 @@ public static class Scenes
         {
             Transform tile = Go("Tile" + i, objects.transform).transform;
             tile.position = new Vector3(i % 3 - 1, 0, i / 3 - 1) * TileSize;
-            for (int row = 0; row < 7; row++)
+            for (int row = 0; row < 6; row++)
             {
-                for (int column = 0; column < 7; column++)
+                for (int column = 0; column < 6; column++)
                 {
                     Vector3 position = new Vector3(column * 7 + row % 2 * 3.5f, 0, row * 7);
                     bool clear = true;
