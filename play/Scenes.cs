@@ -112,8 +112,7 @@ public static class Scenes
 
         // The nine terrain tiles that TerrainMgr keeps around the player, under PlanetObjMgr: each
         // the same grid of breakable objects of every PlanetObjData row in turn (clear of each spawn
-        // point however the tiles lie), so the land goes on wherever the player walks. A helicopter
-        // circles over the middle of tile 0, the player's tile.
+        // point however the tiles lie), so the land goes on wherever the player walks.
         GameObject objects = Go("PlanetObjMgr");
         objects.AddComponent<PlanetObjMgr>();
         int index = 0;
@@ -140,11 +139,9 @@ public static class Scenes
                     }
                 }
             }
-            if (i == 0)
-            {
-                Place(tile, 0, tile.position + new Vector3(TileSize / 2f, 8, TileSize / 2f), "Helicopter");
-            }
         }
+        // A helicopter circling the middle of the spawn points; after the tiles, as TerrainMgr moves the first nine only.
+        Place(objects.transform, 0, new Vector3(20, 8, 0), "Helicopter");
         Configured<TerrainMgr>("TerrainMgr", terrain =>
         {
             terrain.terrainContainer = objects.transform;

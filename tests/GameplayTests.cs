@@ -89,6 +89,7 @@ public class GameplayTests
 
         // The helicopter stops over a dinosaur to shoot it, and flies on after ten shots.
         Transform helicopter = Object.FindObjectOfType<Helicopter>().transform;
+        Game.dinosourList.ForEach(d => d.transform.position += Vector3.right * 200); // all others out of its reach
         Beside(1, 0).transform.position = helicopter.position + Vector3.down * 8;
         Engine.Run(1);
         Vector3 hovering = helicopter.position;
