@@ -214,7 +214,9 @@ public class GameplayTests
         npc.dinosaurProp.AddProp();
         Assert.NotEqual(PropType.None, npc.dinosaurProp.curPropType);
         RunUntil(() => npc.dinosaurProp.curPropType == PropType.None, 5);
-        RunUntil(() => box.gameObject.activeSelf, 65); // the box comes back (a roll every 30 s)
+        int shown = PlanetObjMgr.Instance.propItemList.Count(b => b.gameObject.activeSelf);
+        Engine.Run(30); // the boxes whose roll failed roll again 30 s on
+        Assert.True(PlanetObjMgr.Instance.propItemList.Count(b => b.gameObject.activeSelf) > shown);
     }
 
     [Theory]
