@@ -30,6 +30,7 @@ public class GameplayTests
         StartMenu(seed);
         MainMenuPanel.Instance.OnStartBtnClick();
         RunUntil(() => Game.gameState == GameState.Playing, 20);
+        TerrainMgr.Instance.EndCheck(); // the land holds still, so what a test puts down stays there
     }
 
     static void RunUntil(Func<bool> done, float seconds)
@@ -85,6 +86,15 @@ public class GameplayTests
         Engine.Run(2);
         Assert.InRange(Game.leftGamePlayTime, 117, 119);
         Assert.All(Game.dinosourList, d => Assert.True(d.dinosaurMove.isMove));
+
+        // The helicopter stops over a dinosaur to shoot it, and flies on after ten shots.
+        Transform helicopter = Object.FindObjectOfType<Helicopter>().transform;
+        Game.dinosourList.ForEach(d => d.transform.position += Vector3.right * 200); // all others out of its reach
+        Beside(1, 0).transform.position = helicopter.position + Vector3.down * 8;
+        Engine.Run(1);
+        Vector3 hovering = helicopter.position;
+        Engine.Run(4);
+        Assert.NotEqual(hovering, helicopter.position);
     }
 
     [Fact]
@@ -194,6 +204,7 @@ public class GameplayTests
         {
             box.Refresh();
         }
+        Player.transform.position = InitialPointMgr.Instance.GetInitialPos(0); // a spawn point: no object near
         box.transform.position = Player.transform.position + Player.dinosaurMove.curMoveDirection * 2;
         RunUntil(() => Player.dinosaurProp.curPropType != PropType.None, 3);
         Assert.False(box.gameObject.activeSelf);
@@ -203,6 +214,9 @@ public class GameplayTests
         npc.dinosaurProp.AddProp();
         Assert.NotEqual(PropType.None, npc.dinosaurProp.curPropType);
         RunUntil(() => npc.dinosaurProp.curPropType == PropType.None, 5);
+        int shown = PlanetObjMgr.Instance.propItemList.Count(b => b.gameObject.activeSelf);
+        Engine.Run(30); // the boxes whose roll failed roll again 30 s on
+        Assert.True(PlanetObjMgr.Instance.propItemList.Count(b => b.gameObject.activeSelf) > shown);
     }
 
     [Theory]
@@ -262,8 +276,10 @@ public class GameplayTests
                 List<DinosaurControllerBase> near = Game.dinosourList.Skip(1)
                     .OrderBy(d => (d.transform.position - Player.transform.position).sqrMagnitude).Take(2).ToList();
                 int[] before = near.Select(d => d.ScoreCount).ToArray();
+                PlanetObjBase tower = PlaceAhead("Tower", Player, -10);
                 Engine.Run(4);
                 Assert.True(near[0].ScoreCount < before[0] || near[1].ScoreCount < before[1]);
+                Assert.True(tower.hitTimes > 0);
                 break;
         }
     }
@@ -299,6 +315,8 @@ public class GameplayTests
         Engine.Run(3);
         Player.AddScore(100);
         Npc(2).ScoreCount = 1000;
+        RunUntil(() => GameUIPanel.Instance.tips[2].activeSelf, 120); // the 45 s warning, the clock's fill at 75/120
+        Assert.Equal((45, 0.625f), ((int)Game.leftGamePlayTime, TopInfoPanel.Instance.imgTimeFill.fillAmount));
         RunUntil(() => Game.gameState == GameState.Stop, 120);
         int score = Player.ScoreCount, roundCoins = Player.CoinCount;
         Assert.False(DirectionInput.Instance.enableTouch);
