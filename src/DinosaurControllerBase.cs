@@ -110,12 +110,12 @@ public class DinosaurControllerBase : MonoBehaviour
         set
         {
             _des_scoreCount = value;
-            // Score is clamped at zero, but listeners get the raw value, which may be negative.
+            // Score is clamped at zero, and listeners get the clamped value.
             _des_scoreCount = _des_scoreCount < 0 ? 0 : _des_scoreCount;
 
             if(ScoreChangeAction != null)
             {
-                ScoreChangeAction(value);
+                ScoreChangeAction(_des_scoreCount);
             }
         }
     }

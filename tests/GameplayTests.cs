@@ -150,6 +150,9 @@ public class GameplayTests
         Assert.Equal(55, Player.ScoreCount);
         Engine.Run(2);
         Assert.Equal(6, Player.CoinCount);
+        Player.SubAttackByProp(60); // a hit above the score leaves 0 on the top bar
+        Engine.Run(1);
+        Assert.Equal("0", TopInfoPanel.Instance.textScore.text);
 
         RunUntil(() => tree.gameObject.activeSelf, 20);
         Assert.False(tower.gameObject.activeSelf);
