@@ -58,6 +58,7 @@ public class UiTests
         Assert.False(Shown<MainMenuPanel>());
         Assert.True(panel.AreaUnLock(12));
         Assert.False(panel.AreaUnLock(41));
+        Assert.False(panel.dinosaurItemContents[0].objADBG.activeInHierarchy); // an open area shows no part of its lock
 
         // Short of coins the buy button offers the coin gift ad instead: nothing is bought.
         Item(12).OnItemClick();
