@@ -34,6 +34,10 @@ public class TreeTests
         Assert.Null(tree.find(20));
         Assert.Equal(10, tree.minNode().key);
         Assert.Equal(80, tree.maxNode().key);
+
+        var empty = new RBTree<string>();
+        Assert.Null(empty.find(1));
+        Assert.False(empty.remove(1));
     }
 
     [Fact]
@@ -129,6 +133,8 @@ public class TreeTests
         single.insertRight(2, single.root, "v2");
         Assert.True(single.delete(1));
         Assert.Null(single.root.parent);
+        Assert.True(single.delete(2));
+        Assert.Null(single.find(2));
     }
 
     [Fact]

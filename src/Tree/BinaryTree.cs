@@ -59,11 +59,10 @@ namespace Tree
         //按关键字查找节点 O(log2N)
         public BNode<T1> find(int key)
         {
-            // Requires a non-null root, since current.key is read before any null check. A
-            // searched key smaller than the node key sends the search to the left child, otherwise
-            // to the right.
+            // An empty tree gives null. A searched key smaller than the node key sends the search
+            // to the left child, otherwise to the right.
             BNode<T1> current = root;
-            while (current.key != key)
+            while (current != null && current.key != key)
             {
                 if (key < current.key)
                 {

@@ -43,10 +43,10 @@ namespace Tree
         //按关键字查找节点 O(log2N)
         public RBNode<T1> find(int key)
         {
-            // An empty tree throws here, since current.key is read before any null check. Smaller
-            // keys go left. With duplicate keys, the first match on the path is returned.
+            // An empty tree gives null. Smaller keys go left. With duplicate keys, the first match
+            // on the path is returned.
             RBNode<T1> current = root;
-            while (current.key != key)
+            while (current != null && current.key != key)
             {
                 if (key < current.key)
                 {
