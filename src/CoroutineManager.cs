@@ -12,7 +12,7 @@ public class CoroutineManager : MonoBehaviour
     /// </summary>
     private static CoroutineManager instance;
     /// <summary>
-    /// Set when any instance is destroyed. From then on Instance returns null, so callers must
+    /// Set when the application quits. From then on Instance returns null, so callers must
     /// handle null.
     /// </summary>
     private static bool _applicationIsQuitting = false;
@@ -54,7 +54,7 @@ public class CoroutineManager : MonoBehaviour
         gameObject.name = "CoroutineManager";
     }
 
-    public void OnDestroy()
+    public void OnApplicationQuit()
     {
         _applicationIsQuitting = true;
     }

@@ -8,9 +8,10 @@ public class DinosaurPosItem : MonoBehaviour
     public TextMeshProUGUI textId;
     public GameObject labelObj;
 
-    int colorId;
+    int colorId = -1;
     /// <summary>
-    /// Sprite lookup runs only when colorId changes, avoiding a repeated atlas fetch on every call.
+    /// Sprite lookup runs only when colorId changes (and on the first call, as no colour id is -1),
+    /// avoiding a repeated atlas fetch on every call.
     /// </summary>
     public void SetData(DinosaurControllerBase ctrl, int rank, Vector3 direction,int colorId, float curDis)
     {

@@ -217,7 +217,7 @@ public class LotteryPanel : MonoBehaviour
         float target = -1 * (angle * targetIndex + angle * 2);
         float endValue = -360 * 10 + target;
         
-        t = m_LotteryObj.transform.DORotate(Vector3.forward * endValue, 4, RotateMode.Fast).SetEase(Ease.InOutCirc).SetId("UseLottery");
+        t = m_LotteryObj.transform.DORotate(Vector3.forward * endValue, 4, RotateMode.FastBeyond360).SetEase(Ease.InOutCirc).SetId("UseLottery");
         // Skipped if the tween is killed in OnDisable, so no prize is granted for a spin cut off
         // by closing the panel.
         t.OnComplete(() => {

@@ -636,7 +636,7 @@ public class MainSceneManager : MonoBehaviour
         DOTween.Kill("LotteryAnimator");
         // Two full turns clockwise (−720° on z) over 1 s; the id lets the next spin kill any that
         // is still running.
-        m_ArrowTrans.DORotate(Vector3.forward * -720f, 1f, RotateMode.Fast).SetLoops(1).SetEase(Ease.InOutCirc).SetId("LotteryAnimator");
+        m_ArrowTrans.DORotate(Vector3.forward * -720f, 1f, RotateMode.FastBeyond360).SetLoops(1).SetEase(Ease.InOutCirc).SetId("LotteryAnimator");
         yield return new WaitForSeconds(1.5f);
         isRotate = true;
 

@@ -36,6 +36,8 @@ public class QuitGameGiftContorl : MonoBehaviour
                     image.sprite = Dinosaursprites[i];
                     image.SetNativeSize();
                     image.GetComponent<QuitBaoxAni>().enabled = false;
+                    // Disabling does not stop a chest animation that has already started.
+                    image.GetComponent<QuitBaoxAni>().StopAllCoroutines();
                     GetImage.sprite = Dinosaursprites[i];
                     GetImage.SetNativeSize();
                     text.text = "你还有奖励"

@@ -193,7 +193,7 @@ public class RedPacketTaskItem:MonoBehaviour
                      //设置进度条
                      m_SliderImg.fillAmount = (float)count / (float)m_TaskTarget;
                      //设置任务进度数值
-                     m_ProcessValueText.SetText($"{count}/2");
+                     m_ProcessValueText.SetText($"{count}/{m_TaskTarget}");
 
                      // Same three-state handling as task 1.
                      if (count>=m_TaskTarget&&isCompleteTask==false)
@@ -245,7 +245,7 @@ public class RedPacketTaskItem:MonoBehaviour
                      //判断数量防止溢出
                      count = count > m_TaskTarget ? m_TaskTarget : count;
                      //设置进度条
-                     m_SliderImg.fillAmount = (float)count  / 1;
+                     m_SliderImg.fillAmount = (float)count  / (float)m_TaskTarget;
                      //设置任务进度数值
                      m_ProcessValueText.SetText($"{count}/{m_TaskTarget}");
 

@@ -45,14 +45,23 @@ public static class TimerMgr
 
     public static long StartIntervalRepeatTimer(float duration, float interval, int repeatTimes, Action onTimeCall, Action onIntervalCall)
     {
-        Timers[curid] = CoroutineManager.Instance.StartCoroutine(StartIntervalRepeatTimerCoroutine(curid, duration, interval, repeatTimes, onTimeCall, onIntervalCall));
-        return curid++;
+        // The first onTimeCall runs inside StartCoroutine, and no repeats end the timer there, so
+        // the id is taken and listed first and the coroutine kept only while it still runs.
+        long id = curid++;
+        Timers[id] = null;
+        Coroutine timer = CoroutineManager.Instance.StartCoroutine(StartIntervalRepeatTimerCoroutine(id, duration, interval, repeatTimes, onTimeCall, onIntervalCall));
+        if (Timers.ContainsKey(id)) Timers[id] = timer;
+        return id;
     }
 
     public static long StartFramesTimer(int frameOut, Action onFrameCall)
     {
-        Timers[curid] = CoroutineManager.Instance.StartCoroutine(StartTimerByFrame(curid, frameOut, onFrameCall));
-        return curid++;
+        // With no frame to wait the call and the end run inside StartCoroutine, as above.
+        long id = curid++;
+        Timers[id] = null;
+        Coroutine timer = CoroutineManager.Instance.StartCoroutine(StartTimerByFrame(id, frameOut, onFrameCall));
+        if (Timers.ContainsKey(id)) Timers[id] = timer;
+        return id;
     }
 
     static IEnumerator StartIntervalRepeatTimerCoroutine(long id, float duration, float interval, int repeatTimes, Action onTimeCall, Action onIntervalCall)

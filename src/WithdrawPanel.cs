@@ -68,6 +68,7 @@ public class WithdrawPanel : MonoBehaviour
         //隐藏提示
         m_TipsObj.SetActive(false);
         //设置默认提现金额
+        GlobalVariableInfor.SelectWithdrawId = 0;
         GlobalVariableInfor.WithdrawTargetMoney = m_Amouts[0];
         //事件发送
         CollectInfoEvent.SendEvent(EventType.UI_Withdraw,"提现页面打开","0");

@@ -82,6 +82,13 @@ public class RewardTests
         TestEnv.Type("click m_WithdrawPanel/m_BackButton");
         Assert.False(Shown("m_WithdrawPanel"));
         Assert.True(Shown("TopInfoPanel"));
+
+        // Opened again: the first amount is the one chosen, and the one marked.
+        TestEnv.Type("click m_WithdrawButton");
+        Engine.Step();
+        Assert.Equal(50f, GlobalVariableInfor.WithdrawTargetMoney);
+        Assert.True(Shown("Withdraw0/m_SelectObj"));
+        Assert.False(Shown("Withdraw2/m_SelectObj"));
     }
 
     [Fact]
@@ -176,12 +183,14 @@ public class RewardTests
     public void LuckyWheel_TwoFreeSpins_ThenVideoSpins_FifteenCashFragmentsPayAPacket()
     {
         Start();
+        Assert.True(Turned("m_ArrowTrans", 1.5f) > 360);   // the main screen's pointer: two turns each 1.5 s
         TestEnv.Type("click m_LotteryButton");
         Assert.Contains("m_RemainingCountText: (剩余10次)", Screen);
         for (int i = 1; i <= 2; i++)
         {
             TestEnv.Type("click m_DrawButtonObj");
-            Engine.Run(4.5f);
+            Assert.True(Turned("m_LotteryObj", 1) > 180);   // ten turns in 4 s, the first second eases in
+            Engine.Run(3.5f);
             Assert.Equal(i, GlobalVariableInfor.GetUseLotteryCount());
             Assert.InRange(Fragments(), i, 3 * i);
         }
@@ -204,6 +213,20 @@ public class RewardTests
         Assert.Equal(0, GlobalVariableInfor.GetOneHundredDebrisNumber());
         Assert.True(GlobalVariableInfor.GetRedPacketByLottery);
         Assert.True(OpenPacket() > 0);
+    }
+
+    /// <summary>How far (degrees) the object turns about z over the next frames, frame by frame.</summary>
+    static float Turned(string path, float seconds)
+    {
+        Transform t = GameObject.Find(path).transform;
+        float turned = 0;
+        for (float s = 0; s < seconds; s += 1 / 30f)
+        {
+            float z = t.eulerAngles.z;
+            Engine.Step();
+            turned += Mathf.Abs(Mathf.DeltaAngle(z, t.eulerAngles.z));
+        }
+        return turned;
     }
 
     /// <summary>All fragments won (each spin gives one to three).</summary>

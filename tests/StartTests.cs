@@ -5,10 +5,12 @@ using Xunit;
 [Collection("Engine")]
 public class StartTests
 {
-    static string Start()
+    static string Start(bool coroutineManagerInScene = false)
     {
         Scenes.Register();
         Engine.LoadScene(Scenes.Loading);
+        // One placed in the loading scene goes with it; MainScene's timers then need another.
+        if (coroutineManagerInScene) new GameObject("CoroutineManager").AddComponent<CoroutineManager>();
         Engine.Run(0.5f);
         // The loading bar fills while MainScene loads behind it.
         Assert.InRange(LoadingPanel.Instance.slider.value, 0.01f, 0.8f);
@@ -30,7 +32,7 @@ public class StartTests
         Application.Quit();
 
         TestEnv.Restart();
-        string again = Start();
+        string again = Start(coroutineManagerInScene: true);
         Assert.Contains("inputName: Rex", again);
         Assert.Contains("textCoin: 300", again);
     }

@@ -70,5 +70,7 @@ public static class TestEnv
         }
         // BuildSetting keeps its loaded asset in a static too; tests change its fields.
         typeof(BuildSetting).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        // A quit ends CoroutineManager's service for the process; a new launch starts without it.
+        typeof(CoroutineManager).GetField("_applicationIsQuitting", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
     }
 }
