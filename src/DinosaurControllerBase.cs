@@ -279,8 +279,8 @@ public class DinosaurControllerBase : MonoBehaviour
                 // counter tracks only extra coins gained.
                 if(addCoin > 0)
                 {
-                    addCoin *= 2;
                     GameMgr.Instance.doubleAdCoinAddCount += addCoin;
+                    addCoin *= 2;
                 }
             }
         }

@@ -51,9 +51,9 @@ public class DinosaurItemContent : MonoBehaviour
 
     public void OnImgLockClick()
     {
-        // Killing running tweens first stops repeated clicks from stacking shakes and drifting the
-        // position.
-        gameObject.transform.DOKill();
+        // Completing running tweens first puts the header back, so repeated clicks neither stack
+        // shakes nor drift the position.
+        gameObject.transform.DOKill(true);
         gameObject.transform.DOShakePosition(1.2f, new Vector3(10, 14, 0), 10, 90, true);
     }
 

@@ -529,6 +529,8 @@ public class DinosaurPanel : BasePanel
     {
         base.Hide();
         TimerMgr.StopTimer(repeatTime);
+        // The light loop starts again with the item clicked when the panel shows.
+        if (lightTween != null) lightTween.Kill();
         UIMgr.ShowPanel(PanelType.MainMenuPanel);
     }
     private int useId;

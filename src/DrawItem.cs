@@ -94,10 +94,9 @@ public class DrawItem : MonoBehaviour
 
         var originPosY = transform.localPosition.y;
         Sequence seq2 = DOTween.Sequence();
-        // The ease is set on the sequence, not on each move, because SetEase is chained after
-        // Append.
-        seq2.Append(transform.DOLocalMoveY(originPosY + 30, 0.28f)).SetEase(Ease.OutFlash);
-        seq2.Append(transform.DOLocalMoveY(originPosY, 0.22f)).SetEase(Ease.InFlash);
+        // Each move has its own ease: out on the way up, in on the way down.
+        seq2.Append(transform.DOLocalMoveY(originPosY + 30, 0.28f).SetEase(Ease.OutFlash));
+        seq2.Append(transform.DOLocalMoveY(originPosY, 0.22f).SetEase(Ease.InFlash));
     }
 
     public void TurnImmediate()

@@ -344,6 +344,10 @@ public class DrawPanel : BasePanel
     }
 
     /// <summary>
+    /// Made once, and shared by the spent crowns.
+    /// </summary>
+    private Material greyMaterial;
+    /// <summary>
     /// 刷新王冠
     /// </summary>
     public void Refresh(DrawItem drawItem = null)
@@ -431,8 +435,8 @@ public class DrawPanel : BasePanel
                         });
                     }
                 }
-                // A new material is created on every refresh for each spent crown.
-                crowns[i].material = new Material(Shader.Find("Unlit/ImageGreyShader"));
+                if (greyMaterial == null) greyMaterial = new Material(Shader.Find("Unlit/ImageGreyShader"));
+                crowns[i].material = greyMaterial;
 
             }
             else

@@ -59,12 +59,13 @@ public class FPSCheck : MonoBehaviour
     public float GetAverageFPS()
     {
         float result = 0;
+        int count = 0;
         for (int i = 0; i < CHECK_LEN; i++)
         {
             result += fpsArr[i];
+            if (fpsArr[i] > 0) count++;
         }
-        // Always divides by six, and unfilled slots are 0. After three samples of 60 this returns
-        // 30.
-        return result / (float)CHECK_LEN;
+        // Only the slots filled so far count: after three samples of 60 this returns 60.
+        return count > 0 ? result / count : 0;
     }
 }

@@ -503,6 +503,10 @@ public class GameOverPanel : BasePanel
             UIMgr.ShowPanel(PanelType.DoubleCoinPanel);
         }
     }
+    /// <summary>
+    /// Made once, and shared by the crowns not yet earned.
+    /// </summary>
+    private Material greyMaterial;
     void RefreshCrown()
     {
         // Crowns are capped at 3; each first place below the cap adds one. Fill is 0.5 per crown
@@ -517,11 +521,12 @@ public class GameOverPanel : BasePanel
         }
         for (int i = 0; i < crowns.Count; i++)
         {
-            // Crowns not yet earned get a grey material; each one creates a new Material.
+            // Crowns not yet earned get the grey material.
             if (oldCrownCount <= i)
             {
                 imgCrownProgress.fillAmount = (oldCrownCount-1)* 0.5f;
-                crowns[i].material = new Material(Shader.Find("Unlit/ImageGreyShader"));
+                if (greyMaterial == null) greyMaterial = new Material(Shader.Find("Unlit/ImageGreyShader"));
+                crowns[i].material = greyMaterial;
             }
         }
 

@@ -480,13 +480,16 @@ public class GameUIPanel : BasePanel
             itemItems[i].UpdateIcon();
 
             // An item past -300 goes to the list end and is placed 5 * 64 = 320 after the item now
-            // second from last, so the strip loops.
+            // second from last, so the strip loops. The next item has moved into index i, and the
+            // moved one comes again at the end of this step.
             if (itemItems[i].transform.localPosition.x <= -300)
             {
                 var itemItems1 = itemItems[i];
                 itemItems.Remove(itemItems[i]);
                 itemItems.Add(itemItems1);
-                itemItems1.transform.localPosition = new Vector3(itemItems[itemItems.Count - 2].transform.position.x + 5 * 64, 0f, 0);
+                itemItems1.transform.localPosition = new Vector3(itemItems[itemItems.Count - 2].transform.localPosition.x + 5 * 64, 0f, 0);
+                i--;
+                continue;
             }
 
             // Stops only on the slot showing the held prop, within 40 of the centre, and snaps it

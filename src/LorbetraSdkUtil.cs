@@ -73,7 +73,7 @@ public class LorbetraSdkUtil : MonoBehaviour
         try
         {
             // Stored before the host call. A new request for the same position replaces a pending
-            // callback, and the entry stays if the call throws.
+            // callback, and the entry stays if the call throws; the ad is then answered as failed.
             callbackMap[adPostionName] = callback;
             UIMgr.ShowPanel(PanelType.WaitingPanel);
             using (AndroidJavaClass activityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
@@ -85,6 +85,8 @@ public class LorbetraSdkUtil : MonoBehaviour
         catch (Exception e)
         {
             Debug.LogError("Unity-ShowAD:" + e);
+            UIMgr.HidePanel(PanelType.WaitingPanel);
+            callback?.Invoke(false);
         }
     }
 

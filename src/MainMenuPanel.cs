@@ -40,22 +40,23 @@ public class MainMenuPanel : BasePanel
     public GameObject objCrown;
 
     /// <summary>
-    /// Crown slots at or beyond the crown count are greyed with a fresh material each call; earned
-    /// ones get their material cleared. The progress fill is set inside the loop only when some
-    /// slot is unearned, so with every crown earned it keeps its previous value.
+    /// Crown slots at or beyond the crown count are greyed with one shared material; earned
+    /// ones get their material cleared.
     /// </summary>
+    private Material greyMaterial;
     private void RefreshCrown()
     {
         int crownNum = SingletonBase<PlayerData>.Instance.playerData.drawData.crown;
+        // With 2 crowns the fill becomes (2 - 1) * 0.5 = 0.5, with all 3 it is full; with 0
+        // crowns it is -0.5, which Unity clamps to 0.
+        imgCrownProgress.fillAmount = (crownNum - 1) * 0.5f;
 
         for (int i = 0; i < crowns.Count; i++)
         {
             if (crownNum <= i)
             {
-                // With 2 crowns the fill becomes (2 - 1) * 0.5 = 0.5; with 0 crowns it is -0.5,
-                // which Unity clamps to 0.
-                imgCrownProgress.fillAmount = (crownNum - 1) * 0.5f;
-                crowns[i].material = new Material(Shader.Find("Unlit/ImageGreyShader"));
+                if (greyMaterial == null) greyMaterial = new Material(Shader.Find("Unlit/ImageGreyShader"));
+                crowns[i].material = greyMaterial;
             }
             else
             {
@@ -357,7 +358,7 @@ public class MainMenuPanel : BasePanel
                     id = trydinolist[UnityEngine.Random.Range(0, trydinolist.Count)];
                 }
                 //当前使用终结或超级恐龙时无试用广告
-                if (SingletonBase<PlayerData>.Instance.playerData.playerInfo.dinasourId == 111 || SingletonBase<PlayerData>.Instance.playerData.playerInfo.dinasourId == 121)
+                if (id > 0 && (SingletonBase<PlayerData>.Instance.playerData.playerInfo.dinasourId == 111 || SingletonBase<PlayerData>.Instance.playerData.playerInfo.dinasourId == 121))
                 {
                     id = 0;
                     OnStart();

@@ -60,8 +60,8 @@ public class MatchItem : MonoBehaviour
         float y = transform.localPosition.y;
         //跳动
         Sequence sequence2 = DOTween.Sequence();
-        sequence2.Append(transform.DOLocalMoveY(y + 30, 0.27f)).SetEase(Ease.OutFlash);
-        sequence2.Append(transform.DOLocalMoveY(y, 0.23f)).SetEase(Ease.InFlash);
+        sequence2.Append(transform.DOLocalMoveY(y + 30, 0.27f).SetEase(Ease.OutFlash));
+        sequence2.Append(transform.DOLocalMoveY(y, 0.23f).SetEase(Ease.InFlash));
     }
 
     public void TurnImmediate()

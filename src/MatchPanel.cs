@@ -19,6 +19,7 @@ public class MatchPanel : BasePanel
     public TMPro.TextMeshProUGUI textSearch;
     public readonly int dotCount = 6;
     private long timer;
+    private List<long> turnTimers = new List<long>();
 
     public GameObject objItemTips;
 
@@ -64,7 +65,7 @@ public class MatchPanel : BasePanel
             if (data.ctlId != 0)
             {
                 int r = UnityEngine.Random.Range(0, 3);
-                TimerMgr.StartSimpletTimer(UnityEngine.Random.Range(mins[r], maxs[r]), () => { matchItems[index].Turn(); });
+                turnTimers.Add(TimerMgr.StartSimpletTimer(UnityEngine.Random.Range(mins[r], maxs[r]), () => { matchItems[index].Turn(); }));
             }
             else
             {
@@ -76,7 +77,7 @@ public class MatchPanel : BasePanel
         int curDotCount = 0;
         textSearch.text = SingletonBase<LanguageData>.Instance.GetText("Searching");
         // Adds one dot every 0.2 s. After six dots the text resets on the seventh tick, so a cycle
-        // lasts 1.4 s. The timer handle is stopped in Hide.
+        // lasts 1.4 s. The timer handle is stopped in Hide, with the reveals still to come.
         timer = TimerMgr.StartRepeatTimer(0f, 0.2f, int.MaxValue, () =>
         {
             if (++curDotCount > dotCount)
@@ -130,6 +131,8 @@ public class MatchPanel : BasePanel
     {
         base.Hide();
         TimerMgr.StopTimer(timer);
+        turnTimers.ForEach(TimerMgr.StopTimer);
+        turnTimers.Clear();
     }
 
     public void OnCloseClick()

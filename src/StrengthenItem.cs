@@ -100,7 +100,7 @@ public class StrengthenItem : MonoBehaviour, IPointerUpHandler, IPointerDownHand
     /// <returns></returns>
     public int CheckUpgradeCoin()
     {
-        if (PlayerData.Instance.Coin > costCoin)
+        if (PlayerData.Instance.Coin >= costCoin)
         {
             return -1;
         }

@@ -126,10 +126,10 @@ public class TopInfoPanel : BasePanel
     public void PlayTimeChange(float playTime)
     {
         // playTime is the time left, floored, so with maxGamePlayTime 60 and playTime 45.7,
-        // leftPlayTime is 45 and the fill amount is 1 - 45/60 = 0.25.
+        // leftPlayTime is 45 and the fill amount is 45/60 = 0.75, falling from the 1 set at the start.
         int leftPlayTime = Mathf.FloorToInt(playTime);
         textTime.text = Mathf.FloorToInt(playTime).ToString();
-        imgTimeFill.fillAmount = 1- (leftPlayTime * 1f / GameMgr.Instance.maxGamePlayTime);
+        imgTimeFill.fillAmount = leftPlayTime * 1f / GameMgr.Instance.maxGamePlayTime;
         // Exact equality, so the sprite swap happens only on updates where the floored time left
         // is exactly 45.
         if (leftPlayTime == 45)
@@ -384,7 +384,8 @@ public class TopInfoPanel : BasePanel
     public void PlayeCoinAnimation(CoinFlyAnimType coinFlyAnimType)
     {
         // Eight coins start 0.1s apart from 0.35s, so the loop ends with delay at 0.35 + 8 * 0.1 =
-        // 1.15s, and the particle effect is turned off 0.6s after that.
+        // 1.15s, and the particle effect is turned off 0.7s after that, once the last coin (started
+        // at 1.05s, at most 0.78s in flight) has landed.
         int count = 8;
         float distance = 50;
         Vector3 flyStartPos = Vector3.zero;
@@ -427,7 +428,7 @@ public class TopInfoPanel : BasePanel
         {
             coinEff.gameObject.SetActive(true);
         });
-        TimerMgr.StartSimpletTimer(delay+0.6f, () =>
+        TimerMgr.StartSimpletTimer(delay+0.7f, () =>
         {
             coinEff.gameObject.SetActive(false);
         });

@@ -48,13 +48,17 @@ public class TrackPoint
     /// </summary>
     public void Clear()
     {
-        // Clear only walks down. Parents are not recomputed, so an ancestor's dot may stay on.
+        // Clears this node and all below it, then has the parent recount its shown children.
         showNum = 0;
         redDot.SetActive(false);
 
         for (int i = 0; i < child.Count; i++)
         {
             child[i].Clear();
+        }
+        if (parent != null)
+        {
+            parent.Show(false);
         }
     }
 }

@@ -29,6 +29,8 @@ public class TryUsePanel : BasePanel
     {
         base.Hide();
         imgCaiDai.gameObject.SetActive(false);
+        // Show starts the light loop again.
+        if (lightTween != null) lightTween.Kill();
         GameMgr.Instance.SetDefaultShadowQuality();
         RenderSettings.fog = true;
     }

@@ -86,6 +86,11 @@ public class GameplayTests
         Engine.Run(2);
         Assert.InRange(Game.leftGamePlayTime, 117, 119);
         Assert.All(Game.dinosourList, d => Assert.True(d.dinosaurMove.isMove));
+        // Far dinosaurs get an edge label in their colour.
+        Game.dinosourList.Skip(1).ToList().ForEach(d => d.transform.position += Vector3.forward * 100);
+        Engine.Step();
+        List<string> colours = Game.dinosourList.Select(d => UIMgr.MatchItemBgs[d.infoData.colorId]).ToList();
+        Assert.All(GameUIPanel.Instance.dinosaurPosItems.Where(p => p.gameObject.activeSelf), p => Assert.Contains(p.imgLabel.sprite.name, colours));
 
         // The helicopter stops over a dinosaur to shoot it, and flies on after ten shots.
         Transform helicopter = Object.FindObjectOfType<Helicopter>().transform;
@@ -211,6 +216,9 @@ public class GameplayTests
         box.transform.position = Player.transform.position + Player.dinosaurMove.curMoveDirection * 2;
         RunUntil(() => Player.dinosaurProp.curPropType != PropType.None, 3);
         Assert.False(box.gameObject.activeSelf);
+        Engine.Run(0.5f); // the roulette rolls, its items 320 apart as they loop
+        float[] xs = GameUIPanel.Instance.itemItems.Select(item => item.transform.localPosition.x).OrderBy(x => x).ToArray();
+        Assert.All(xs.Skip(1).Zip(xs, (next, x) => next - x), gap => Assert.InRange(gap, 315, 325));
         RunUntil(() => GameUIPanel.Instance.usePropGO.activeSelf, 5);
 
         NpcController npc = Npc(1);
@@ -318,8 +326,8 @@ public class GameplayTests
         Engine.Run(3);
         Player.AddScore(100);
         Npc(2).ScoreCount = 1000;
-        RunUntil(() => GameUIPanel.Instance.tips[2].activeSelf, 120); // the 45 s warning, the clock's fill at 75/120
-        Assert.Equal((45, 0.625f), ((int)Game.leftGamePlayTime, TopInfoPanel.Instance.imgTimeFill.fillAmount));
+        RunUntil(() => GameUIPanel.Instance.tips[2].activeSelf, 120); // the 45 s warning, the clock's fill at 45/120
+        Assert.Equal((45, 0.375f), ((int)Game.leftGamePlayTime, TopInfoPanel.Instance.imgTimeFill.fillAmount));
         RunUntil(() => Game.gameState == GameState.Stop, 120);
         int score = Player.ScoreCount, roundCoins = Player.CoinCount;
         Assert.False(DirectionInput.Instance.enableTouch);

@@ -216,6 +216,19 @@ public class UiTests
         Assert.True(Info.onTrial);
         Assert.Equal(101, Info.dinasourId);
         Assert.False(Shown<MainMenuPanel>());
+
+        // A later offer round with nothing left to try, on dinosaur 111: the round starts once.
+        TestEnv.StartGame();
+        Info.trialRoundCount = 10;
+        Info.isLegend = true;
+        Info.unLockDinasours.AddRange(new[] { 101, 102, 103, 111, 121 });
+        Info.dinasourId = 111;
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.IO.TextWriter console = System.Console.Out;
+        System.Console.SetOut(log);
+        TestEnv.Type("click btnStartGame");
+        System.Console.SetOut(console);
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(log.ToString(), "gt_start_play"));
     }
 
     [Fact]

@@ -18,10 +18,14 @@ namespace DG.Tweening
             return To(() => v, x => { v = x; setter(x); }, endValue, duration);
         }
 
-        /// <summary>Kills, plays or pauses the tweens with this id or target.</summary>
-        public static void Kill(object targetOrId)
+        /// <summary>Kills (complete: at their end, endless loops excepted), plays or pauses the tweens with this id or target.</summary>
+        public static void Kill(object targetOrId, bool complete = false)
         {
-            foreach (Tween t in TweenManager.Find(targetOrId)) t.active = false;
+            foreach (Tween t in TweenManager.Find(targetOrId))
+            {
+                if (complete && t.loops >= 0) t.Goto(float.MaxValue);
+                t.active = false;
+            }
         }
         public static void Play(object targetOrId)
         {

@@ -72,8 +72,8 @@ namespace DG.Tweening
             return t;
         }
 
-        /// <summary>Kills the tweens of this target (a Transform, a Graphic, ...).</summary>
-        public static void DOKill(this Component target) => DOTween.Kill(target);
+        /// <summary>Kills the tweens of this target (a Transform, a Graphic, ...); complete first sets them at their end.</summary>
+        public static void DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
         public static void DOKill(this Material target) => DOTween.Kill(target);
 
         public static Tweener DOFade(this MaskableGraphic target, float endValue, float duration)
