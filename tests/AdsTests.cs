@@ -15,7 +15,7 @@ public class AdsTests
     static BuildSetting Setting => BuildSetting.Instance;
 
     /// <summary>Runs start-program commands and returns what the game logged meanwhile ([phone], [billing] lines).</summary>
-    static string Log(params string[] commands)
+    internal static string Log(params string[] commands)
     {
         TextWriter console = Console.Out;
         StringWriter log = new StringWriter();

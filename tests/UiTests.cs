@@ -223,12 +223,8 @@ public class UiTests
         Info.isLegend = true;
         Info.unLockDinasours.AddRange(new[] { 101, 102, 103, 111, 121 });
         Info.dinasourId = 111;
-        System.IO.StringWriter log = new System.IO.StringWriter();
-        System.IO.TextWriter console = System.Console.Out;
-        System.Console.SetOut(log);
-        TestEnv.Type("click btnStartGame");
-        System.Console.SetOut(console);
-        Assert.Single(System.Text.RegularExpressions.Regex.Matches(log.ToString(), "gt_start_play"));
+        string log = AdsTests.Log("click btnStartGame");
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(log, "gt_start_play"));
     }
 
     [Fact]
