@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace Tree
 {
     //二叉树节点

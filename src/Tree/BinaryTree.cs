@@ -154,15 +154,15 @@ namespace Tree
         {
             // The right child is pushed last, so it is popped first and right subtrees are visited
             // before left ones. This requires a non-null root.
-            Stack<BNode<T1>> Q = new Stack<BNode<T1>>();
-            Q.Push(root);
+            Stack<BNode<T1>> S = new Stack<BNode<T1>>();
+            S.Push(root);
             BNode<T1> cur;
-            while (Q.Count != 0)
+            while (S.Count != 0)
             {
-                cur = Q.Pop();
+                cur = S.Pop();
                 action?.Invoke(this, cur);
-                if (cur.leftchild != null) Q.Push(cur.leftchild);
-                if (cur.rightchild != null) Q.Push(cur.rightchild);
+                if (cur.leftchild != null) S.Push(cur.leftchild);
+                if (cur.rightchild != null) S.Push(cur.rightchild);
             }
         }
         /// <summary>

@@ -291,7 +291,6 @@ namespace Tree
         /// <param name="key"></param>
         public bool remove(int key)
         {
-            // An empty tree throws inside find.
             RBNode<T1> delnode = find(key);
             if (delnode == null) return false;
 
