@@ -42,7 +42,7 @@ public class GameMgr : MonoBehaviour
     private long crownTimer;
     public System.Action<float> PlayTimeChangeAction;
     public System.Action<float> LoadingProgressUpdateEvent;
-    private CurvedWorld_Controller c;
+    private CurvedWorld_Controller curvedWorld;
     private PlayableDirector playableDirector;
 
     public void SetEnvByDinasourLevel(int level)
@@ -64,9 +64,9 @@ public class GameMgr : MonoBehaviour
 
             //加载星球
             GameObject planet = MonoSingletonBase<DropManager>.Instance.gameObject;
-            if (c == null)
+            if (curvedWorld == null)
             {
-                c = planet.GetComponent<CurvedWorld_Controller>();
+                curvedWorld = planet.GetComponent<CurvedWorld_Controller>();
             }
 
             // Earlier bend tweens are killed first so two tweens never write the same curvature
@@ -79,27 +79,27 @@ public class GameMgr : MonoBehaviour
             float x = SingletonBase<DinosaurLevelData>.Instance.GetCurvedX(level);
             // Each curvature value eases from its current value to the level target over 3 seconds
             // instead of snapping.
-            DOVirtual.Float(c._V_CW_Bend_X, x, 3, val =>
+            DOVirtual.Float(curvedWorld._V_CW_Bend_X, x, 3, val =>
             {
-                c._V_CW_Bend_X = val;
+                curvedWorld._V_CW_Bend_X = val;
             }).SetId("CurvedWorldX");
 
             float z = SingletonBase<DinosaurLevelData>.Instance.GetCurvedZ(level);
-            DOVirtual.Float(c._V_CW_Bend_Z, z, 3, val =>
+            DOVirtual.Float(curvedWorld._V_CW_Bend_Z, z, 3, val =>
             {
-                c._V_CW_Bend_Z = val;
+                curvedWorld._V_CW_Bend_Z = val;
             }).SetId("CurvedWorldZ");
 
             float curvedBiasX = SingletonBase<DinosaurLevelData>.Instance.GetCurvedBiasX(level);
-            DOVirtual.Float(c._V_CW_Bias_X, curvedBiasX, 3, val =>
+            DOVirtual.Float(curvedWorld._V_CW_Bias_X, curvedBiasX, 3, val =>
             {
-                c._V_CW_Bias_X = val;
+                curvedWorld._V_CW_Bias_X = val;
             }).SetId("CurvedWorldBiasX");
          
             float curvedBiasZ = SingletonBase<DinosaurLevelData>.Instance.GetCurvedBiasZ(level);
-            DOVirtual.Float(c._V_CW_Bias_Z, curvedBiasZ, 3, val =>
+            DOVirtual.Float(curvedWorld._V_CW_Bias_Z, curvedBiasZ, 3, val =>
             {
-                c._V_CW_Bias_Z = val;
+                curvedWorld._V_CW_Bias_Z = val;
             }).SetId("CurvedWorldBiasZ");
         }
     }
@@ -406,7 +406,7 @@ public class GameMgr : MonoBehaviour
     public IEnumerator tRewind()
     {
         GameObject planet = MonoSingletonBase<DropManager>.Instance.gameObject;
-        CurvedWorld_Controller c =
+        CurvedWorld_Controller curvedWorld =
             planet.GetComponent<CurvedWorld_Controller>();
         DOTween.Kill("CurvedWorldX");
         DOTween.Kill("CurvedWorldZ");
@@ -414,11 +414,11 @@ public class GameMgr : MonoBehaviour
         DOTween.Kill("CurvedWorldBiasZ");
         // Bias is cleared this frame and bend on the next, so the two are not reset in the same
         // frame.
-        c._V_CW_Bias_X = 0;
-        c._V_CW_Bias_Z = 0;
+        curvedWorld._V_CW_Bias_X = 0;
+        curvedWorld._V_CW_Bias_Z = 0;
         yield return new WaitForEndOfFrame();
-        c._V_CW_Bend_X = 0;
-        c._V_CW_Bend_Z = 0;
+        curvedWorld._V_CW_Bend_X = 0;
+        curvedWorld._V_CW_Bend_Z = 0;
     }
 
     IEnumerator IEPlayerStartEffect()
@@ -515,7 +515,7 @@ public class GameMgr : MonoBehaviour
         CameraFollow.Instance.SetCamera(CameraType.GameEndEffect);
 
         GameObject planet = MonoSingletonBase<DropManager>.Instance.gameObject;
-        CurvedWorld_Controller c = planet.GetComponent<CurvedWorld_Controller>();
+        CurvedWorld_Controller curvedWorld = planet.GetComponent<CurvedWorld_Controller>();
         DOTween.Kill("CurvedWorldX");
         DOTween.Kill("CurvedWorldZ");
         DOTween.Kill("CurvedWorldBiasX");
@@ -524,15 +524,15 @@ public class GameMgr : MonoBehaviour
         // flat after a half-second pause.
         Tweener t = DOVirtual.Float(0, -25, 3, val =>
             {
-                c._V_CW_Bend_X = val;
-                c._V_CW_Bend_Z = val;
+                curvedWorld._V_CW_Bend_X = val;
+                curvedWorld._V_CW_Bend_Z = val;
             }).SetEase(Ease.Linear);
-        c._V_CW_Bias_X = 0;
-        c._V_CW_Bias_Z = 0;
+        curvedWorld._V_CW_Bias_X = 0;
+        curvedWorld._V_CW_Bias_Z = 0;
         yield return t.WaitForCompletion();
         yield return new WaitForSeconds(0.5f);
-        c._V_CW_Bend_X = 0;
-        c._V_CW_Bend_Z = 0;
+        curvedWorld._V_CW_Bend_X = 0;
+        curvedWorld._V_CW_Bend_Z = 0;
         UIMgr.ShowPanel(PanelType.GameOverPanel);
         if (BuildSetting.Instance.showRedGift == true) //根据配置 分红宝箱红包次奥
         {
