@@ -296,8 +296,8 @@ public class GameMgr : MonoBehaviour
     float playTimeCT;
     private void LoadCharacter(int id)
     {
-        string mstr = SingletonBase<SelfAnimalData>.Instance.GetPrefabName(id);
-        var go = MonoSingletonBase<ResourcesManager>.Instance.LoadModel(mstr);
+        string prefabName = SingletonBase<SelfAnimalData>.Instance.GetPrefabName(id);
+        var go = MonoSingletonBase<ResourcesManager>.Instance.LoadModel(prefabName);
 
         go.transform.SetParent(this.transform);
         go.transform.localPosition = MonoSingletonBase<InitialPointMgr>.Instance.GetInitialPos(0);
@@ -781,8 +781,8 @@ public class GameMgr : MonoBehaviour
         {
             DinosaurInfoParam infoData = dinosourInfoList[i];
 
-            string mstr = SingletonBase<SelfAnimalData>.Instance.GetPrefabName(infoData.dinosourId);
-            var go = MonoSingletonBase<ResourcesManager>.Instance.LoadModel(mstr);
+            string prefabName = SingletonBase<SelfAnimalData>.Instance.GetPrefabName(infoData.dinosourId);
+            var go = MonoSingletonBase<ResourcesManager>.Instance.LoadModel(prefabName);
 
             go.transform.SetParent(this.transform);
             go.transform.localPosition =
