@@ -342,8 +342,8 @@ public class GameMgr : MonoBehaviour
     {
         StartCoroutine(IEPlayerStartEffect());
         AudioManager.Instance.PlayMusic(MusicName.Music_Play);
-        int playTime = SingletonBase<PlayerData>.Instance.playerData.playerInfo.play;
-        CollectInfoEvent.SendEvent(EventType.Game,"playCount",playTime.ToString());
+        int playCount = SingletonBase<PlayerData>.Instance.playerData.playerInfo.play;
+        CollectInfoEvent.SendEvent(EventType.Game,"playCount",playCount.ToString());
     }
 
     void RealStartGame()
