@@ -810,12 +810,12 @@ public class GameMgr : MonoBehaviour
 
     private void SetPlayerCrown()
     {
-        var temp = new List<DinosaurControllerBase>(Instance.dinosourList);
-        temp.Sort((a, b) => b.ScoreCount.CompareTo(a.ScoreCount));
+        var sortedList = new List<DinosaurControllerBase>(Instance.dinosourList);
+        sortedList.Sort((a, b) => b.ScoreCount.CompareTo(a.ScoreCount));
         // Exactly one crown at a time: the leader, or an arbitrary one among tied leaders.
-        temp[0].SetCrown(true);
-        for (int i = 1; i < temp.Count; ++i)
-            temp[i].SetCrown(false);
+        sortedList[0].SetCrown(true);
+        for (int i = 1; i < sortedList.Count; ++i)
+            sortedList[i].SetCrown(false);
     }
 
    
