@@ -252,9 +252,9 @@ public class DinosaurMove : MonoBehaviour
         if (isAttackObj)
         {
             //减速转向，攻击目标
-            Vector3 atkObj = curAttackObj.transform.position - selfTransform.position;
-            atkObj.y = 0;
-            Quaternion targetQua = Quaternion.LookRotation(atkObj.normalized);
+            Vector3 atkDir = curAttackObj.transform.position - selfTransform.position;
+            atkDir.y = 0;
+            Quaternion targetQua = Quaternion.LookRotation(atkDir.normalized);
             // Turning toward a target uses a fixed rate of 6, ignoring bodyAngleSpeed.
             Quaternion quaternion = Quaternion.Lerp(selfTransform.rotation, targetQua, Time.deltaTime * 6);
             rigidbody.MoveRotation(quaternion);
