@@ -368,8 +368,8 @@ public class GameMgr : MonoBehaviour
             PlanetObjMgr.Instance.DelayRefreshPropItem();
         }
         
-        // Crown holder is refreshed every 2 seconds after a 1-second delay, effectively for the
-        // whole round; StopGame stops this timer.
+        // Crown holder is refreshed first after 1 second, then every 3 seconds (the 1-second wait
+        // plus the 2-second interval), effectively for the whole round; StopGame stops this timer.
         crownTimer = TimerMgr.StartIntervalRepeatTimer(1f, 2f, int.MaxValue, null, SetPlayerCrown);
     }
 
