@@ -63,7 +63,7 @@ public class MainSceneManager : MonoBehaviour
     private GameObject m_ButtonPic;
     public GameObject obj1;
     private int totalCardCount;
-    private int num;
+    private int cardTypeCount;
     private int redCardCount;
     private int blueCardCount;
     private int orangeCardCount;
@@ -291,26 +291,26 @@ public class MainSceneManager : MonoBehaviour
     {
         #region 统计拥有卡牌数量--显示在界面上,背后的逻辑 红点提示
 
-        // num counts colours with at least one card (0–5), not cards; e.g. red 3, blue 1, others 0
-        // gives num 2 and total 4.
+        // cardTypeCount counts colours with at least one card (0–5), not cards; e.g. red 3, blue 1,
+        // others 0 gives cardTypeCount 2 and total 4.
         old_totalCardsCount = GlobalVariableInfor.GetCardCountInfor(GlobalVariableInfor.OldTotalCardCount);
-        num = 0;
+        cardTypeCount = 0;
         redCardCount = GlobalVariableInfor.GetCardCountInfor(GlobalVariableInfor.RedCard);
-        num = redCardCount <= 0 ? num : ++num;
+        cardTypeCount = redCardCount <= 0 ? cardTypeCount : ++cardTypeCount;
         blueCardCount = GlobalVariableInfor.GetCardCountInfor(GlobalVariableInfor.BlueCard);
-        num = blueCardCount <= 0 ? num : ++num;
+        cardTypeCount = blueCardCount <= 0 ? cardTypeCount : ++cardTypeCount;
         orangeCardCount = GlobalVariableInfor.GetCardCountInfor(GlobalVariableInfor.OrangeCard);
-        num = orangeCardCount <= 0 ? num : ++num;
+        cardTypeCount = orangeCardCount <= 0 ? cardTypeCount : ++cardTypeCount;
         yellowCardCount = GlobalVariableInfor.GetCardCountInfor(GlobalVariableInfor.YellowCard);
-        num = yellowCardCount <= 0 ? num : ++num;
+        cardTypeCount = yellowCardCount <= 0 ? cardTypeCount : ++cardTypeCount;
         greenCardCount = GlobalVariableInfor.GetCardCountInfor(GlobalVariableInfor.GreenCard);
-        num = greenCardCount <= 0 ? num : ++num;
+        cardTypeCount = greenCardCount <= 0 ? cardTypeCount : ++cardTypeCount;
         totalCardCount = redCardCount + blueCardCount + orangeCardCount + yellowCardCount + greenCardCount;
         // Both values are written to PlayerPrefs every frame; the total is what
         // JudgeIsDisplayRedPoint compares against.
         PlayerPrefs.SetInt(GlobalVariableInfor.TotalCardCount, totalCardCount);
-        PlayerPrefs.SetInt(GlobalVariableInfor.CardsType, num);
-        DisplayCardBonusInfor(num);
+        PlayerPrefs.SetInt(GlobalVariableInfor.CardsType, cardTypeCount);
+        DisplayCardBonusInfor(cardTypeCount);
 
         #endregion
     }
@@ -424,7 +424,7 @@ public class MainSceneManager : MonoBehaviour
         GameInfoEvent.SendGameEvent(GameEventType.PacketRain_Click, "红包雨参与", "0");
         // The rain panel opens only from this callback when the ad reports success; a failed or
         // skipped ad leaves the screen unchanged.
-        Action<bool> method1 = result =>
+        Action<bool> onAdResult = result =>
         {
             if (result)
             {
@@ -437,7 +437,7 @@ public class MainSceneManager : MonoBehaviour
                 obj1.SetActive(false);
             }
         };
-        MonoSingletonBase<AdManager>.Instance.ShowAD(ADType.RedGift, ADSpot.RewardVideoAD_RedGiftRain, method1, false);
+        MonoSingletonBase<AdManager>.Instance.ShowAD(ADType.RedGift, ADSpot.RewardVideoAD_RedGiftRain, onAdResult, false);
 
     }
 
