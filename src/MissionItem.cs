@@ -119,10 +119,10 @@ public class MissionItem : MonoBehaviour
             if (downTimeCal % 15 == 0)
             {
                 int currentTimeStamp = Util.DateTime2TimeStamp(System.DateTime.Now);
-                int remainSign = targetTs - currentTimeStamp;
-                if (remainSign > 0)
+                int remainSeconds = targetTs - currentTimeStamp;
+                if (remainSeconds > 0)
                 {
-                    string remainTimeStr = Util.SecondsToTimeStr(remainSign);
+                    string remainTimeStr = Util.SecondsToTimeStr(remainSeconds);
                     waitTimeTxt.text = remainTimeStr;
                 }
                 else
