@@ -116,32 +116,32 @@ public class MissionMgr : MonoSingletonBase<MissionMgr>
         var missionData = SingletonBase<PlayerData>.Instance.GetMissionData();
         for (int i = 0; i < missionData.misisonList.Count; i++)
         {
-            var topInfo = missionData.misisonList[i];
-            var topId = topInfo.id;
+            var missionItemInfo = missionData.misisonList[i];
+            var missionId = missionItemInfo.id;
             // Only missions currently shown gain progress.
-            if (missionData.curMissionIdList.IndexOf(topId) < 0) continue;
-            if (topInfo.missionType != missionType) continue;
+            if (missionData.curMissionIdList.IndexOf(missionId) < 0) continue;
+            if (missionItemInfo.missionType != missionType) continue;
 
             if (isAdd)
             {
-                topInfo.count += count;
+                missionItemInfo.count += count;
             }
             else
             {
                 // With isAdd false, count acts as a best value: progress rises only when the new
                 // value is higher, for example best 5 then 3 leaves 5.
-                if (count > topInfo.count)
+                if (count > missionItemInfo.count)
                 {
-                    topInfo.count = count;
+                    missionItemInfo.count = count;
                 }
             }
 
 
             // Progress keeps counting past the target, and the red dot refresh runs again on every
             // later match.
-            if (topInfo.count >= topInfo.targetCount)
+            if (missionItemInfo.count >= missionItemInfo.targetCount)
             {
-                topInfo.isFinish = true;
+                missionItemInfo.isFinish = true;
                 RefreshFinishUI();
             }
 
