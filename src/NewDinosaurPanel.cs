@@ -125,7 +125,7 @@ public class NewDinosaurPanel : BasePanel {
 		if(!isSucess) {
 			return;
 		}
-		PlayerInfoParam playerData = SingletonBase<PlayerData>.Instance.playerData.playerInfo;
+		PlayerInfoParam playerInfo = SingletonBase<PlayerData>.Instance.playerData.playerInfo;
 		// Grants coinRewardCount, then swaps to the big continue button so the reward cannot be
 		// requested again.
 		SingletonBase<PlayerData>.Instance.Coin += BuildSetting.Instance.coinRewardCount;
@@ -135,7 +135,7 @@ public class NewDinosaurPanel : BasePanel {
         continueSmallBtnGo.SetActive(false);
         continueBigBtnGo.SetActive(true);
         TopInfoPanel.Instance.RefreshCoin ();
-		// playerData.coin is read after the credit, so coin_left includes the reward.
-		CollectInfoEvent.SendEvent(EventType.gt_get_coins, "coin_num", BuildSetting.Instance.coinRewardCount.ToString(), "method","新恐龙金币奖励", "coin_left", playerData.coin.ToString());
+		// playerInfo.coin is read after the credit, so coin_left includes the reward.
+		CollectInfoEvent.SendEvent(EventType.gt_get_coins, "coin_num", BuildSetting.Instance.coinRewardCount.ToString(), "method","新恐龙金币奖励", "coin_left", playerInfo.coin.ToString());
     }
 }
