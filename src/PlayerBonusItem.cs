@@ -13,7 +13,7 @@ public class PlayerBonusItem : MonoBehaviour
     private string[] m_PlayerName = { "醒不来的梦", "皎月夜", "Agness", "Cloud", "TommyS", "遗失的美好", "南小瓜", "Edison", "浅浅淡淡", "Mathews", "水寒枫", "SkyChaser", "富有的企鹅", "Willian" };
 
 
-    private string name;
+    private string playerName;
     private Sprite sprite;
     private int nameId;
     private int spriteId;
@@ -44,13 +44,13 @@ public class PlayerBonusItem : MonoBehaviour
 
 
             nameId = Random.Range(0, m_PlayerName.Length);
-            name = m_PlayerName[nameId];
-            while (BonusInforPanel.nameList.Contains(name))
+            playerName = m_PlayerName[nameId];
+            while (BonusInforPanel.nameList.Contains(playerName))
             {
                 nameId = Random.Range(0, m_PlayerName.Length);
-                name = m_PlayerName[nameId];
+                playerName = m_PlayerName[nameId];
             }
-            BonusInforPanel.nameList.Add(name);
+            BonusInforPanel.nameList.Add(playerName);
             PlayerPrefs.SetInt(GlobalVariableInfor.PrizewinnersNameId + Itemid, nameId);
 
             // 赋值
@@ -73,16 +73,16 @@ public class PlayerBonusItem : MonoBehaviour
             nameId = GlobalVariableInfor.GetPrizeWinnerNameId(Itemid);
             if (nameId != -1)
             {
-                name = m_PlayerName[nameId];
+                playerName = m_PlayerName[nameId];
             }
             else
             {
-                name = m_PlayerName[0];
+                playerName = m_PlayerName[0];
             }
         }
 
         m_IconImg.sprite = sprite;
-        m_NameText.text = name;
+        m_NameText.text = playerName;
     }
 
 
