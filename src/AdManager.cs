@@ -139,7 +139,7 @@ public class AdManager : MonoSingletonBase<AdManager>
 
         CollectInfoEvent.SendEvent(EventType.ad_click_game, "ad_type", "x", "ad_postion", adSpot.ToString());
     }
-    public void AdSuccessStatistics(string adTypeStr)
+    public void AdSuccessStatistics(string adSpotName)
     {
         // The no-ad counter is cleared and the mission is checked before the spot name is parsed.
         PlayerData.Instance.ClearNoAdPlay();
@@ -147,8 +147,8 @@ public class AdManager : MonoSingletonBase<AdManager>
         {
             MissionMgr.Instance.CheckMission(MissionType.WatchAd, 1, true);
         }
-        // adTypeStr must be an ADSpot name, case ignored. Enum.Parse throws on any other string.
-        switch ((ADSpot)Enum.Parse(typeof(ADSpot), adTypeStr, true))
+        // adSpotName must be an ADSpot name, case ignored. Enum.Parse throws on any other string.
+        switch ((ADSpot)Enum.Parse(typeof(ADSpot), adSpotName, true))
         {
             case ADSpot.CoinGift:
                 CollectInfoEvent.SendEvent(EventType.AD_Coin, "finish", "1");
@@ -194,6 +194,6 @@ public class AdManager : MonoSingletonBase<AdManager>
                 break;
         }
 
-        CollectInfoEvent.SendEvent(EventType.ad_click_reward, "ad_type", "x", "ad_postion", adTypeStr);
+        CollectInfoEvent.SendEvent(EventType.ad_click_reward, "ad_type", "x", "ad_postion", adSpotName);
     }
 }
