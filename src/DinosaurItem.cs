@@ -19,8 +19,8 @@ public class DinosaurItem : MonoBehaviour
     public GameObject imgCanGet2;
 
     public Image imgBg;
-    TrackPoint get1;
-    TrackPoint get2;
+    TrackPoint canGetTrackPoint;
+    TrackPoint canGetTrackPoint2;
 
     public Image icon;
 
@@ -48,8 +48,8 @@ public class DinosaurItem : MonoBehaviour
      
         // Both reward markers register as DinosaurItem points under DinosaurRoot, and their
         // visibility is driven together in Refresh.
-        get1 = SingletonMonoBehaviour<TrackPointMgr>.Instance.RegistTrackPoint(imgCanGet, TrackPointType.DinosaurItem, TrackPointType.DinosaurRoot);
-        get2 = SingletonMonoBehaviour<TrackPointMgr>.Instance.RegistTrackPoint(imgCanGet2, TrackPointType.DinosaurItem, TrackPointType.DinosaurRoot);
+        canGetTrackPoint = SingletonMonoBehaviour<TrackPointMgr>.Instance.RegistTrackPoint(imgCanGet, TrackPointType.DinosaurItem, TrackPointType.DinosaurRoot);
+        canGetTrackPoint2 = SingletonMonoBehaviour<TrackPointMgr>.Instance.RegistTrackPoint(imgCanGet2, TrackPointType.DinosaurItem, TrackPointType.DinosaurRoot);
 
         switch (rareType)
         {
@@ -106,8 +106,8 @@ public class DinosaurItem : MonoBehaviour
 
         if (SingletonBase<PlayerData>.Instance.IsDinosaurUnLock(dinId))
         {
-            get1.Show(false);
-            get2.Show(false);
+            canGetTrackPoint.Show(false);
+            canGetTrackPoint2.Show(false);
             imgCanGet.gameObject.SetActive(false);
             imgLock.gameObject.SetActive(false);
             textPrice.gameObject.SetActive(false);
@@ -165,8 +165,8 @@ public class DinosaurItem : MonoBehaviour
             imgCanGet.gameObject.SetActive(!imgUse.gameObject.activeSelf && canGetReward && areaUnlock);
             imgCanGet2.gameObject.SetActive(!imgUse.gameObject.activeSelf && canGetReward && areaUnlock);
 
-            get1.Show(!imgUse.gameObject.activeSelf && canGetReward && areaUnlock);
-            get2.Show(!imgUse.gameObject.activeSelf && canGetReward && areaUnlock);
+            canGetTrackPoint.Show(!imgUse.gameObject.activeSelf && canGetReward && areaUnlock);
+            canGetTrackPoint2.Show(!imgUse.gameObject.activeSelf && canGetReward && areaUnlock);
 
             // The area lock overlay takes the place of the per-item lock, so the item lock is
             // hidden here.
