@@ -616,8 +616,7 @@ public class DinosaurControllerBase : MonoBehaviour
         if (isPlayHitEffct)
         {
             Vector3 attackPos = (selfTransform.position + otherDinosour.selfTransform.position) / 2;
-            GamePSParam pSParam = new GamePSParam("TX_Attack01", 2, attackPos);
-            GamePSPool.Instance.PlayPS(pSParam);
+            GamePSPool.Instance.PlayPS(new GamePSParam("TX_Attack01", 2, attackPos));
         }
 
     }
