@@ -81,7 +81,7 @@ public class QuitGameGiftContorl : MonoBehaviour
             // changed since Start.
             if (PlayerPrefs.GetInt("QuitDinosaur") != 10)
             {
-                string fun = null;
+                string giftName = null;
                 for (int i = 0; i < DinosaurIds.Length; i++)
                 {
                     if (!SingletonBase<PlayerData>.Instance.IsDinosaurUnLock(DinosaurIds[i]))
@@ -90,7 +90,7 @@ public class QuitGameGiftContorl : MonoBehaviour
                         // Setting the pref to 10 inside the loop lets the checks below tell
                         // whether a creature was actually granted.
                         PlayerPrefs.SetInt("QuitDinosaur", 10);
-                        fun = KLName[i];
+                        giftName = KLName[i];
                         break;
                     }
                 }
@@ -98,7 +98,7 @@ public class QuitGameGiftContorl : MonoBehaviour
                 if (PlayerPrefs.GetInt("QuitDinosaur") == 10)
                 {
                     GiftNumTxt.text = "获得"
-                        + "<color=#d66074><size=25>" + fun + "</size></color>";
+                        + "<color=#d66074><size=25>" + giftName + "</size></color>";
                 }
                 // Reached when the pref is still not 10 because every id was already unlocked, so
                 // coins are given in its place.
