@@ -86,8 +86,8 @@ public class StrengthenItem : MonoBehaviour, IPointerUpHandler, IPointerDownHand
 
         int currentCost = 0;
         float prongerty = 1;
-        int nextlevell = SingletonBase<PlayerData>.Instance.GetIntensifyLvl(typeId);
-        IntensifyPropertyData.Instance.GetCoinAndProperty(typeId, nextlevell, out currentCost, out prongerty);
+        int currentLvl = SingletonBase<PlayerData>.Instance.GetIntensifyLvl(typeId);
+        IntensifyPropertyData.Instance.GetCoinAndProperty(typeId, currentLvl, out currentCost, out prongerty);
         textValue.text = "x" + prongerty;
     }
     private void Start()
