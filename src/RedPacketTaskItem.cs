@@ -492,11 +492,11 @@ public class RedPacketTaskItem:MonoBehaviour
     /// <summary>
     /// 显示
     /// </summary>
-    private void DisplayButton(bool result1,bool result2)
+    private void DisplayButton(bool showGoButton,bool showGetAwardButton)
     {
        // Every caller passes opposite values, so exactly one of the go and claim buttons is
        // visible.
-       m_GoButtonObj.SetActive(result1);
-       m_GetAwardButtonObj.SetActive(result2);
+       m_GoButtonObj.SetActive(showGoButton);
+       m_GetAwardButtonObj.SetActive(showGetAwardButton);
     }
 }
