@@ -15,7 +15,7 @@ public class RedPacketTaskItem:MonoBehaviour
     /// Built in Awake as "Task_" plus the inspector id (id 3 gives "Task_3"). It is the key for
     /// both the content text and the target value.
     /// </summary>
-    private string TaskId;
+    private string m_TaskKey;
     #endregion
 
 
@@ -62,9 +62,9 @@ public class RedPacketTaskItem:MonoBehaviour
     private void Awake()
     {
        //设置数据
-        TaskId = "Task_" + m_TaskId;
+        m_TaskKey = "Task_" + m_TaskId;
         //拿到唯一任务Id设置任务内容文本
-        m_TaskContent = SingletonBase<RedPacketSystemData>.Instance.GetContentText(TaskId);
+        m_TaskContent = SingletonBase<RedPacketSystemData>.Instance.GetContentText(m_TaskKey);
         m_TaskContentText.text = "● "+m_TaskContent;
         //绑定事件
         m_GoButtonObj.GetComponent<Button>().onClick.AddListener(GoButtonOnClick);
@@ -122,7 +122,7 @@ public class RedPacketTaskItem:MonoBehaviour
                  //获取完成任务进度
                   count =  GlobalVariableInfor.GetCompleteNumber();
                  //设置目标值
-                  m_TaskTarget =  SingletonBase<RedPacketSystemData>.Instance.GetTargetText(TaskId);
+                  m_TaskTarget =  SingletonBase<RedPacketSystemData>.Instance.GetTargetText(m_TaskKey);
                  //判断数量防止溢出
                   count = count > m_TaskTarget ? m_TaskTarget : count;
                  //设置进度条
@@ -187,7 +187,7 @@ public class RedPacketTaskItem:MonoBehaviour
                      //获取完成任务进度
                      count =  GlobalVariableInfor.GetOpenRedPacketRainNumber();
                      //设置目标值
-                     m_TaskTarget =  SingletonBase<RedPacketSystemData>.Instance.GetTargetText(TaskId);
+                     m_TaskTarget =  SingletonBase<RedPacketSystemData>.Instance.GetTargetText(m_TaskKey);
                      //判断数量防止溢出
                      count = count > m_TaskTarget ? m_TaskTarget : count;
                      //设置进度条
@@ -241,7 +241,7 @@ public class RedPacketTaskItem:MonoBehaviour
                      //获取完成任务进度
                      count =  GlobalVariableInfor.GetCompleteRedPacketCount();
                      //设置目标值
-                     m_TaskTarget =  SingletonBase<RedPacketSystemData>.Instance.GetTargetText(TaskId);
+                     m_TaskTarget =  SingletonBase<RedPacketSystemData>.Instance.GetTargetText(m_TaskKey);
                      //判断数量防止溢出
                      count = count > m_TaskTarget ? m_TaskTarget : count;
                      //设置进度条
@@ -296,7 +296,7 @@ public class RedPacketTaskItem:MonoBehaviour
                      //获取完成任务进度
                      count =  GlobalVariableInfor.GetWatchVideoCount();
                      //设置目标值
-                     m_TaskTarget =  SingletonBase<RedPacketSystemData>.Instance.GetTargetText(TaskId);
+                     m_TaskTarget =  SingletonBase<RedPacketSystemData>.Instance.GetTargetText(m_TaskKey);
                      //判断数量防止溢出
                      count = count > m_TaskTarget ? m_TaskTarget : count;
                      //设置进度条
