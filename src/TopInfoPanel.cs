@@ -354,12 +354,12 @@ public class TopInfoPanel : BasePanel
         }
         else
         {
-            var text = scoreTransform.GetComponent<HitScoreText>();
+            var hitScoreText = scoreTransform.GetComponent<HitScoreText>();
             // The parse relies on scoreTxt holding a plain integer, as written by SetData and
             // UpdateData.
-            int value = int.Parse(text.scoreTxt.text);
+            int value = int.Parse(hitScoreText.scoreTxt.text);
             score += value;
-            text.UpdateData(score);
+            hitScoreText.UpdateData(score);
         }
 
         // A timer id of 0 means no timer is pending.
