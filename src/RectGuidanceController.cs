@@ -27,8 +27,8 @@ public class RectGuidanceController : MonoBehaviour
     private float _shrinkVelocityY = 0f;
     private Vector2 WorldToCanvasPos(Canvas canvas, Vector3 world)
     {
-        RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, world, canvas.GetComponent<Camera>(), out var bLocalPos);
-        return bLocalPos;
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, world, canvas.GetComponent<Camera>(), out var localPos);
+        return localPos;
     }
 
     /// <summary>
