@@ -41,17 +41,17 @@ public class SettingPanel : BasePanel {
 	public void MusicVolChange(){
 		SettingDataParam sd = SingletonBase<SettingData>.Instance.settingData;
 		// Same inversion: slider 0.3 becomes volume 0.7. The value is stored and applied at once.
-		float v = 1 - musicSlider.value;
-		sd.musicVol = v;
-		AudioManager.Instance.MusicVolume = v;
+		float volume = 1 - musicSlider.value;
+		sd.musicVol = volume;
+		AudioManager.Instance.MusicVolume = volume;
 	}
 
 	public void SoundVolChange(){
 		SettingDataParam sd = SingletonBase<SettingData>.Instance.settingData;
 		// Same inversion as the music slider.
-		float v = 1 - soundSlider.value;
-		sd.soundVol = v;
-		AudioManager.Instance.SoundVolume = v;
+		float volume = 1 - soundSlider.value;
+		sd.soundVol = volume;
+		AudioManager.Instance.SoundVolume = volume;
 	}
 
 }
