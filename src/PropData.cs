@@ -95,18 +95,18 @@ public class PropData : ICSVData<PropData>
         }
 
         float randValue = UnityEngine.Random.value;
-        float tempValue = 0;
+        float cumulativeWeight = 0;
 
         // If all weights are zero, sum is 0 and every fraction is NaN, so no comparison passes and
         // the first id is used.
         int resultIndex = 0;
         for (int i = 0; i < weightList.Count; i++)
         {
-            tempValue += weightList[i];
-            float temp = tempValue / sum;
+            cumulativeWeight += weightList[i];
+            float cumulativeFraction = cumulativeWeight / sum;
             // Using <= lets a roll of exactly 1.0, which Random.value can return, land on the last
             // entry.
-            if (randValue <= temp)
+            if (randValue <= cumulativeFraction)
             {
                 resultIndex = i;
                 break;
