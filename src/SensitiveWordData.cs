@@ -21,12 +21,12 @@ public class SensitiveWordData : ICSVData<SensitiveWordData>
         {
             curName = curName.ToLower();
 
-            string str = GetProperty("Name", i).ToLower();
+            string word = GetProperty("Name", i).ToLower();
 
-            if (String.IsNullOrEmpty(str))
+            if (String.IsNullOrEmpty(word))
                 continue;
 
-            if( curName.IndexOf(str) >=0)
+            if( curName.IndexOf(word) >=0)
             {
                 return false;
             }
@@ -44,12 +44,12 @@ public class SensitiveWordData : ICSVData<SensitiveWordData>
         int countRow = GetDataRow();
         for (int i = 0; i <= countRow; ++i)
         {
-            string str = GetProperty("Name", i);
+            string word = GetProperty("Name", i);
 
-            if(str.Length <=1 &&  Regex.Match(str, "[0-9A-Za-z]").Success)
+            if(word.Length <=1 &&  Regex.Match(word, "[0-9A-Za-z]").Success)
             {
                  
-                Debug.Log( i + " " + str);
+                Debug.Log( i + " " + word);
             }
         }
     }
