@@ -7,7 +7,7 @@ public class QuitBaoxAni : MonoBehaviour
 {
     public Image image;
     public Sprite[] sprites;
-    int i;
+    int frameIndex;
     // Start is called before the first frame update
     void Start()
     {
@@ -23,16 +23,16 @@ public class QuitBaoxAni : MonoBehaviour
         
         while (true) {
 
-            image.sprite = sprites[i];
+            image.sprite = sprites[frameIndex];
             image.SetNativeSize();
 
-            i++;
+            frameIndex++;
             // About 21 frames per second. The loop never ends on its own; Unity stops it when the
             // GameObject is deactivated or destroyed.
             yield return new WaitForSeconds(0.047f);
             // The wrap happens after the wait, so the index is reset before the next read.
-            if (i>= sprites.Length) {
-                i = 0;
+            if (frameIndex>= sprites.Length) {
+                frameIndex = 0;
             }
         }
     }
