@@ -35,7 +35,7 @@ public class GameOverPanel : BasePanel
     /// reads them, so the array length must match AddCoinTypeCount and coinAddItemList must hold at
     /// least that many items.
     /// </summary>
-    private bool[] addCoinTriggerArr = new bool[3];
+    private bool[] addCoinTriggerArr = new bool[AddCoinTypeCount];
     public const int AddCoinTypeCount = 3;
 
     private int destroyCount;
@@ -283,7 +283,7 @@ public class GameOverPanel : BasePanel
             isHighScore = true;
             scale += 0.5f;
             // Flags follow AddCoinType order: 0 NewRecord, 1 Biggest, 2 Destory.
-            addCoinTriggerArr[0] = true;
+            addCoinTriggerArr[(int)AddCoinType.NewRecord] = true;
         }
         else
         {
@@ -298,13 +298,13 @@ public class GameOverPanel : BasePanel
         if (CharacterMgr.Instance.dinosaurMove.level >= SingletonBase<DinosaurLevelData>.Instance.GetMaxLevel())
         {
             scale += 0.5f;
-            addCoinTriggerArr[1] = true;
+            addCoinTriggerArr[(int)AddCoinType.Biggest] = true;
         }
         float extraCoin = DataProperyTool.GetDestoryAddCoin(CharacterMgr.Instance.DestroyCount);
         scale += extraCoin;
         if (extraCoin > 0)
         {
-            addCoinTriggerArr[2] = true;
+            addCoinTriggerArr[(int)AddCoinType.Destory] = true;
         }
         // The cast truncates, so fractional coins are dropped.
         addCoin = (int)(addCoin * scale);
