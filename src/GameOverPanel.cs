@@ -225,10 +225,10 @@ public class GameOverPanel : BasePanel
 
         // The placement image key is built from the rank, for example rank 2 gives "zi-2m", and
         // then resolved through the language table to a sprite name.
-        string name = "zi-" + selfRank + "m";
-        string val = SingletonBase<LanguageData>.Instance.GetText(name);
-        Debug.Log(name + "  " + val);
-        imgWin.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas,val );
+        string rankImageKey = "zi-" + selfRank + "m";
+        string spriteName = SingletonBase<LanguageData>.Instance.GetText(rankImageKey);
+        Debug.Log(rankImageKey + "  " + spriteName);
+        imgWin.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas,spriteName );
         // After 3.2 s the model and bonus rows are replaced by the ranking; each row slides 1200
         // units right, and each later row takes 0.15 s longer, so the list cascades.
         TimerMgr.StartSimpletTimer(3.2f, () =>
@@ -380,8 +380,7 @@ public class GameOverPanel : BasePanel
         }
         for (int i = 0; i < addItemList.Count; i++)
         {
-            var itemCom = addItemList[i];
-            var itemTran = itemCom.transform;
+            var itemTran = addItemList[i].transform;
             // Active rows stack 100 units apart and slide in from x = 1500, each starting 0.2 s
             // after the previous one.
             itemTran.localPosition = new Vector3(1500, -i * 100, 0);
@@ -420,10 +419,10 @@ public class GameOverPanel : BasePanel
 
     public void PlayeCoinAnimation()
     {
-        int num = 8;
+        int coinCount = 8;
         float distance = 80;
-        Vector3 targetPos = coinImgTranform.localPosition + Vector3.up * 160;
-        for (int i = 0; i < num; i++)
+        Vector3 spreadCenter = coinImgTranform.localPosition + Vector3.up * 160;
+        for (int i = 0; i < coinCount; i++)
         {
             // Coins come from the shared pool; on completion each is despawned and re-parented to
             // the pool so it does not stay under the UI.
@@ -431,8 +430,8 @@ public class GameOverPanel : BasePanel
             coinTran.SetParent(coinImgTranform.parent);
             // Moved to the first sibling so the flying coins draw behind the coin icon.
             coinTran.SetAsFirstSibling();
-            Vector3 worldTargetPos = targetPos + new Vector3(Random.Range(-distance, distance), Random.Range(-distance, distance));
-            coinTran.localPosition = worldTargetPos;
+            Vector3 startPos = spreadCenter + new Vector3(Random.Range(-distance, distance), Random.Range(-distance, distance));
+            coinTran.localPosition = startPos;
             coinTran.localScale = Vector3.zero;
             Sequence seq = DOTween.Sequence();
             seq.Append(coinTran.DOScale(0.8f, Random.Range(0.2f, 0.5f)));
