@@ -220,7 +220,7 @@ public class GameUIPanel : BasePanel
         });
 
         // 3.6 s lets the three one-second ticks finish before the HUD appears.
-        TimerMgr.StartSimpletTimer(3.6f + 0, () =>
+        TimerMgr.StartSimpletTimer(3.6f, () =>
         {
             nameItmeContent.SetActive(true);
             rankItemContent.SetActive(true);
@@ -287,7 +287,6 @@ public class GameUIPanel : BasePanel
         }
 
         nameItems = new List<DinosaurNameItem>();
-        List<DinosaurControllerBase> tempDinosourList = GameMgr.Instance.dinosourList;
 
         for (int i = 0; i < 8; i++)
         {
@@ -302,19 +301,19 @@ public class GameUIPanel : BasePanel
 
         for (int i = 0; i < 5; i++)
         {
-            RectTransform rankPre = MonoSingletonBase<ResourcesManager>.Instance.LoadUIItem("ItemItem").GetComponent<RectTransform>();
-            rankPre.SetParent(ItemContent.transform);
-            rankPre.transform.localPosition = Vector3.zero;
+            RectTransform itemRect = MonoSingletonBase<ResourcesManager>.Instance.LoadUIItem("ItemItem").GetComponent<RectTransform>();
+            itemRect.SetParent(ItemContent.transform);
+            itemRect.transform.localPosition = Vector3.zero;
             // Roulette items start 320 apart, at x = 0, 320, ... 1280.
-            rankPre.transform.localPosition = new Vector3(rankPre.localPosition.x + i * (64 * 5), rankPre.localPosition.y, rankPre.localPosition.z);
-            var y = rankPre.GetComponent<ItemItem>();
-            y.Init(i);
-            itemItems.Add(y);
+            itemRect.transform.localPosition = new Vector3(itemRect.localPosition.x + i * (64 * 5), itemRect.localPosition.y, itemRect.localPosition.z);
+            var item = itemRect.GetComponent<ItemItem>();
+            item.Init(i);
+            itemItems.Add(item);
         }
 
-        RectTransform r = MonoSingletonBase<ResourcesManager>.Instance.LoadUIItem("PropPosItem").GetComponent<RectTransform>();
-        r.SetParent(propItemContent.transform);
-        propPosItem = r.GetComponent<PropPosItem>();
+        RectTransform propPosRect = MonoSingletonBase<ResourcesManager>.Instance.LoadUIItem("PropPosItem").GetComponent<RectTransform>();
+        propPosRect.SetParent(propItemContent.transform);
+        propPosItem = propPosRect.GetComponent<PropPosItem>();
         propPosItem.gameObject.SetActive(false);
 
         // The item button is registered for guide step 302.
@@ -484,10 +483,10 @@ public class GameUIPanel : BasePanel
             // moved one comes again at the end of this step.
             if (itemItems[i].transform.localPosition.x <= -300)
             {
-                var itemItems1 = itemItems[i];
+                var movedItem = itemItems[i];
                 itemItems.Remove(itemItems[i]);
-                itemItems.Add(itemItems1);
-                itemItems1.transform.localPosition = new Vector3(itemItems[itemItems.Count - 2].transform.localPosition.x + 5 * 64, 0f, 0);
+                itemItems.Add(movedItem);
+                movedItem.transform.localPosition = new Vector3(itemItems[itemItems.Count - 2].transform.localPosition.x + 5 * 64, 0f, 0);
                 i--;
                 continue;
             }
@@ -544,8 +543,7 @@ public class GameUIPanel : BasePanel
 
         nameItems[i].Refresh(ps[i], i + 1);
 
-        Vector3 vector3 = ps[i].transform.position;
-        Vector3 wts = UnityEngine.Camera.main.WorldToScreenPoint(vector3);
+        Vector3 wts = UnityEngine.Camera.main.WorldToScreenPoint(ps[i].transform.position);
         // Drops screen depth so the UI camera maps the point onto its own plane.
         wts = new Vector3(wts.x, wts.y, 0);
         Vector3 tempCamPos = UIMgr.uiCarmera.ScreenToWorldPoint(wts);
