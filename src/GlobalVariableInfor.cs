@@ -23,8 +23,7 @@ public class GlobalVariableInfor
     /// </summary>
     public static int GetCardCountInfor(string infor)
     {
-        int Count = PlayerPrefs.GetInt(infor, 0);
-        return Count;
+        return PlayerPrefs.GetInt(infor, 0);
     }
 
     public static CardPanelCtrl.E_ColorCard GetCardId = CardPanelCtrl.E_ColorCard.RedCard;
@@ -57,8 +56,7 @@ public class GlobalVariableInfor
     /// </summary>
     public static string GetRecordTime()
     {
-        string recordTime = PlayerPrefs.GetString(CoolingTime, new DateTime().ToString());
-        return recordTime;
+        return PlayerPrefs.GetString(CoolingTime, new DateTime().ToString());
     }
 
     public static readonly string HasDailyCheck = "HasDailyCheck";
@@ -88,8 +86,7 @@ public class GlobalVariableInfor
 
     public static int GetUseLotteryCount()
     {
-        int useCount=PlayerPrefs.GetInt(UseLotteryCount, 0);
-        return useCount;
+        return PlayerPrefs.GetInt(UseLotteryCount, 0);
     }
     public static bool GetRedPacketByLottery = false;
     public static readonly string GetRewardOfNew = "GetRewardOfNew";
@@ -122,29 +119,25 @@ public class GlobalVariableInfor
     /// </summary>
     public static int GetResetLotteryCountOfTodays()
     {
-        int resetCount = PlayerPrefs.GetInt(GetCumulativeDays() + ResetLotteryCountKey, 2);
-        return resetCount;
+        return PlayerPrefs.GetInt(GetCumulativeDays() + ResetLotteryCountKey, 2);
     }
     /// <summary>
     /// Same culture-formatted default DateTime fallback as GetRecordTime.
     /// </summary>
     public static string GetFirstGameTime()
     {
-        string recordTime = PlayerPrefs.GetString(FirstGameTime, new DateTime().ToString());
-        return recordTime;
+        return PlayerPrefs.GetString(FirstGameTime, new DateTime().ToString());
     }
     public static int GetIndexOfRedPacket(string key)
     {
-        int index = PlayerPrefs.GetInt(key, 0);
-        return index;
+        return PlayerPrefs.GetInt(key, 0);
     }
     /// <summary>
     /// Returns 0f for a missing key, so a zero amount and an unset amount look the same.
     /// </summary>
     public static float GetMoneyOrPercentOfRedPacket(string key)
     {
-        float TResult = PlayerPrefs.GetFloat(key, 0);
-        return TResult;
+        return PlayerPrefs.GetFloat(key, 0);
     }
 
     public static int LTs_Count = 0;
@@ -163,8 +156,7 @@ public class GlobalVariableInfor
     /// </summary>
     public static int GetCumulativeDays()
     {//获取累积天数
-        int totalDayCount = PlayerPrefs.GetInt(CumulativeDays, 1);
-        return totalDayCount;
+        return PlayerPrefs.GetInt(CumulativeDays, 1);
     }
     /// <summary>
     /// No default is passed, so a missing key reads 0 and returns false.
@@ -222,8 +214,7 @@ public class GlobalVariableInfor
     /// </summary>
     public static int GetRewardCountOfDays()
     {
-        int rewardCountOfDays = PlayerPrefs.GetInt(GetCumulativeDays() + RewardCount_ToadyKey, 0);
-        return rewardCountOfDays;
+        return PlayerPrefs.GetInt(GetCumulativeDays() + RewardCount_ToadyKey, 0);
     }
     /// <summary>
     /// Pass LTs_CountKey or STs_CountKey; the day number is prefixed, so the caps LTs_MaxCount and
@@ -231,8 +222,7 @@ public class GlobalVariableInfor
     /// </summary>
     public static int GetLTsOrSTsCount(string key)
     {
-        int resultCount = PlayerPrefs.GetInt(GetCumulativeDays() + key, 0);
-        return resultCount;
+        return PlayerPrefs.GetInt(GetCumulativeDays() + key, 0);
     }
     /// <summary>
     /// Rising fractions, one per day of the 7-day cycle; they stay below 1 and never decrease.
@@ -276,8 +266,7 @@ public class GlobalVariableInfor
     /// </summary>
     public static string JudegIsCompleteTask(string key)
     {
-        string tResult = PlayerPrefs.GetString(key, "false");
-        return tResult;
+        return PlayerPrefs.GetString(key, "false");
     }
     /// <summary>
     /// No default is passed, so a day without the key reads 0 and asks for a refresh.
@@ -289,23 +278,19 @@ public class GlobalVariableInfor
     }
     public static int GetCompleteNumber()
     {
-        int tResult = PlayerPrefs.GetInt(CompleteNumberKey, 0);
-        return tResult;
+        return PlayerPrefs.GetInt(CompleteNumberKey, 0);
     }
     public static int GetOpenRedPacketRainNumber()
     {
-        int tResult = PlayerPrefs.GetInt(OpenRedPacketRainNumber, 0);
-        return tResult;
+        return PlayerPrefs.GetInt(OpenRedPacketRainNumber, 0);
     }
     public static int GetCompleteRedPacketCount()
     {
-        int tResult = PlayerPrefs.GetInt(CompleteRedPacketCount, 0);
-        return tResult;
+        return PlayerPrefs.GetInt(CompleteRedPacketCount, 0);
     }
     public static int GetWatchVideoCount()
     {
-        int tResult = PlayerPrefs.GetInt(WatchVideoCount, 0);
-        return tResult;
+        return PlayerPrefs.GetInt(WatchVideoCount, 0);
     }
 
     public static readonly string RefreshIncomeInfor = "RefreshIncomeInfor";
@@ -334,13 +319,11 @@ public class GlobalVariableInfor
     /// </summary>
     public static int GetPrizeWinnerSpriteId(int spriteId)
     {
-        int TResult = PlayerPrefs.GetInt(PrizewinnersSpriteId+spriteId, -1);
-        return TResult;
+        return PlayerPrefs.GetInt(PrizewinnersSpriteId+spriteId, -1);
     }
     public static int GetPrizeWinnerNameId(int nameId)
     {
-        int TResult = PlayerPrefs.GetInt(PrizewinnersNameId + nameId, -1);
-        return TResult;
+        return PlayerPrefs.GetInt(PrizewinnersNameId + nameId, -1);
     }
     /// <summary>
     /// Keyed by cumulative day, so it returns true once per new day until the flag is set.
@@ -352,8 +335,7 @@ public class GlobalVariableInfor
     }
     public static float GetIncomeOrBonus(string key)
     {
-        float TResult= PlayerPrefs.GetFloat(key, 0);
-        return TResult;
+        return PlayerPrefs.GetFloat(key, 0);
     }
     /// <summary>
     /// Keyed by the in-memory Days field rather than GetCumulativeDays, so it follows whatever Days
@@ -366,8 +348,7 @@ public class GlobalVariableInfor
     }
     public static int GetCountByBonus(string key)
     {
-        int tResult = PlayerPrefs.GetInt(key, 0);
-        return  tResult;
+        return PlayerPrefs.GetInt(key, 0);
     }
 
     public static readonly string OneHundredDebris = "OneHundredDebris";
@@ -381,32 +362,26 @@ public class GlobalVariableInfor
     /// </summary>
     public static int GetOneHundredDebrisNumber()
     {
-        int temp = PlayerPrefs.GetInt(OneHundredDebris, 0);
-        return temp;
+        return PlayerPrefs.GetInt(OneHundredDebris, 0);
     }
     public static int GetiPhoneDebrisNumber()
     {
-        int temp = PlayerPrefs.GetInt(iPhoneDebris, 0);
-        return temp;
+        return PlayerPrefs.GetInt(iPhoneDebris, 0);
     }
     public static int GetHonourDebrisNumber()
     {
-        int temp = PlayerPrefs.GetInt(HonourDebris, 0);
-        return temp;
+        return PlayerPrefs.GetInt(HonourDebris, 0);
     }
     public static int GetAirPodsDebrisNumber()
     {
-        int temp = PlayerPrefs.GetInt(AirPodsDebris, 0);
-        return temp;
+        return PlayerPrefs.GetInt(AirPodsDebris, 0);
     }
     public static int GetTwoHundredDebrisNumber()
     {
-        int temp = PlayerPrefs.GetInt(TwoHundredDebris, 0);
-        return temp;
+        return PlayerPrefs.GetInt(TwoHundredDebris, 0);
     }
     public static int GetJingDongCardDebrisNumber()
     {
-        int temp = PlayerPrefs.GetInt(JingDongCardDebris, 0);
-        return temp;
+        return PlayerPrefs.GetInt(JingDongCardDebris, 0);
     }
 }
