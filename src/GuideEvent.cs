@@ -70,13 +70,13 @@ public class GuideEvent : MonoSingletonBase<GuideEvent>
     /// 检测是否引导
     /// </summary>
     /// <param name="guideId"></param>
-    /// <param name="param1"></param>
+    /// <param name="condition"></param>
     /// <param name="action"></param>
-    public void CheckGuide(int guideId, bool param1 = true, Action action = null)
+    public void CheckGuide(int guideId, bool condition = true, Action action = null)
     {
-        // Shows the guide only if param1 is true and its series is unfinished. The series is
+        // Shows the guide only if condition is true and its series is unfinished. The series is
         // guideId / 100, so 501 is series 5. action runs only then, after the guide is shown.
-        if (SingletonBase<PlayerData>.Instance.IsFinishSeriesGuide(SingletonBase<GuideTextData>.Instance.GetSeriesId(guideId)) == false && param1)
+        if (SingletonBase<PlayerData>.Instance.IsFinishSeriesGuide(SingletonBase<GuideTextData>.Instance.GetSeriesId(guideId)) == false && condition)
         {
             GuidePanel.Instance.ShowGuideById(guideId);
             if (action != null)
