@@ -74,11 +74,11 @@ public class Helicopter : MonoBehaviour
             if (intervalCounter > attackInterval)
             {
                 intervalCounter = 0;
-                var ret = AttackCheck();
+                var fired = AttackCheck();
                 // The mover is told only when firing starts or stops, and it pauses while firing.
-                if (isFiring != ret)
+                if (isFiring != fired)
                 {
-                    isFiring = ret;
+                    isFiring = fired;
                     moveObject.SetPuase(isFiring);
                 }
             }
@@ -107,13 +107,13 @@ public class Helicopter : MonoBehaviour
     {
         // Layer mask 4096 is layer 12 only; the cast sweeps the radius forward by the same
         // distance, and at most 7 hits are kept.
-        int ret = Physics.SphereCastNonAlloc(selfTransform.position, radius, selfTransform.forward, attackCheckRaycastHitArr, radius, 4096);
+        int hitCount = Physics.SphereCastNonAlloc(selfTransform.position, radius, selfTransform.forward, attackCheckRaycastHitArr, radius, 4096);
         bool isFind = false;
         // The target is cleared each check, so turning stops as soon as no dinosaur is hit.
         targetDinosaur = null;
-        if (ret > 0)
+        if (hitCount > 0)
         {
-            for (int i = 0; i < ret; i++)
+            for (int i = 0; i < hitCount; i++)
             {
                 RaycastHit hit = attackCheckRaycastHitArr[i];
                 DinosaurControllerBase dinosaur = hit.transform.GetComponent<DinosaurControllerBase>();
