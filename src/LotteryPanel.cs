@@ -42,7 +42,7 @@ public class LotteryPanel : MonoBehaviour
     int lotteryCount;
     int uselotteryCount;
     bool isVideo;
-    Tweener t;//转盘旋转
+    Tweener spinTween;//转盘旋转
     int count;
     int addCount;
     int randomCount;
@@ -217,10 +217,10 @@ public class LotteryPanel : MonoBehaviour
         float target = -1 * (angle * targetIndex + angle * 2);
         float endValue = -360 * 10 + target;
         
-        t = m_LotteryObj.transform.DORotate(Vector3.forward * endValue, 4, RotateMode.FastBeyond360).SetEase(Ease.InOutCirc).SetId("UseLottery");
+        spinTween = m_LotteryObj.transform.DORotate(Vector3.forward * endValue, 4, RotateMode.FastBeyond360).SetEase(Ease.InOutCirc).SetId("UseLottery");
         // Skipped if the tween is killed in OnDisable, so no prize is granted for a spin cut off
         // by closing the panel.
-        t.OnComplete(() => {
+        spinTween.OnComplete(() => {
 
             StartCoroutine(OnPlayLightsAnimator(false));
             OnSpinComplete(targetIndex);
@@ -313,9 +313,9 @@ public class LotteryPanel : MonoBehaviour
                 break;
         }
     }
-    IEnumerator OnPlayLightsAnimator(bool result)
+    IEnumerator OnPlayLightsAnimator(bool turnOn)
     {
-        if (result)
+        if (turnOn)
         {
             // Lamps light one every 0.3 s, so six lamps take about 1.8 s of the 4-second spin.
             for (int i = 0; i < m_LightsParentTrans.childCount; i++)
@@ -346,16 +346,16 @@ public class LotteryPanel : MonoBehaviour
     void InitCardCanvas(int id)
     {
         GlobalVariableInfor.GetCardId = (CardPanelCtrl.E_ColorCard)id;
-        GameObject CardCanvas = Instantiate(Resources.Load<GameObject>("CardCanvas"));
+        Instantiate(Resources.Load<GameObject>("CardCanvas"));
     }
     /// <summary>
     /// Exactly one of the free, video or used-up states should be shown at a time.
     /// </summary>
-    void DisplayContent(bool result1,bool result2,bool result3)
+    void DisplayContent(bool showFree,bool showVideo,bool showUsedUp)
     {
-        m_FreeContent.SetActive(result1);
-        m_VideoContent.SetActive(result2);
-        m_NullContent.SetActive(result3);
+        m_FreeContent.SetActive(showFree);
+        m_VideoContent.SetActive(showVideo);
+        m_NullContent.SetActive(showUsedUp);
     }
     /// <summary>
     /// Each call hides the tip after 1 s. An earlier call's timer can hide a newer tip early.
