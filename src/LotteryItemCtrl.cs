@@ -10,7 +10,7 @@ public class LotteryItemCtrl : MonoBehaviour
 {
     [Header("碎片id")]
     [SerializeField] int m_LotteryId;
-    string LotteryId;
+    string lotteryKey;
     [Header("Item项名字内容")]
     [SerializeField] Text m_NameText;
     [SerializeField] string m_NameContent;
@@ -26,8 +26,8 @@ public class LotteryItemCtrl : MonoBehaviour
     {
         // The "Lottery_" + id key is shared by the name and target lookups below, so it is built
         // before either is used.
-        LotteryId = "Lottery_" + m_LotteryId;
-        m_NameContent = RedPacketSystemData.Instance.GetContentText(LotteryId);
+        lotteryKey = "Lottery_" + m_LotteryId;
+        m_NameContent = RedPacketSystemData.Instance.GetContentText(lotteryKey);
         m_NameText.text=m_NameContent;
     }
     /// <summary>
@@ -44,7 +44,7 @@ public class LotteryItemCtrl : MonoBehaviour
         {
             case 1://100元红包碎片
                 count = GlobalVariableInfor.GetOneHundredDebrisNumber();
-                target = RedPacketSystemData.Instance.GetTargetText(LotteryId);
+                target = RedPacketSystemData.Instance.GetTargetText(lotteryKey);
                 // Display is clamped to the target so the bar never overfills. The stored count
                 // itself is left unclamped.
                 count = count > target ? target : count;
@@ -57,7 +57,7 @@ public class LotteryItemCtrl : MonoBehaviour
                 {
                     isShow = false;
                     GlobalVariableInfor.GetRedPacketByLottery = true;
-                    GameObject m_RedPacketCanvas = Instantiate(Resources.Load<GameObject>("RedPacketCanvas"));
+                    Instantiate(Resources.Load<GameObject>("RedPacketCanvas"));
                     // Deleting the key resets the saved count to 0. Without it the next frame
                     // would still read 15 or more.
                     PlayerPrefs.DeleteKey(GlobalVariableInfor.OneHundredDebris);
@@ -65,35 +65,35 @@ public class LotteryItemCtrl : MonoBehaviour
                 break;
             case 2://商城支付iPhone11Pro碎片
                 count = GlobalVariableInfor.GetiPhoneDebrisNumber();
-                target = RedPacketSystemData.Instance.GetTargetText(LotteryId);
+                target = RedPacketSystemData.Instance.GetTargetText(lotteryKey);
                 count = count > target ? target : count;
                 m_SliderImg.fillAmount = (float)count / (float)target;
                 m_ProcessValueText.SetText(count + "/" + target);
                 break;
             case 3://荣耀大比拼荣耀30手机碎片
                 count = GlobalVariableInfor.GetHonourDebrisNumber();
-                target = RedPacketSystemData.Instance.GetTargetText(LotteryId);
+                target = RedPacketSystemData.Instance.GetTargetText(lotteryKey);
                 count = count > target ? target : count;
                 m_SliderImg.fillAmount = (float)count / (float)target;
                 m_ProcessValueText.SetText(count + "/" + target);
                 break;
             case 4://苹果耳机AirPods2碎片
                 count = GlobalVariableInfor.GetAirPodsDebrisNumber();
-                target = RedPacketSystemData.Instance.GetTargetText(LotteryId);
+                target = RedPacketSystemData.Instance.GetTargetText(lotteryKey);
                 count = count > target ? target : count;
                 m_SliderImg.fillAmount = (float)count / (float)target;
                 m_ProcessValueText.SetText(count + "/" + target);
                 break;
             case 5://话费冲冲冲碎片
                 count = GlobalVariableInfor.GetTwoHundredDebrisNumber();
-                target = RedPacketSystemData.Instance.GetTargetText(LotteryId);
+                target = RedPacketSystemData.Instance.GetTargetText(lotteryKey);
                 count = count > target ? target : count;
                 m_SliderImg.fillAmount = (float)count / (float)target;
                 m_ProcessValueText.SetText(count + "/" + target);
                 break;
             case 6://京东卡碎片
                 count = GlobalVariableInfor.GetJingDongCardDebrisNumber();
-                target = RedPacketSystemData.Instance.GetTargetText(LotteryId);
+                target = RedPacketSystemData.Instance.GetTargetText(lotteryKey);
                 count = count > target ? target : count;
                 m_SliderImg.fillAmount = (float)count / (float)target;
                 m_ProcessValueText.SetText(count + "/" + target);
