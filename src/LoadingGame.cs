@@ -58,7 +58,7 @@ public class LoadingGame : MonoBehaviour
         while (currentProgress < targetProgress)
         {
             ++currentProgress;
-            float progress = (float)currentProgress / 100;
+            float progress = currentProgress / 100;
             LoadingPanel.Instance.SetProgress(progress * 0.8f);
             yield return new WaitForEndOfFrame();
         }
