@@ -134,7 +134,7 @@ public class StrengthenItem : MonoBehaviour, IPointerUpHandler, IPointerDownHand
             effImgs[i].DOColor(new Color(0.8f, 0.8f, 0.8f, 1f), 0.2f);
         }
 
-        TweenSettingsExtensions.SetEase(gameObject.transform.DOScale(new Vector3(1.02f, 1.16f, 1f), 0.13f), Ease.OutSine);
+        gameObject.transform.DOScale(new Vector3(1.02f, 1.16f, 1f), 0.13f).SetEase(Ease.OutSine);
     }
     public void OnPointerUp(PointerEventData eventData)
     {
