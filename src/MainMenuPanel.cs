@@ -39,11 +39,11 @@ public class MainMenuPanel : BasePanel
 
     public GameObject objCrown;
 
+    private Material greyMaterial;
     /// <summary>
     /// Crown slots at or beyond the crown count are greyed with one shared material; earned
     /// ones get their material cleared.
     /// </summary>
-    private Material greyMaterial;
     private void RefreshCrown()
     {
         int crownNum = SingletonBase<PlayerData>.Instance.playerData.drawData.crown;
